@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace WelteVan.CM.DC.zip {
 	public enum PathStyle{
@@ -14,7 +14,6 @@ namespace WelteVan.CM.DC.zip {
 		private bool deflateFiles;
 		private int compressionLevel;
 		private string originalPath = "";
-		private ProgressForm pForm = null;
 		private Crc32 crc = null;
 		private ZipEntry entry = null;
 		private string zipFileName = "";

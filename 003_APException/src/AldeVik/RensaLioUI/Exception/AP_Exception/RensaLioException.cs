@@ -78,7 +78,15 @@ namespace WelteVan.APException
 			CRITICAL,
 			INFORMATION,
 			EXCLAIMATION,
-			QUESTION
+			QUESTION,
+			ApplicationException,
+			TransitionException,
+			Internal,
+			MIDDLE,
+			Warning,
+			Function,
+			AP_ERROR_WRITING_FILE,
+			GENERAL
 		}
 		#endregion
 
