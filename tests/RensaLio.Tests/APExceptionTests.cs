@@ -20,5 +20,19 @@ namespace RensaLio.Tests
             Assert.Contains("first failure", text);
             Assert.Contains("second failure", text);
         }
+
+        [Fact]
+        public void RaiseExceptionEventHandsOverMessageAndType()
+        {
+            RensaLioException ex = new RensaLioException();
+            ex.CustomisedMessage = "Could not convert";
+            ex.Description = "details";
+            ex.SetExceptionType = RensaLioException.ExceptionType.Warning;
+            RensaLioExceptionEventArgs raised = null;
+            ex.exceptionRaisedObject += (sender, e) => raised = e;
+            ex.RaiseExceptionEvent();
+            Assert.Equal("Could not convert", raised.UserMessage);
+            Assert.Equal((int)RensaLioException.ExceptionType.Warning, raised.ExceptionType);
+        }
     }
 }

@@ -58,8 +58,8 @@ namespace NSFileDataTag
 		public FileDataTag(DirectoryInfo dirInfo)
 		{
 			string dirPath = dirInfo.FullName;
-			fileDataName = dirPath.Substring(dirPath.LastIndexOf("\\")+1);
-			fileDataPath = dirPath.Substring(0, dirPath.LastIndexOf("\\")+1);
+			fileDataName = dirPath.Substring(dirPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
+			fileDataPath = dirPath.Substring(0, dirPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
 
 			if ((dirInfo.Attributes & System.IO.FileAttributes.System) == System.IO.FileAttributes.System)
 			{
@@ -157,9 +157,9 @@ namespace NSFileDataTag
 				if(path.EndsWith(":\\") == true)
 					fileDataName = "";
 				else
-					fileDataName = path.Substring(path.LastIndexOf("\\")+1);
+					fileDataName = path.Substring(path.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
 
-				fileDataPath = path.Substring(0, path.LastIndexOf("\\")+1);
+				fileDataPath = path.Substring(0, path.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
 				if(fileDataName.LastIndexOf(".") > 0)
 					fileDataExtension = fileDataName.Substring(fileDataName.LastIndexOf("."));
 				else

@@ -1,0 +1,22 @@
+using System;
+
+namespace Examples
+{
+    // Calls the suite's libraries and hosts its add-in the way their callers do: one verb per job.
+    static partial class Program
+    {
+        static int Main(string[] args)
+        {
+            string verb = args.Length > 0 ? args[0] : "";
+            switch (verb)
+            {
+                case "zip": return ZipVerbs.Zip(args);
+                case "unzip": return ZipVerbs.Unzip(args);
+                case "dirinfo": return ZipVerbs.DirInfo(args);
+                default:
+                    Console.Error.WriteLine("usage: Examples <verb> [arguments]; verbs: zip unzip dirinfo");
+                    return 2;
+            }
+        }
+    }
+}
