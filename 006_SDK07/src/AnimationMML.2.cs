@@ -2,8 +2,6 @@ using System;
 using System.Text;
 using System.Collections;
 using WelteVan.APException;
-using SELVARIA.SDK03.MMLEngine.Interfaces;
-using SELVARIA.RenderFlash.Interfaces;
 using PRIRIRIO.Xml2Flash;
 using System.Globalization;
 namespace PRIRIRIO.Xml2Flash

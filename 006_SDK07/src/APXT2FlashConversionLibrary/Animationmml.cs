@@ -1,10 +1,6 @@
 using System.Collections;
 using System.Text;
 using System.Collections.Generic;
-using PRIRIRIO.Xml2Flash.Friends;
-using PRIRIRIO.Xml2Flash.Friends.PowerPointEntities;
-using PRIRIRIO.Xml2Flash.Friends.PowerPointEntities.AnimationEntities;
-using PRIRIRIO.Xml2Flash.Utility;
 
 namespace PRIRIRIO.Xml2Flash
 {

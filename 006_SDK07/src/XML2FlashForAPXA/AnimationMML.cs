@@ -3,10 +3,7 @@ using System.Text;
 using System.Collections;
 using System.Drawing.Text;
 using System.Globalization;
-using AG.Turbine.Animation.AnimationEffects;
 using WelteVan.APException;
-using OM = WelteVan.ObjectModel;
-using Timing;
 
 namespace PRIRIRIO.Xml2Flash
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using PRIRIRIO.MMLToolKit ;
 using System.Xml.XPath;
 using System.Collections; // this is in mscorlib
 using WelteVan.APException; // # Error Library

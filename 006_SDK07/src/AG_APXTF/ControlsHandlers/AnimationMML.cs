@@ -6,14 +6,7 @@ using System.Diagnostics;
 using System.Security.Policy;
 
 using WelteVan.APException;
-using WelteVan.APDOM;
-using WelteVan.APExecutor;
-using WelteVan.ApConstants;
-using WelteVan.APPreviewEngine;
-using SELVARIA.CW.Core;
-using WelteVan.APProcess;
 using PRIRIRIO.Xml2Flash;
-using SELVARIA.XTF.Core;
 
 namespace PRIRIRIO.Xml2Flash
 {

@@ -8,10 +8,8 @@ namespace PRIRIRIO.Xml2Flash
 
 	using WelteVan.APException;
  
-	internal class AnimationMML
+	internal partial class AnimationMML
 	{
-		internal static int MaskId;
-		private WelteVan.APException.RensaLioException exceptionObj;
 		#region CreateMMLForSplitEffect
 		private void CreateMMLForSplitEffect(int startFrame,int endFrame,int depth,
 			StringBuilder clipMML, Hashtable attributeValue,Hashtable clipPos,SortedList objectMomentFrame,bool subAnimation,bool text)

@@ -2,17 +2,13 @@ using System;
 using System.Collections;
 using System.Text;
 using System.Globalization;
-using UIControl;
 using WelteVan.APException;
-using Action;
 
 namespace PRIRIRIO.Xml2Flash
 {
-	internal class AnimationMML
+	internal partial class AnimationMML
 	{
-        internal static int MaskId;
 
-        private WelteVan.APException.RensaLioException exceptionObj;
 
         #region RandomBars
         private void CreateMMLForRandomBars(int startFrame, int endFrame, int depth, StringBuilder clipMML, Hashtable attributeValue, Hashtable clipPos, SortedList objectMomentFrame, bool subAnimation, bool text)

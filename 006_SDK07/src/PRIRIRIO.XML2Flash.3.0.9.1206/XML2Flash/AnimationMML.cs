@@ -4,7 +4,6 @@ using System.Collections;
 using System.Text ;
 using System.Drawing;
 using System.Globalization;
-using SELVARIA.ConvertToSwf.Fonts3;
 using WelteVan;
 #endregion
 

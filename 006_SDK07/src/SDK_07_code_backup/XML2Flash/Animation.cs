@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
-using Turbine;
 using System.Globalization;
 
 namespace PRIRIRIO.Xml2Flash

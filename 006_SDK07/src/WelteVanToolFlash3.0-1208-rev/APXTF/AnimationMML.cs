@@ -4,10 +4,7 @@ using System.Web;
 using System.Collections;
 using System.Globalization;
 using System.Diagnostics;
-using WelteVan.Utility;
-using PRIRIRIO.Entity;
 using WelteVan.APException;
-using WelteVan.APUtilityLib;
 using System.Security.Cryptography;
 
 namespace PRIRIRIO.Xml2Flash

@@ -4,23 +4,17 @@ namespace PRIRIRIO.Xml2Flash
 	using System.Collections;
 	using System.Globalization;
 	using System.Text;
-	using WelteVan.ApTypes;
-	using WelteVan.ApTypes.ExtendedTypes;
-	using WelteVan.SwfMovie;
-	using WelteVan.Utility;
 	using WelteVan.APException;
 
 	/// <summary>
 	/// This Class creates animation's Mml. It reads animation's attributes from the power point 
 	/// database and mapped it into flash moments and creates MML for each animations.
 	/// </summary>
-	internal class AnimationMML
+	internal partial class AnimationMML
 	{
 		#region Member Variables
 		// Exception holder
-		private RensaLioException exceptionObj;
 		// MaskID holder
-		internal static int MaskId = 0;
 
 		#endregion
 

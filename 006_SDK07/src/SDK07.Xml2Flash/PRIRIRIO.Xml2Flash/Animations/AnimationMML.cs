@@ -5,12 +5,6 @@ using System.Drawing;
 using System.Text;
 using System.Drawing.Drawing2D;
 using WelteVan.APException;
-using WelteVan._Application;
-using WelteVan.ApplicationInitilizer;
-using WelteVan.GraphicsUtil;
-using WelteVan.Animations;
-using WelteVan.Supporting_Classes;
-using SELVARIA.AnnotationEngine.Theme.Classes;
 
 namespace PRIRIRIO.Xml2Flash
 {

@@ -3,20 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Globalization;
-using Turbine.TCF.Element;
-using Turbine.TCF.Element.MovieClip;
-using Turbine.TCF.Element.Tool;
 
-using gg = Turbine.TCF.Element.Graphic.GraphicGroup;
-using mc = Turbine.TCF.Element.MovieClip.MovieClip;
-using tp = Turbine.TCF.Element.MovieClip.Timeline.Timeline;
-using pln = Turbine.TCF.Element.MovieClip.Timeline.Layer;
-using fra = Turbine.TCF.Element.MovieClip.Timeline.Frame;
-using pos = Turbine.TCF.Element.MovieClip.Timeline.Place;
-using ac = Turbine.TCF.Element.MovieClip.Timeline.Action;
-using mat = Turbine.TCF.Element.MovieClip.Timeline.Matrix;
-using col = Turbine.TCF.Element.MovieClip.Timeline.ColorTranform;
-using font = Turbine.TCF.Element.MovieClip.Timeline.Font;
 using WelteVan.APException;
 
 namespace PRIRIRIO.Xml2Flash

@@ -8,11 +8,9 @@ using PRIRIRIO.Xml2Flash;
 
 namespace PRIRIRIO.Xml2Flash
 {
-    internal class AnimationMML
+    internal partial class AnimationMML
     {
-        internal static int MaskId;
 
-        private WelteVan.APException.RensaLioException exceptionObj;
 
         private void CreateMMLForCheckerboard(int startFrame, int endFrame, int depth, StringBuilder clipMML, Hashtable attributeValue, Hashtable clipPos, SortedList objectMomentFrame, bool subAnimation, bool text)
         {

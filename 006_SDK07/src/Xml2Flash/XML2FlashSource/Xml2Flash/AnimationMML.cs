@@ -7,22 +7,11 @@ using System.Globalization;
 
 namespace PRIRIRIO.Xml2Flash
 {
-    class AnimationMML
+    partial class AnimationMML
     {
-        internal double slideWidth;
-        internal double slideHeight;
 
-        RensaLioException exceptionObj = null;
 
-        System.Collections.ArrayList posXSub = null;
-        System.Collections.ArrayList posYSub = null;
-        System.Collections.ArrayList scaleSub = null;
-        System.Collections.ArrayList alphaSub = null;
-        int exitFrameSub = 0;
-        bool isExitSub = false;
-        string placepointSub = null;
 
-        string matrixTag = null;
 
        
         private void CreateThreadMMLEffect(int startFrame, int endFrame, int depth, StringBuilder clipMML, Hashtable attributeValue, Hashtable clipPos, SortedList objectMomentFrame, bool subAnimation, bool text)

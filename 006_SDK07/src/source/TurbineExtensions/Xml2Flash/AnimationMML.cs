@@ -5,10 +5,8 @@ using System.Collections;
 using System.Globalization;
 using System.Text;
 
-using WelteVan.APConstants;
 using WelteVan.APException;
 using Microsoft.VisualBasic;
-using Framework;
 
 
 #endregion

@@ -1,13 +1,8 @@
 using System;
 using System.Collections;
-using Turbine.Common;
-using Turbine.PPTObjectModel;
 using System.Text;
 using System.Globalization;
 using System.Security.Permissions;
-using Turbine.ObjectModel.Common;
-using SELVARIA.SDK.Logging.Exceptions;
-using AG_SDK07.Xml2Flash;
 
 namespace PRIRIRIO.Xml2Flash
 {

@@ -3,16 +3,7 @@ using System.Collections;
 using System.Text;
 using System.Globalization;
 
-using SELVARIA.XMLtoMedia.EventArguments;
-using SELVARIA.XMLtoMedia.PublicEnum;
 
-using xmltomediaerrors = SELVARIA.XMLtoMedia.Errors;
-using errordesc = SELVARIA.XMLtoMedia.ErrorDescription;
-using errorid = SELVARIA.XMLtoMedia.ErrorID;
-using pathconstants = SELVARIA.XMLtoMedia.BOConstants.PathConstants;
-using mmlconstants = SELVARIA.XMLtoMedia.BOConstants.MMLConstants;
-using competitorconstants = SELVARIA.XMLtoMedia.BOConstants.CompetitorConstants;
-using elementconstants = SELVARIA.XMLtoMedia.BOConstants.ElementConstants;
 using WelteVan.APException;
 
 
