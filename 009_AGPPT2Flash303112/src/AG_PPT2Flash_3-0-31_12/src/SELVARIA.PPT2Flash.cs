@@ -28,6 +28,8 @@ namespace PRIRIRIO.PPT2FlashConvertor
             low = 2,
             medium = 3,
             high = 4,
+            VeryLow = veryLow, Low = low, Medium = medium, High = high,
+            audioBitRate8 = veryLow, audioBitRate12 = low, audioBitRate16 = medium, audioBitRate32 = high,
         }
         private enum SlideNavigationSettings
         {
@@ -1143,8 +1145,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
             {
                 //This code will retrieve the application Path
                 CurDir = Assembly.GetExecutingAssembly().GetName().CodeBase;
-                CurDir = Path.GetDirectoryName(CurDir);
-                CurDir = CurDir.Substring(CurDir.IndexOf(":\\") + 2, CurDir.Length - 6);
+                CurDir = Path.GetDirectoryName(new Uri(CurDir).LocalPath);
                 return CurDir;
             }
             catch (NullReferenceException nullRefException)
