@@ -4,7 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 
-namespace CYNOVIK.quabeRia.Web.Ftp
+namespace IM.quabeRia.Web.Ftp
 {
 	/// <summary>
 	/// The base class for active and passive file transfers.

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 
-namespace CYNOVIK.quabeRia.Web.Ftp
+namespace IM.quabeRia.Web.Ftp
 {
 	/// <summary>
 	/// The base class for active and passive directory listings.
@@ -52,6 +52,7 @@ namespace CYNOVIK.quabeRia.Web.Ftp
 				switch (reply.ReplyCode)
 				{
 					case 150:
+					case 125:
 						return new DataTransferAsyncResult(this, null, new MemoryStream(), OpenDataConnection(dataConnection), false, (Type == TransferType.Ascii), true);
 					default:
 						throw new ApplicationException(reply.ToString());
@@ -117,7 +118,7 @@ namespace CYNOVIK.quabeRia.Web.Ftp
 				reply = Connection.ReceiveReply();
 				serverOutput.WriteLine(reply);
 
-				if (reply.ReplyCode != 150)
+				if (reply.ReplyCode != 150 && reply.ReplyCode != 125)
 					throw new ApplicationException(reply.ToString());
 				
 				//start the transfer in a new thread

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 
-namespace CYNOVIK.quabeRia.Web.Ftp
+namespace IM.quabeRia.Web.Ftp
 {
 	/// <summary>
 	/// The base class for active and passive file downloads.
@@ -65,9 +65,10 @@ namespace CYNOVIK.quabeRia.Web.Ftp
 				//transfer the file...
 				return BeginTransfer(false, dataConnection, serverOutput, callback);
 			}
-			finally
+			catch(Exception e)
 			{
 				CloseSocket(dataConnection);
+				throw e;
 			}
 		}
 		

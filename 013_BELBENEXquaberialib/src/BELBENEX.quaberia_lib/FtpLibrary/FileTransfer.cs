@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 
-namespace CYNOVIK.quabeRia.Web.Ftp
+namespace IM.quabeRia.Web.Ftp
 {
 	/// <summary>
 	/// The base class for active and passive file transfers.
@@ -37,6 +37,7 @@ namespace CYNOVIK.quabeRia.Web.Ftp
 		private string rmtFilename;
 		private TransferMode txMode;
 		private FileStream file;
+		protected long RestartPosition;	//where a resumed upload starts (the size of the remote file).
 
 		public FileTransfer(FtpConnection ftpConnection, string localFilename, string remoteFilename, TransferMode transferMode) : base(ftpConnection)
 		{
@@ -136,11 +137,10 @@ namespace CYNOVIK.quabeRia.Web.Ftp
 				{
 					case TransferMode.Append:
 						file = new FileStream(LocalFilename, FileMode.Open, FileAccess.Read, FileShare.Read);
-						file.Position = file.Length;
 						break;
 					case TransferMode.Resume:
 						file = new FileStream(LocalFilename, FileMode.Open, FileAccess.Read, FileShare.Read);
-						file.Position = file.Length;
+						file.Position = RestartPosition;
 						break;
 					case TransferMode.Overwrite:
 						file = new FileStream(LocalFilename, FileMode.Open, FileAccess.Read, FileShare.Read);

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 
-namespace CYNOVIK.quabeRia.Web.Ftp
+namespace IM.quabeRia.Web.Ftp
 {
 	/// <summary>
 	/// The base class for active and passive file uploads.
@@ -39,15 +39,18 @@ namespace CYNOVIK.quabeRia.Web.Ftp
 						throw new ApplicationException(reply.ToString());
 					break;
 				case TransferMode.Resume:
-					long amount = (new FileInfo(LocalFilename)).Length;
+					clientOutput.WriteLine(Connection.SendCommand(FtpCommand.Size, RemoteFilename));
+					reply = Connection.ReceiveReply();
+					serverOutput.WriteLine(reply);
+					long amount = RestartPosition = long.Parse(reply.ReplyMessage);
 					clientOutput.WriteLine(Connection.SendCommand(FtpCommand.Rest, amount.ToString()));
 					reply = Connection.ReceiveReply();
 					serverOutput.WriteLine(reply);
 					if (!Connection.IsSuccess(FtpCommand.Rest, reply))
 						throw new ApplicationException(reply.ToString());
-					break;
+					goto case TransferMode.Overwrite;
 				case TransferMode.Append:
-					clientOutput.WriteLine(Connection.SendCommand(FtpCommand.Appe, null));
+					clientOutput.WriteLine(Connection.SendCommand(FtpCommand.Appe, RemoteFilename));
 					reply = Connection.ReceiveReply();
 					serverOutput.WriteLine(reply);
 					if (!Connection.IsSuccess(FtpCommand.Appe, reply))
@@ -108,15 +111,18 @@ namespace CYNOVIK.quabeRia.Web.Ftp
 							throw new ApplicationException(reply.ToString());
 						break;
 					case TransferMode.Resume:
-						long amount = (new FileInfo(LocalFilename)).Length;
+						clientOutput.WriteLine(Connection.SendCommand(FtpCommand.Size, RemoteFilename));
+						reply = Connection.ReceiveReply();
+						serverOutput.WriteLine(reply);
+						long amount = RestartPosition = long.Parse(reply.ReplyMessage);
 						clientOutput.WriteLine(Connection.SendCommand(FtpCommand.Rest, amount.ToString()));
 						reply = Connection.ReceiveReply();
 						serverOutput.WriteLine(reply);
 						if (!Connection.IsSuccess(FtpCommand.Rest, reply))
 							throw new ApplicationException(reply.ToString());
-						break;
+						goto case TransferMode.Overwrite;
 					case TransferMode.Append:
-						clientOutput.WriteLine(Connection.SendCommand(FtpCommand.Appe, null));
+						clientOutput.WriteLine(Connection.SendCommand(FtpCommand.Appe, RemoteFilename));
 						reply = Connection.ReceiveReply();
 						serverOutput.WriteLine(reply);
 						if (!Connection.IsSuccess(FtpCommand.Appe, reply))
@@ -295,7 +301,7 @@ namespace CYNOVIK.quabeRia.Web.Ftp
 				switch (Mode)
 				{
 					case TransferMode.Overwrite:
-						clientOutput.WriteLine(Connection.SendCommand(FtpCommand.Rmd, RemotePathName));
+						clientOutput.WriteLine(Connection.SendCommand(FtpCommand.Cdup, null));
 						reply = Connection.ReceiveReply();
 						serverOutput.WriteLine(reply);
 						if (!Connection.IsSuccess(FtpCommand.Retr, reply))

@@ -173,7 +173,7 @@ namespace IM.quabeRia.Web.Ftp
 			if(password == null) throw new ArgumentNullException("password");
 			if(port < 1) throw new ArgumentOutOfRangeException("port", port, "port must be greater than zero.");
 
-			ArpaClientStream stream = ArpaClientStream.CreateConnection(ip, port, sendTimeOut, recdTimeOut);
+			ArpaClientStream stream = ArpaClientStream.CreateConnection(ip, port, recdTimeOut, sendTimeOut);
 			ArpaReply serverReply;
 
 			// receive configuration information
@@ -308,7 +308,7 @@ namespace IM.quabeRia.Web.Ftp
                     return false;
 
                 case FtpCommand.Appe:
-                    if (serverReply.ReplyCode == 150)
+                    if (serverReply.ReplyCode == 150 || serverReply.ReplyCode == 125)
                     {
                         return true;
                     }

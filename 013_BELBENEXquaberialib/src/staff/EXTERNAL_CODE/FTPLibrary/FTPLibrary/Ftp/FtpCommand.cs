@@ -92,6 +92,10 @@ namespace IM.quabeRia.Web.Ftp
 		/// <summary>
 		/// Same as CWD command except directory is always the parent directory.
 		/// </summary>
-		Cdup
+		Cdup,
+		/// <summary>
+		/// Retrieves the size of a file on the server.
+		/// </summary>
+		Size
 	}
 }
