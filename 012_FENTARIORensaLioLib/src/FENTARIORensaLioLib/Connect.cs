@@ -632,11 +632,11 @@ namespace rensaLio
                         }
                         if (shareDestination == "authorSTREAM")
                         {
-                            uploadOptions = new WelteVan.Lite.Upload(WelteVan.Lite.Common.SharingServer.AuthorSTREAM);
+                            uploadOptions = new WelteVan.Lite.Upload(WelteVan.Lite.Common.SharingServer.authorSTREAM);
                         }
                         else
                         {
-                            uploadOptions = new WelteVan.Lite.Upload(WelteVan.Lite.Common.SharingServer.WizIQ);
+                            uploadOptions = new WelteVan.Lite.Upload(WelteVan.Lite.Common.SharingServer.WiZiQ);
                         }
                         shareObject = new WelteVan.Lite.NewUploadShare(commonObject, uploadOptions);
 
