@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// AnimationMML is internal: the tests check its effects directly
+[assembly: InternalsVisibleTo("RensaLio.Tests")]
