@@ -9,7 +9,6 @@ using System.Text;
 using System.Globalization;
 using System.Resources;
 using System.Runtime.InteropServices;
-using SELVARIA.ExceptionObject;
 
 namespace WelteVan.CM.Rebuild.Flash
 {

@@ -1,23 +1,19 @@
 using System;
 using System.Text;
-using Turbine;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using System.Collections;
 using System.Windows.Forms;
-using JALBEVIK.UTOM;
 using WelteVan.APException;
 using System.Threading;
 using System.Drawing.Text;
 using System.Drawing.Printing;
-using WelteVan.APOm;
-using WelteVan.APUtils;
 
 namespace WelteVan.CM.Rebuild.Flash
 {
     [
     CLSCompliant(true)]
-    internal class animationsMML
+    internal partial class animationsMML
     {
         static internal int MaskId = 0;
         static internal double slideWidth = 0;

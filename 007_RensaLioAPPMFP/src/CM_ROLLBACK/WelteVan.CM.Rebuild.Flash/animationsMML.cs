@@ -1,11 +1,9 @@
 using System;
 using System.Text;
-using WelteVan.APEX;
 using System.Xml.Xsl;
 using System.IO;
 using System.Collections;
 using System.Globalization;
-using WelteVan.CM.Rebuild.Processor.SMIL;
 
 namespace WelteVan.CM.Rebuild.Flash
 {

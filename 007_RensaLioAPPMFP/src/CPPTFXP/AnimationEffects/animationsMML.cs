@@ -1,5 +1,4 @@
 using System;
-using Turbine;
 using System.IO;
 using System.Text;
 using System.Drawing;                     
@@ -7,7 +6,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Xml.XPath;
 using System.Globalization;
-using WelteVan.CM.APEX;
 
 namespace WelteVan.CM.Rebuild.Flash
 {

@@ -3,10 +3,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Collections;
 
-using SELVARIA.Turbine.Report;
 using WelteVan.CM.Rebuild.Flash;
-using WelteVan.CM.Rebuild.AutomationExtras;
-using WelteVan.CM.BusinessLogic.Common;
 
 
 

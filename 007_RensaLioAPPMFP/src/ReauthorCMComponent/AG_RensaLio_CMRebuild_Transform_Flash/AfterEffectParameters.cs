@@ -4,9 +4,7 @@ using System.Threading;
 using System.Globalization;
 using System.Collections;
 using System.Xml;
-using WelteVan.Geometry;
 using WelteVan.APException;
-using WelteVan.CommonFunc;
 
 namespace WelteVan.CM.Rebuild.Flash
 {

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Collections;
 using System.Globalization;
 using System.Threading;
-using WelteVan.CommonFunc;
 using WelteVan.APException;
 
 

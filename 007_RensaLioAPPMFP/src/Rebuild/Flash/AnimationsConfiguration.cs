@@ -2,20 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Text;
-using WelteVan.AP.frmMediaEditor;
-using WelteVan.Saba.Business;
-using Glosser.New_Timer_Controls.Animations;
 using System.Globalization;
-using Glosser.Pedagogic_Components;
 using Microsoft.Win32;
-using PGGeneric = PedagogicalGames.Generic;
-using AnimationId = PedagogicalGames.Generic.AnimationId;
-using MultiSelectReviewAssessmentGame;
 using System.Windows.Forms;
-using WelteVan.CM.Glosser.Pedagogic_Components.Exercise;
 using System.Drawing;
-using WelteVan.APEX;
-using WelteVan.APEX.util;
 
 namespace WelteVan.CM.Rebuild.Flash
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using System.Collections;
 using System.Globalization;
-using WelteVan.CM.Rebuild.URLResolver;
 
 namespace WelteVan.CM.Rebuild.Flash
 {

@@ -6,7 +6,6 @@ namespace WelteVan.CM.Rebuild.Flash
 	using System.IO;
 	using System.Globalization;
 
-	[CLSCompliant(true)]
 	
 	internal partial class animationsMML
 	{

@@ -6,8 +6,6 @@ using System.Drawing;
 using System.Collections;
 using System.Globalization;
 
-using WelteVan.DAL;
-using WelteVan.CM.Properties;
 
 namespace WelteVan.CM.Rebuild.Flash
 {

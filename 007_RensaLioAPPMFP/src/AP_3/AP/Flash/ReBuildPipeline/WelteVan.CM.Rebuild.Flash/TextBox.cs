@@ -296,7 +296,7 @@ namespace WelteVan.CM.Rebuild.Flash
                 textBoxObj.Font = ((XmlElement)textNode).Attributes.GetNamedItem("font").Value;
             if (((XmlElement)textNode).Attributes.GetNamedItem("bullet") != null)
             {
-                if (((XmlElement)textNode).Attributes.GetNamedItem("bullet").Value.Trim() == "f")
+                if (((XmlElement)textNode).Attributes.GetNamedItem("bullet").Value.Trim().ToLower() == "f")
                     textBoxObj.HasBullet = false;
                 else
                     textBoxObj.HasBullet = true;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Text;
-using WelteVan.CM.Rebuild.COM_Layer ;
 using System.Xml.Serialization ;
 using System.Windows.Forms ;
 using System.Globalization; //CultureInfo

@@ -1,4 +1,3 @@
-using WelteVan.CM.Tracing;
 using System;
 using System.Collections;
 using System.Xml;

@@ -3,9 +3,6 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
-using SELVARIA.Common.Logging;
-using SELVARIA.ExceptionHandling;
-using WelteVan.CM.Managers.PAP;
 using System.Text;
 namespace WelteVan.CM.Rebuild.Flash
 {

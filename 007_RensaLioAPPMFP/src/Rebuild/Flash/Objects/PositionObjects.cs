@@ -1,0 +1,71 @@
+using System;
+
+namespace WelteVan.CM.Rebuild.Flash
+{
+	/// <summary>
+	/// Summary description for PositionObjects.
+	/// Holds the rectangle (left, top, width, height) of a slide object.
+	/// </summary>
+    [CLSCompliant(true)]
+	internal class PositionObjects : IDisposable, System.Collections.IEnumerable
+	{
+		public PositionObjects()
+		{
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("");
+		}
+
+		#region [Variable Declarations]
+
+		internal double left = 0;
+		internal double top = 0;
+		internal double width = 0;
+		internal double height = 0;
+
+		#endregion
+
+		#region [Getter Setters]
+
+		internal double Left
+		{
+			get{return left;}
+			set{left = value;}
+		}
+
+		internal double Top
+		{
+			get{return top;}
+			set{top = value;}
+		}
+
+		internal double Width
+		{
+			get{return width;}
+			set{width = value;}
+		}
+
+		internal double Height
+		{
+			get{return height;}
+			set{height = value;}
+		}
+
+		#endregion
+
+		#region IDisposable Members
+
+		public void Dispose()
+		{
+		}
+
+		#endregion
+
+		#region IEnumerable Members
+
+		public System.Collections.IEnumerator GetEnumerator()
+		{
+			return null;
+		}
+
+		#endregion
+	}
+}
