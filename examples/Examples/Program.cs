@@ -13,6 +13,7 @@ namespace Examples
                 case "zip": return ZipVerbs.Zip(args);
                 case "unzip": return ZipVerbs.Unzip(args);
                 case "dirinfo": return ZipVerbs.DirInfo(args);
+                case "convert": return ConvertVerbs.Convert(args);
                 default:
                     Console.Error.WriteLine("usage: Examples <verb> [arguments]; verbs: zip unzip dirinfo");
                     return 2;

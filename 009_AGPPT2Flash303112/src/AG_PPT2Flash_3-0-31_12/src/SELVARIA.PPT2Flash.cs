@@ -1608,7 +1608,9 @@ namespace PRIRIRIO.PPT2FlashConvertor
         #endregion
         public void ExtractLinkedMedia(string pptFilePath, string outputFilePath)
         { 
-            
+            Assembly assembly = Assembly.LoadFrom(ApplicationPath() + @"\Office12\AG_APPTX07.dll");
+            Type objectType = assembly.GetType("PRIRIRIO.PPT2XML.ExtractLinkedMedia");
+            objectType.GetMethod("GetLinkedFiles").Invoke(Activator.CreateInstance(objectType), new object[] { pptFilePath, outputFilePath });
         }
         public string PresentationFontsUsed
         {
