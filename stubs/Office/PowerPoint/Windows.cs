@@ -1,0 +1,51 @@
+// Stand-in for PowerPoint's document windows (DocumentWindows / DocumentWindow / View): each open
+// presentation shows in one window in normal view, whose current slide is the one the view went to
+// (the first slide until GotoSlide).
+using System;
+using System.Runtime.InteropServices;
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public enum PpViewType { ppViewMixed = -2, ppViewSlide = 1, ppViewSlideMaster = 2, ppViewNotesPage = 3, ppViewHandoutMaster = 4, ppViewNotesMaster = 5, ppViewOutline = 6, ppViewSlideSorter = 7, ppViewTitleMaster = 8, ppViewNormal = 9 }
+
+    public partial class Presentation
+    {
+        DocumentWindows windows;
+
+        public DocumentWindows Windows { get { return windows ?? (windows = new DocumentWindows(this)); } }
+    }
+
+    public partial class DocumentWindows : ItemCollection<DocumentWindow>
+    {
+        internal DocumentWindows(Presentation presentation) { items.Add(new DocumentWindow(presentation)); }
+    }
+
+    public partial class DocumentWindow
+    {
+        internal DocumentWindow(Presentation presentation) { View = new View(presentation); }
+
+        public PpViewType ViewType { get; set; } = PpViewType.ppViewNormal;
+
+        public View View { get; private set; }
+    }
+
+    public partial class View
+    {
+        readonly Presentation presentation;
+        int slideIndex = 1;
+
+        internal View(Presentation presentation) { this.presentation = presentation; }
+
+        // The slide shown in the window (an object, as in the type library).
+        public object Slide
+        {
+            get
+            {
+                if (presentation.Slides.Count == 0) throw new COMException("There is no slide in the view.");
+                return presentation.Slides[Math.Min(slideIndex, presentation.Slides.Count)];
+            }
+        }
+
+        public void GotoSlide(int Index) { slideIndex = presentation.Slides[Index].SlideIndex; }
+    }
+}
