@@ -464,7 +464,7 @@ namespace WelteVan.CM.Rebuild.Flash
 					backBitmap.SetPixel(i,j,Color.FromArgb(red,green,blue));
 				}
 			}
-			backBitmap.Save(saveImagePath,ImageFormat.Jpeg);
+			backBitmap.Save(Path.GetFullPath(saveImagePath),ImageFormat.Jpeg);
 		}
 
 		/// <summary>

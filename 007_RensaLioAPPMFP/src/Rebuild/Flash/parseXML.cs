@@ -43,7 +43,7 @@ namespace WelteVan.CM.Rebuild.Flash
 	[CLSCompliant(true)]
 	public class parseXML
 	{
-		public delegate void SlideProcessed(object sender, ProcessSlideEventArgs e);
+		public delegate void SlideProcessed(object sender, object e);
 		public event SlideProcessed SlideProcessedEvent;
 
 		private int frameRate = 20;
