@@ -325,8 +325,16 @@ namespace PRIRIRIO.Xml2Flash
 				}
 				clipMML.Append("</TextField>");
 			}
-			else if (ChildText(shape, "path").Length > 0)
-				clipMML.Append("\r\n<Image encodingQuality=\"" + imageQuality + "\" src=\"" + ChildText(shape, "path") + "\" size=\"" + Invariant(width) + "," + Invariant(height) + "\" />");
+			else
+			{
+				// a picture's image, a media's poster image or a table's image
+				string image = ChildText(shape, "path").Length > 0 ? ChildText(shape, "path") : ChildText(shape, "imgpath");
+				XmlElement tableImage = (XmlElement)shape.SelectSingleNode("tableimage");
+				if (image.Length == 0 && tableImage != null)
+					image = tableImage.GetAttribute("name");
+				if (image.Length > 0)
+					clipMML.Append("\r\n<Image encodingQuality=\"" + imageQuality + "\" src=\"" + image + "\" size=\"" + Invariant(width) + "," + Invariant(height) + "\" />");
+			}
 			media = ChildText(shape, "moviepath");
 			if (media.Length > 0)
 				clipMML.Append("\r\n<Video src=\"" + media + "\" size=\"" + Invariant(width) + "," + Invariant(height) + "\" />");

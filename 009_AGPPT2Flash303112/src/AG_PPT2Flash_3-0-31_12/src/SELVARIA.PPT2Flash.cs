@@ -1065,7 +1065,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
         {
             string oldPath = "";
             string newPowerPointPath = "";
-            oldPath = pptLocation.Substring(0, pptLocation.LastIndexOf("\\") + 1);
+            oldPath = Path.GetDirectoryName(pptLocation) + Path.DirectorySeparatorChar;
             try
             {
                 FileInfo ppFileInfo = new FileInfo(pptLocation);
