@@ -7,11 +7,7 @@ using System.Resources;
 using Microsoft.Office.Core;
 using System.Web;
 using PPT = Microsoft.Office.Interop.PowerPoint;
-using LinkInfo;
 using System.Security.Cryptography;
-using SELVARIA.APEX;
-using SELVARIA.APEX.PipelineServices;
-using SELVARIA.PPT2XML.Logger;
 
 
 namespace PRIRIRIO.PPT2XML

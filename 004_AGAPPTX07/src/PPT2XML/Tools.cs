@@ -14,7 +14,6 @@ namespace PRIRIRIO.PPT2XML
 {
     public partial class Tools
     {
-        public delegate void delegProcessSlidesInternal(short Cval, string Status, int Max);
         private delegProcessSlidesInternal processSlideInternalHandler;
         public RensaLioException objApEx = new RensaLioException();
         internal bool createIpod = true;

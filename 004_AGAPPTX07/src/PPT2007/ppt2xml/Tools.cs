@@ -5,7 +5,6 @@ using Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Core;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using PRIRIRIO.Logger;
 using System.Drawing.Imaging;
 using Microsoft.Win32;
 

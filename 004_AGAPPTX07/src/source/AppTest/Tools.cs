@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Xml;
 using Microsoft.Win32;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
-using SELVARIA.Apex;
 
 namespace PRIRIRIO.PPT2XML
 {
@@ -558,7 +557,7 @@ namespace PRIRIRIO.PPT2XML
                         for (int behaviorcount = 1; behaviorcount <= slideObject.TimeLine.MainSequence[pageanimation].Behaviors.Count; behaviorcount++)
                         {
                             PowerPoint.AnimationBehavior mbehavior = slideObject.TimeLine.MainSequence[pageanimation].Behaviors[behaviorcount];
-                            string behaviors = slideObject.TimeLine.MainSequence[pageanimation].Behaviors[behaviorcount].Type.ToString();
+                            string behaviorType = slideObject.TimeLine.MainSequence[pageanimation].Behaviors[behaviorcount].Type.ToString();
                         }
 
                     }

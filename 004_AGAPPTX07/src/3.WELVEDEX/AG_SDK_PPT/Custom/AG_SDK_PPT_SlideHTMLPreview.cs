@@ -8,7 +8,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
 using PPT = Microsoft.Office.Interop.PowerPoint;
-using PRIRIRIO.Thumbnail;
 
 namespace PRIRIRIO.PPT2XML
 {

@@ -131,7 +131,7 @@ namespace PRIRIRIO.PPT2XML
 						{
 							if (currentShape.MediaType == Microsoft.Office.Interop.PowerPoint.PpMediaType.ppMediaTypeSound || currentShape.MediaType == Microsoft.Office.Interop.PowerPoint.PpMediaType.ppMediaTypeMovie)
 							{
-								if (currentShape.MediaType == Microsoft.Office.Interop.PowerPoint.PpMediaType.ppMediaTypeSound && currentShape.SoundFormat.Type == Microsoft.Office.Interop.PowerPoint.PpSoundFormatType.ppSoundCDAudio)
+								if (currentShape.MediaType == Microsoft.Office.Interop.PowerPoint.PpMediaType.ppMediaTypeSound && currentShape.SoundFormat.Type == Microsoft.Office.Interop.PowerPoint.PpSoundFormatType.ppSoundFormatCDAudio)
 								{
 									sbExceptionText.Append("MEDIA TYPE = CD-Audio");
 									ProcessImage(currentShape, "presentation/slide [@ id =" + currentSlideCount.ToString() + "]/content");
