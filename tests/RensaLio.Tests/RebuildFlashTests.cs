@@ -79,7 +79,7 @@ namespace RensaLio.Tests
             slideEvent.AddEventHandler(converter, Delegate.CreateDelegate(slideEvent.EventHandlerType, this, "OnSlideProcessed"));
             type.GetProperty("SetFrameRate").SetValue(converter, 20, null);
             type.GetProperty("AddNarrations").SetValue(converter, true, null);
-            type.GetProperty("ReheasredTimings").SetValue(converter, false, null);
+            type.GetProperty("ReheasredTimings").SetValue(converter, true, null);
             type.GetProperty("SetImageQuality").SetValue(converter, 100, null);
             type.GetProperty("UseRelativePathForSlides").SetValue(converter, true, null);
             type.GetProperty("AddPPT2FlashSDKWaterMark").SetValue(converter, false, null);
@@ -90,13 +90,14 @@ namespace RensaLio.Tests
             type.GetProperty("SetAudioQualitySettings").SetValue(converter, 2, null);
             type.GetMethod("InitializeXML").Invoke(converter, new object[] { Path.Combine(dir, "PPT2XML.xml"), false, false, 0, 0, null });
 
-            // slide 1 ends with its exit fade (1.5 s), slide 2 with its motion path (2 s): 20 frames a second, from frame 1
+            // slide 1 ends with its exit fade (1.5 s); slide 2 lasts its rehearsed 2.5 s, longer than
+            // its motion path (2 s): 20 frames a second, animations from frame 1
             Assert.Equal(2, slideEvents.Count);
             Assert.Equal(new int[] { 1, 2, 31 }, (int[])slideEvents[0]);
-            Assert.Equal(new int[] { 2, 2, 41 }, (int[])slideEvents[1]);
+            Assert.Equal(new int[] { 2, 2, 50 }, (int[])slideEvents[1]);
             // the slide MML opens a frame with the objects, one per slide frame, and a last one that stops
             Assert.Equal(31 + 3, SwfFrameCount(Path.Combine(dir, "slide1.swf")));
-            Assert.Equal(41 + 3, SwfFrameCount(Path.Combine(dir, "slide2.swf")));
+            Assert.Equal(50 + 3, SwfFrameCount(Path.Combine(dir, "slide2.swf")));
 
             XmlDocument clicks = new XmlDocument();
             clicks.Load(Path.Combine(dir, "Slides.Xml"));
