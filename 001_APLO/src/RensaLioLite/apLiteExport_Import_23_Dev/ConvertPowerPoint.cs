@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml;
 using WelteVan.APException;
 using PRIRIRIO.PPT2FlashConvertor;
-using PRIRIRIO.PPTHandler;
 
 
 namespace WelteVan.Lite
