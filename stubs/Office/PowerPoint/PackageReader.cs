@@ -96,7 +96,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                 foreach (XElement c in scheme.Elements())
                 {
                     XElement v = c.Elements().FirstOrDefault();
-                    string hex = v == null ? null : (Attr(v, "val") ?? Attr(v, "lastClr"));
+                    string hex = v == null ? null : v.Name.LocalName == "sysClr" ? Attr(v, "lastClr") : Attr(v, "val");
                     if (hex != null && hex.Length == 6) theme.Colors[c.Name.LocalName] = Rgb(hex);
                 }
             XElement fonts = root.Descendants(A + "fontScheme").FirstOrDefault();
