@@ -239,7 +239,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         readonly ActionSetting click = new ActionSetting();
         readonly ActionSetting over = new ActionSetting();
         public int Count { get { return 2; } }
-        public ActionSetting this[PpMouseActivation Index] { get { return Index == PpMouseActivation.ppMouseOver ? over : click; } }
+        [System.Runtime.CompilerServices.IndexerName("_Default")] public ActionSetting this[PpMouseActivation Index] { get { return Index == PpMouseActivation.ppMouseOver ? over : click; } }
     }
 
     public partial class ActionSetting

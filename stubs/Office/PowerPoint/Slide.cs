@@ -169,7 +169,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public int Count { get { return tags.Count; } }
         public string Name(int Index) { return tags[Index - 1].Key; }
         public string Value(int Index) { return tags[Index - 1].Value; }
-        public string this[string Name] { get { return tags.Where(t => t.Key == Name.ToUpperInvariant()).Select(t => t.Value).FirstOrDefault() ?? string.Empty; } }
+        [System.Runtime.CompilerServices.IndexerName("_Default")] public string this[string Name] { get { return tags.Where(t => t.Key == Name.ToUpperInvariant()).Select(t => t.Value).FirstOrDefault() ?? string.Empty; } }
         public void Add(string Name, string Value)
         {
             tags.RemoveAll(t => t.Key == Name.ToUpperInvariant());

@@ -421,7 +421,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         readonly RulerLevel[] levels;
         internal RulerLevels(RulerLevel[] levels) { this.levels = levels; }
         public int Count { get { return 5; } }
-        public RulerLevel this[int Index] { get { return levels[Math.Max(1, Math.Min(Index, levels.Length)) - 1]; } }
+        [System.Runtime.CompilerServices.IndexerName("_Default")] public RulerLevel this[int Index] { get { return levels[Math.Max(1, Math.Min(Index, levels.Length)) - 1]; } }
     }
 
     public partial class RulerLevel

@@ -2,7 +2,8 @@ using System;
 using Microsoft.Office.Core;
 using System.Drawing;
 using System.Diagnostics;
-using PowerPoint;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+using Microsoft.Office.Interop.PowerPoint;
 
 namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 {

@@ -1,9 +1,7 @@
 using System;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
-using WelteVan.GlobalErrorHandler;
 using System.IO;
 using System.Xml.XPath;
-using SELVARIA.DesignerModule.Common.DataModel;
 using Microsoft.Office.Interop.PowerPoint;
 using System.Drawing.Text;
 

@@ -2,7 +2,7 @@ using System;
 
 
 using IO = System.IO;
-using PPT = PowerPoint;
+using PPT = Microsoft.Office.Interop.PowerPoint;
 
 
 namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP

@@ -1,5 +1,6 @@
 using System;
-using PowerPoint;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+using Microsoft.Office.Interop.PowerPoint;
 using System.IO;
 using Office = Microsoft.Office.Core;
 using System.Windows.Forms;
@@ -9,8 +10,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Diagnostics;
 using OfficeCore = Microsoft.Office;
-using FPCM.FlipPage;
-using SELVARIA.BlazerCore;
 using System.Windows.Forms.VisualStyles;
 
 namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP

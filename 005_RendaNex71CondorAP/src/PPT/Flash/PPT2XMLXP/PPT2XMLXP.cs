@@ -8,7 +8,8 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Threading;
 using System.Globalization;
-using PowerPoint;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+using Microsoft.Office.Interop.PowerPoint;
 using System.Data;
 namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 {

@@ -10,31 +10,6 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 {
     public partial class PPT2XMLConversion
     {
-        private XmlTextWriter m_XmlWriter;
-        private XmlTextWriter m_XmlWriterText;
-        private PowerPoint.Presentation m_PPTPresentation;
-        private PowerPoint.Master m_PPTMasterSlide;
-        private PowerPoint.Shape m_PPTShape;
-        private static int m_CtrAnimMedia = 0;
-        private static int m_CtrBackground = 0;
-        private string m_ImagesBackgroundPath;
-        private string m_ImagesPicturePath;
-        private string sSlideHTML = "-1";
-        private bool bLogFile=false;
-        private PowerPoint.Shape[] m_PPTShapeDate;
-        private PowerPoint.Shape[] m_PPTShapeFooter;
-        private PowerPoint.Shape[] m_PPTShapeNumber;
-        private string[] storeMasterName;
-        private int[,] AnimationIndex;
-        private string[,] aSeq;
-        private string strSlidePath;
-        private bool boolCompileSearchText = false;
-        private string strTempSearchText = "";
-        private string logFilePath = null;
-        public string PPT2XMLPath { get; set; }
-        private int masterslideindex;
-        private int AnimationIndexTmp;
-        writeLogFile writeLogFileObject = new writeLogFile();
         
         private void ProcessMultipleMasters()
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 
 
 namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
@@ -40,7 +41,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                 else
                     myArgs.TotalSlides = m_SlideCount;
                                                 
-                ProcessSlideCountPosition(this, myArgs);
+                slideChangeEvent(this, myArgs);
 
                 if (bLogFile)
                 {

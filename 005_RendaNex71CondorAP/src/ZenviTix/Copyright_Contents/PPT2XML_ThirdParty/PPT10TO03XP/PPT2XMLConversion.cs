@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Office.Core;
 
 namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
@@ -454,7 +455,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                     E.TotalSlides = intSlidesToProcess.Length;
                 else
                     E.TotalSlides = m_SlideCount;
-                a(this, E);
+                slideChangeEvent(this, E);
 
                 if (bLogFile)
                     writeLogFileObject.WriteLog(logFilePath, "Processing Of Slide " + slideNo + " Started ", "PSM_2241");

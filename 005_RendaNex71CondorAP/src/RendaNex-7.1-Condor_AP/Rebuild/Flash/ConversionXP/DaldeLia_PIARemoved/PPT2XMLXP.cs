@@ -523,33 +523,4 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 
     }
 
-    /// <summary>
-    /// EventArgs for SlideProcessed Event.
-    /// </summary>
-    public class MyEventArgs : EventArgs
-    {
-        private Int32 currentSlide = 0;
-
-        /// <summary>
-        /// PresentSlide.
-        /// </summary>
-        public Int32 PresentSlide
-        {
-            get { return this.currentSlide; }
-            set { this.currentSlide = value; }
-        }
-
-        private Int32 totalSlides = 0;
-
-        /// <summary>
-        /// TotalSlides.
-        /// </summary>
-        public Int32 TotalSlides
-        {
-            get { return this.totalSlides; }
-            set { this.totalSlides = value; }
-        }
-
-    }
-
 }
