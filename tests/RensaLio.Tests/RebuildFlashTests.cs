@@ -98,6 +98,8 @@ namespace RensaLio.Tests
             // the slide MML opens a frame with the objects, one per slide frame, and a last one that stops
             Assert.Equal(31 + 3, SwfFrameCount(Path.Combine(dir, "slide1.swf")));
             Assert.Equal(50 + 3, SwfFrameCount(Path.Combine(dir, "slide2.swf")));
+            // the sound of slide 1's transition is a clip of its own
+            Assert.True(File.Exists(Path.Combine(dir, "chime.swf")));
 
             XmlDocument clicks = new XmlDocument();
             clicks.Load(Path.Combine(dir, "Slides.Xml"));
