@@ -171,7 +171,7 @@ namespace PRIRIRIO.PPT2XML
             string left = shapeCallout.Left.ToString();
             string height1 = shapeCallout.Height.ToString();
             string width1 = shapeCallout.Width.ToString();
-            Image img = Image.FromFile(exportPath);
+            Image img = Image.FromFile(new Uri(exportPath).LocalPath);
             string height = img.Height.ToString();
             string width = img.Width.ToString();
 
@@ -314,7 +314,7 @@ namespace PRIRIRIO.PPT2XML
                 objShape.Export(imgPath, PowerPoint.PpShapeFormat.ppShapeFormatPNG, 0, 0, PowerPoint.PpExportMode.ppRelativeToSlide);
                 try
                 {
-                    Image img = Image.FromFile(imgPath);
+                    Image img = Image.FromFile(new Uri(imgPath).LocalPath);
                     intHeight = img.Height;
                     intWidth = img.Width;
                 }

@@ -138,11 +138,12 @@ namespace Microsoft.Office.Interop.PowerPoint
             if (Attr(root, "showMasterSp") == "0") slide.DisplayMasterShapes = MsoTriState.msoFalse;
             XElement cSld = root.Element(P + "cSld");
             if (Attr(cSld, "name") != null) slide.Name = Attr(cSld, "name");
-            XElement bgFill = cSld.Element(P + "bg")?.Element(P + "bgPr")?.Element(A + "solidFill");
+            XElement bg = cSld.Element(P + "bg") ?? context.layout?.Element(P + "cSld")?.Element(P + "bg") ?? context.master.element.Element(P + "cSld")?.Element(P + "bg");
+            XElement bgFill = bg?.Element(P + "bgPr")?.Element(A + "solidFill") ?? bg?.Element(P + "bgRef");
+            if (cSld.Element(P + "bg") != null) slide.FollowMasterBackground = MsoTriState.msoFalse;
             slide.Background = new ShapeRange();
             if (bgFill != null)
             {
-                slide.FollowMasterBackground = MsoTriState.msoFalse;
                 int rgb = Color(context, bgFill);
                 slide.Background.Fill.Visible = MsoTriState.msoTrue;
                 slide.Background.Fill.ForeColor.RGB = rgb;

@@ -468,7 +468,7 @@ namespace PRIRIRIO.PPT2XML
                     {
                         if (destinationImagePath.Length > 0 && destinationImagePath.Substring(destinationImagePath.LastIndexOf(".") + 1).ToLower() == "gif")
                         {
-                            Image tempImage = System.Drawing.Image.FromFile(destinationImagePath);
+                            Image tempImage = System.Drawing.Image.FromFile(new Uri(destinationImagePath).LocalPath);
                             FrameDimension dimension = new FrameDimension(tempImage.FrameDimensionsList[0]);
                             int nNumFrms = tempImage.GetFrameCount(dimension);
                             try
@@ -799,7 +799,7 @@ namespace PRIRIRIO.PPT2XML
                         htThumbNames.Add(strDestSlidePath.Substring(strDestSlidePath.LastIndexOf("\\") + 1), strSizeAttached.Substring(1, strSizeAttached.Length - 5));
 
                         #region //resize
-                        Image imageFrom = Image.FromFile(strSlideFilePath);
+                        Image imageFrom = Image.FromFile(new Uri(strSlideFilePath).LocalPath);
                         double nwidth = Convert.ToDouble(newwidth);
                         double nheight = Convert.ToDouble(newheight);
                         Bitmap img = null;
@@ -811,7 +811,7 @@ namespace PRIRIRIO.PPT2XML
                             gr.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
                             gr.DrawImage(imageFrom, 0, 0, img.Width, img.Height);
                             imageFrom.Dispose();
-                            img.Save(strDestSlidePath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                            img.Save(new Uri(strDestSlidePath).LocalPath, System.Drawing.Imaging.ImageFormat.Jpeg);
                             img.Dispose();
                             gr.Dispose();
                         }
