@@ -1159,10 +1159,9 @@ namespace WelteVan.Lite
             try
             {
                 //Getting the exact path from where application is executing
-                installFolder = Assembly.GetExecutingAssembly().GetName().CodeBase;
+                installFolder = new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath;
                 //Getting the exctract location of the AP Runtime and storing it for future reference
                 installFolder = Path.GetDirectoryName(installFolder);
-                installFolder = installFolder.Substring(installFolder.IndexOf("\\") + 1);
 
                 //Retreiving Current User's MyDocuments folder path
                 projectsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\authorGEN Projects";

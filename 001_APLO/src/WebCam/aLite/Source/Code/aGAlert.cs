@@ -66,6 +66,11 @@ namespace WelteVan.Lite
         private String alertsXMLPath = @"http:\\www.updates.example\Downloads\alerts.xml";
 
         /// <summary>
+        /// Local variable to keep track of the updates server, the setting "updatesServer" (an address such as http://127.0.0.1:8000) points it elsewhere
+        /// </summary>
+        private String updatesServer = "www.updates.example";
+
+        /// <summary>
         /// Local variable to keep track of the update file name
         /// </summary>
         private String updateFile;
@@ -435,7 +440,6 @@ namespace WelteVan.Lite
                 if (serverName.StartsWith("http://", StringComparison.InvariantCultureIgnoreCase) == false)
                 {
                     completeUrl = "http://" + serverName;
-                }
                 if ((completeUrl.IndexOf("www.", StringComparison.InvariantCultureIgnoreCase) != 7))
                 {
                     completeUrl = completeUrl.Insert(7, "www.");
@@ -443,6 +447,7 @@ namespace WelteVan.Lite
                 if (completeUrl.EndsWith(".com", StringComparison.InvariantCultureIgnoreCase) == false)
                 {
                     completeUrl = completeUrl + ".com";
+                }
                 }
                 webRequest = (HttpWebRequest)WebRequest.Create(completeUrl);
                 webRequest.Timeout = 40000;
@@ -472,7 +477,12 @@ namespace WelteVan.Lite
             try
             {
                 
-                if (!CheckServerConnections("www.updates.example"))
+                if (new Config().GetConfigSettings("updatesServer") != "")
+                {
+                    updatesServer = new Config().GetConfigSettings("updatesServer");
+                    alertsXMLPath = updatesServer + "/Downloads/alerts.xml";
+                }
+                if (!CheckServerConnections(updatesServer))
                 {
                     installAction = "";
                     updateAvailable = false;
