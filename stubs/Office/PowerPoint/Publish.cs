@@ -63,7 +63,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             for (int number = first; number <= last && number <= presentation.Slides.Count; number++)
             {
                 Slide slide = presentation.Slides[number];
-                string slideFile = "slide" + number.ToString("0000") + ".htm";
+                string slideFile = "slide" + number.ToString("0000") + Path.GetExtension(htmlPath);
                 frame.Append("<a href=\"").Append(folderName).Append("/").Append(slideFile).Append("\">").Append(slide.Name).Append("</a><br>\r\n");
                 StringBuilder html = new StringBuilder();
                 html.Append("<html xmlns:v=\"urn:schemas-microsoft-com:vml\" xmlns:o=\"urn:schemas-microsoft-com:office:office\">\r\n<head>\r\n<title>")
@@ -71,6 +71,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                 foreach (Shape shape in slide.Shapes)
                 {
                     string vmlId = "_x0000_s" + (1024 + shape.Id);
+                    html.Append(MediaHtml.Vml(shape));
                     if (shape.imageBytes != null)
                     {
                         pictureCount++;
@@ -80,7 +81,9 @@ namespace Microsoft.Office.Interop.PowerPoint
                             .Append("\" style='position:absolute;left:").Append(shape.Left).Append("pt;top:").Append(shape.Top)
                             .Append("pt;width:").Append(shape.Width).Append("pt;height:").Append(shape.Height).Append("pt'>\r\n")
                             .Append("<v:imagedata src=\"").Append(imageName).Append("\" o:title=\"\"/>\r\n</v:shape>\r\n")
-                            .Append("<img v:shapes=\"").Append(shape.Name.Replace(" ", "_x0020_")).Append("\" src=\"").Append(imageName).Append("\">\r\n");
+                            .Append("<img border=0 v:shapes=\"").Append(shape.Name.Replace(" ", "_x0020_")).Append("\" src=\"").Append(imageName)
+                            .Append("\" style='position:absolute;top:").Append(shape.Top).Append("pt;left:").Append(shape.Left).Append("pt;width:")
+                            .Append(shape.Width).Append("pt;height:").Append(shape.Height).Append("pt'>\r\n");
                     }
                     else
                     {

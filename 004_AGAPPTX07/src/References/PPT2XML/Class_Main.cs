@@ -572,6 +572,7 @@ namespace PRIRIRIO.PPT2XML
                 openPresentation(sourceFilePath);
                 int slideid = System.Convert.ToInt32(slideIdentifierToRemove.Substring("AGsdk".Length).Trim());
                 objTools.objPresentation.Slides.FindBySlideID(slideid).Delete();
+                objTools.objPresentation.Save();
             }
             catch (Exception ex)
             {

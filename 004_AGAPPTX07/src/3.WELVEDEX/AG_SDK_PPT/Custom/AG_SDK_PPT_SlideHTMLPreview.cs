@@ -60,7 +60,7 @@ namespace PRIRIRIO.PPT2XML
                 {
                     for (int i = 0; i <= (sfolder.Length - 1); i++)
                     {
-                        string sFolderName = sfolder[i].Substring((sfolder[i].LastIndexOf("\\") + 1));
+                        string sFolderName = Path.GetFileName(sfolder[i]);
                         if (sFolderName.StartsWith(htmlFileName))
                         {
                             sFolder = sFolderName;
