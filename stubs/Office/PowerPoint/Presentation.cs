@@ -113,6 +113,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             string path = PackagePath.Local(FileName);
             using (MemoryStream ms = new MemoryStream())
             {
+                MediaLinks.Write(this);
                 using (document.Clone(ms, true)) { }
                 File.WriteAllBytes(path, ms.ToArray());
             }

@@ -77,8 +77,8 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             get
             {
-                if (textFrame == null) throw new System.Runtime.InteropServices.COMException("This shape has no text frame.");
-                return textFrame;
+                if (textFrame == null && table == null) throw new System.Runtime.InteropServices.COMException("This shape has no text frame.");
+                return textFrame ?? new TextFrame(this); // a table shape answers with an empty frame, as in PowerPoint XP
             }
         }
 

@@ -133,7 +133,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         public Design Design { get { return design; } }
         public float Width { get; set; }
         public float Height { get; set; }
-        public ShapeRange Background { get; internal set; }
+        public ShapeRange Background { get; internal set; } = new ShapeRange();
     }
 
     // The notes page of a slide and slide ranges.

@@ -1,8 +1,13 @@
 // Stand-in for the members of PowerPoint's type library that the Office XP/2003 engine (005, AG_APPTXXP)
 // calls beyond the others: the Item methods of the collections, headers and footers of slides and masters,
 // the master's transition and colour scheme, shape ranges (Shapes.Range, Visible, Export), tab stops,
-// deleting text, a shape's 3-D / shadow / OLE formats and the old animation settings' effects.
+// deleting text, a shape's 3-D / shadow / OLE formats and the old animation settings' effects; and, as
+// PowerPoint XP does, the VML of sound and movie shapes in the HTML save (numbered by the shape's Id) and
+// the links of sound and movie shapes written back to the file when it is saved.
 using System;
+using System.Linq;
+using System.Xml.Linq;
+using DocumentFormat.OpenXml.Packaging;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
@@ -160,5 +165,56 @@ namespace Microsoft.Office.Interop.PowerPoint
         public string Text { get { return shape != null && shape.textFrame != null ? shape.textFrame.Text : string.Empty; } }
         public MsoTriState UseFormat { get { return MsoTriState.msoFalse; } }
         public PpDateTimeFormat Format { get { return PpDateTimeFormat.ppDateTimeMdyy; } }
+    }
+
+    // The VML block PowerPoint XP writes for a linked sound or movie in the slide's HTML.
+    static class MediaHtml
+    {
+        internal static string Vml(Shape shape)
+        {
+            if (shape.MediaType != PpMediaType.ppMediaTypeSound && shape.MediaType != PpMediaType.ppMediaTypeMovie) return string.Empty;
+            string id = "_x0000_s" + shape.Id;
+            string file = System.IO.Path.GetFileName(shape.LinkFormat.SourceFullName);
+            return "<v:shape id=\"" + id + "\" o:spid=\"" + id + "\" style='position:absolute;left:" + shape.Left + "pt;top:" + shape.Top
+                + "pt;width:" + shape.Width + "pt;height:" + shape.Height + "pt'"
+                + (shape.MediaType == PpMediaType.ppMediaTypeSound ? " href=\"javascript:PlaySound('" + file + "',0)\">\r\n"
+                                                                  : ">\r\n<object><param name=FileName value=" + file + "></object>\r\n")
+                + "</v:shape>\r\n";
+        }
+    }
+
+    // Writes the link of each sound and movie shape (LinkFormat.SourceFullName) into its slide's relationship.
+    static class MediaLinks
+    {
+        static readonly XNamespace A = "http://schemas.openxmlformats.org/drawingml/2006/main";
+        static readonly XNamespace P = "http://schemas.openxmlformats.org/presentationml/2006/main";
+        static readonly XNamespace R = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
+
+        internal static void Write(Presentation presentation)
+        {
+            foreach (Slide slide in presentation.Slides.items)
+            {
+                if (slide.part == null) continue;
+                XElement root;
+                using (System.IO.Stream stream = slide.part.GetStream()) root = XElement.Load(stream);
+                foreach (Shape shape in slide.Shapes.items)
+                {
+                    if (shape.MediaType != PpMediaType.ppMediaTypeSound && shape.MediaType != PpMediaType.ppMediaTypeMovie) continue;
+                    if (shape.LinkFormat.SourceFullName.Length == 0) continue;
+                    XElement pic = root.Descendants(P + "pic").FirstOrDefault(e => (string)e.Element(P + "nvPicPr")?.Element(P + "cNvPr")?.Attribute("id") == shape.Id.ToString());
+                    XElement media = pic?.Element(P + "nvPicPr")?.Element(P + "nvPr")?.Elements().FirstOrDefault(e => e.Name.Namespace == A && e.Name.LocalName.EndsWith("File"));
+                    string rId = (string)media?.Attribute(R + "link");
+                    ExternalRelationship rel = slide.part.ExternalRelationships.FirstOrDefault(r => r.Id == rId);
+                    if (rel == null) continue;
+                    Uri target = new Uri(System.IO.Path.GetFullPath(PackagePath.Local(shape.LinkFormat.SourceFullName)));
+                    string current = rel.Uri.IsAbsoluteUri ? rel.Uri.LocalPath
+                        : System.IO.Path.GetFullPath(System.IO.Path.Combine(presentation.Path, Uri.UnescapeDataString(rel.Uri.OriginalString)));
+                    if (current == target.LocalPath) continue;
+                    string type = rel.RelationshipType;
+                    slide.part.DeleteExternalRelationship(rel);
+                    slide.part.AddExternalRelationship(type, target, rId);
+                }
+            }
+        }
     }
 }

@@ -203,7 +203,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 			{
 				for (int i = 0; i <= strFolders.Length - 1; i++)
 				{
-					string strFldrName = strFolders[i].Substring(strFolders[i].LastIndexOf("\\") + 1);
+					string strFldrName = IO.Path.GetFileName(strFolders[i]);
 					if (strFldrName.StartsWith(strSaveAsHTMLFolderName))
 					{
 

@@ -687,7 +687,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                     if (m_PPTShape.SoundFormat.SourceFullName.Length != 0)
                     {
                         fileName = m_PPTShape.SoundFormat.SourceFullName;
-                        tail = fileName.Substring(fileName.LastIndexOf("\\"));
+                        tail = "\\" + Path.GetFileName(fileName);
                         m_PPTShape.LinkFormat.SourceFullName = (NewMediaPath + tail);
                     }
                 }
@@ -696,7 +696,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                     if (m_PPTShape.LinkFormat.SourceFullName.Length != 0)
                     {
                         fileName = m_PPTShape.LinkFormat.SourceFullName;
-                        tail = fileName.Substring(fileName.LastIndexOf("\\"));
+                        tail = "\\" + Path.GetFileName(fileName);
                         m_PPTShape.LinkFormat.SourceFullName = (NewMediaPath + tail);
                     }
                 }

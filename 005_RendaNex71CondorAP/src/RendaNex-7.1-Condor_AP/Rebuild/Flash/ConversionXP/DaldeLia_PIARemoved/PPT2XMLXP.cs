@@ -79,7 +79,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                 listW = (int)(listH * (this.m_PPTPresentation.PageSetup.SlideWidth / this.m_PPTPresentation.PageSetup.SlideHeight));
                             }
 
-                            System.Drawing.Image imgPhoto = System.Drawing.Image.FromFile(outputPath);
+                            System.Drawing.Image imgPhoto = System.Drawing.Image.FromFile(Path.GetFullPath(outputPath));
 
                             double sourceWidthD;
                             sourceWidthD = Convert.ToDouble(listW);
@@ -110,7 +110,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 
 
                                 // Save the bitmap into the output file
-                                objBitmap.Save(outputFilePath, ImageFormat.Jpeg);
+                                objBitmap.Save(Path.GetFullPath(outputFilePath), ImageFormat.Jpeg);
 
 
                                 // Free some resource after use
@@ -204,7 +204,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                         listH = (int)(Convert.ToDouble(thumwidth) * (this.m_PPTPresentation.PageSetup.SlideHeight / this.m_PPTPresentation.PageSetup.SlideWidth));
 
 
-                        System.Drawing.Image imgPhoto = System.Drawing.Image.FromFile(outputPath);
+                        System.Drawing.Image imgPhoto = System.Drawing.Image.FromFile(Path.GetFullPath(outputPath));
 
                         double sourceWidthD;
 
@@ -240,7 +240,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 
 
                             // Save the bitmap into the output file
-                            objBitmap.Save(outputFilePath, ImageFormat.Jpeg);
+                            objBitmap.Save(Path.GetFullPath(outputFilePath), ImageFormat.Jpeg);
 
 
                             // Free some resource after use
@@ -388,7 +388,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                             listH = (int)(Convert.ToDouble(thumwidth) * (this.m_PPTPresentation.PageSetup.SlideHeight / this.m_PPTPresentation.PageSetup.SlideWidth));
 
 
-                            System.Drawing.Image imgPhoto = System.Drawing.Image.FromFile(outputPath);
+                            System.Drawing.Image imgPhoto = System.Drawing.Image.FromFile(Path.GetFullPath(outputPath));
 
                             double sourceWidthD;
 
@@ -424,7 +424,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                 imgPhoto.Dispose();
 
                                 // Save the bitmap into the output file
-                                objBitmap.Save(outputFilePath, ImageFormat.Jpeg);
+                                objBitmap.Save(Path.GetFullPath(outputFilePath), ImageFormat.Jpeg);
 
 
                                 // Free some resource after use
