@@ -153,8 +153,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             {
                 PpColorSchemeIndex index = c.Key == "lt1" ? PpColorSchemeIndex.ppBackground : c.Key == "dk1" ? PpColorSchemeIndex.ppForeground
                     : c.Key == "dk2" ? PpColorSchemeIndex.ppTitle : c.Key == "accent1" ? PpColorSchemeIndex.ppFill
-                    : c.Key == "accent2" ? PpColorSchemeIndex.ppAccent1 : c.Key == "accent3" ? PpColorSchemeIndex.ppAccent2
-                    : c.Key == "accent4" ? PpColorSchemeIndex.ppAccent3 : c.Key == "lt2" ? PpColorSchemeIndex.ppShadow : PpColorSchemeIndex.ppNotSchemeColor;
+                    : c.Key == "accent2" ? PpColorSchemeIndex.ppAccent1 : c.Key == "hlink" ? PpColorSchemeIndex.ppAccent2
+                    : c.Key == "folHlink" ? PpColorSchemeIndex.ppAccent3 : c.Key == "lt2" ? PpColorSchemeIndex.ppShadow : PpColorSchemeIndex.ppNotSchemeColor;
                 if (index != PpColorSchemeIndex.ppNotSchemeColor) slide.ColorScheme.colors[index] = c.Value;
             }
 
