@@ -14,6 +14,7 @@ namespace Examples
                 case "unzip": return ZipVerbs.Unzip(args);
                 case "dirinfo": return ZipVerbs.DirInfo(args);
                 case "convert": return ConvertVerbs.Convert(args);
+                case "linkedmedia": return ConvertVerbs.LinkedMedia(args);
                 default:
                     Console.Error.WriteLine("usage: Examples <verb> [arguments]; verbs: zip unzip dirinfo");
                     return 2;

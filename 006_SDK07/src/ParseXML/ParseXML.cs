@@ -209,36 +209,18 @@ namespace PRIRIRIO.Xml2Flash
 					firstFrame.Append("\r\n<MovieClip id=\"BackgroundClip\" pos=\"0,0\" depth=\"1\" >\r\n<Image encodingQuality=\"" + imageQuality + "\" src=\"" + backgroundNode.GetAttribute("image") + "\" size=\"" + Invariant(width) + "," + Invariant(height) + "\" />\r\n</MovieClip>");
 			}
 
+			// each object is a clip; a text's paragraphs that have effects of their own are clips of their own
 			int depth = 0;
 			foreach (XmlElement shape in slide.SelectNodes("content/type"))
 			{
 				depth += 10;
-				Hashtable clipPos = new Hashtable();
-				string clipMML = CreateClipMML(shape, depth, clipPos);
-				ArrayList animations = new ArrayList();
-				foreach (XmlElement animation in shape.SelectNodes("animation"))
-					animations.Add(animation);
-				animations.Sort(new AnimationStartComparer(this));
-
-				// An object whose first effect is an entrance stays hidden until that effect
-				bool hidden = false;
-				if (animations.Count > 0)
-				{
-					XmlElement first = (XmlElement)animations[0];
-					hidden = !IsExit(first) && ChildText(first, "visible") == "F";
-				}
-				if (clipMML.Length > 0)
-					firstFrame.Append(clipMML.Replace("alpha=\"100\"", hidden ? "alpha=\"0\"" : "alpha=\"100\""));
-
-				foreach (XmlElement animation in animations)
-				{
-					int endFrame = AddAnimation(animation, depth, clipMML, clipPos, objectMomentFrame);
-					if (endFrame > lastFrame)
-						lastFrame = endFrame;
-					if (ChildText(animation, "advancemode") == "pageclick")
-						clickFrames.Add(StartFrame(animation));
-					hasAnimations = true;
-				}
+				AddObject(shape, shape, depth, firstFrame, objectMomentFrame, clickFrames, ref lastFrame);
+				if (shape.GetAttribute("name") == "text")
+					foreach (XmlElement paragraph in shape.SelectNodes(".//paragraph[animation]"))
+					{
+						depth += 10;
+						AddObject(shape, paragraph, depth, firstFrame, objectMomentFrame, clickFrames, ref lastFrame);
+					}
 			}
 
 			// slide time from rehearsed timings
@@ -278,17 +260,50 @@ namespace PRIRIRIO.Xml2Flash
 		}
 
 		/// <summary>
+		/// Places an object (a shape, or a paragraph of a text) on the first frame and writes its effects.
+		/// </summary>
+		private void AddObject(XmlElement shape, XmlElement part, int depth, StringBuilder firstFrame, SortedList objectMomentFrame, ArrayList clickFrames, ref int lastFrame)
+		{
+			Hashtable clipPos = new Hashtable();
+			string clipMML = CreateClipMML(shape, part, depth, clipPos);
+			ArrayList animations = new ArrayList();
+			foreach (XmlElement animation in part.SelectNodes("animation"))
+				animations.Add(animation);
+			animations.Sort(new AnimationStartComparer(this));
+
+			// An object whose first effect is an entrance stays hidden until that effect
+			bool hidden = false;
+			if (animations.Count > 0)
+			{
+				XmlElement first = (XmlElement)animations[0];
+				hidden = !IsExit(first) && ChildText(first, "visible") == "F";
+			}
+			if (clipMML.Length > 0)
+				firstFrame.Append(clipMML.Replace("alpha=\"100\"", hidden ? "alpha=\"0\"" : "alpha=\"100\""));
+
+			foreach (XmlElement animation in animations)
+			{
+				int endFrame = AddAnimation(animation, depth, clipMML, clipPos, objectMomentFrame);
+				if (endFrame > lastFrame)
+					lastFrame = endFrame;
+				if (ChildText(animation, "advancemode") == "pageclick")
+					clickFrames.Add(StartFrame(animation));
+				hasAnimations = true;
+			}
+		}
+
+		/// <summary>
 		/// MML of one object's clip, defined and placed on the first frame; fills clipPos with the
 		/// position values AnimationMML reads.
 		/// </summary>
-		private string CreateClipMML(XmlElement shape, int depth, Hashtable clipPos)
+		private string CreateClipMML(XmlElement shape, XmlElement part, int depth, Hashtable clipPos)
 		{
 			string type = shape.GetAttribute("name");
 			string clipId = "Clip_" + depth;
-			double left = ToDouble(shape.GetAttribute("left"), 0);
-			double top = ToDouble(shape.GetAttribute("top"), 0);
-			double width = ToDouble(shape.GetAttribute("width"), 0);
-			double height = ToDouble(shape.GetAttribute("height"), 0);
+			double left = ToDouble(part.GetAttribute("left"), 0);
+			double top = ToDouble(part.GetAttribute("top"), 0);
+			double width = ToDouble(part.GetAttribute("width"), 0);
+			double height = ToDouble(part.GetAttribute("height"), 0);
 			string rotation = shape.GetAttribute("rotation").Length > 0 ? shape.GetAttribute("rotation") : "0";
 
 			clipPos.Add("clipid", clipId);
@@ -315,8 +330,12 @@ namespace PRIRIRIO.Xml2Flash
 			clipMML.Append("\r\n<MovieClip id=\"" + clipId + "\" instance=\"clip_" + depth + "\" pos=\"" + Invariant(left) + "," + Invariant(top) + "\" depth=\"" + depth + "\" angle=\"" + rotation + "\" alpha=\"100\" >");
 			if (type == "text")
 			{
+				// the shape's own look under its text; the paragraphs that are not clips of their own
+				string background = part == shape ? ChildText(shape, "textbackground/path") : "";
+				if (background.Length > 0)
+					clipMML.Append("\r\n<Image encodingQuality=\"" + imageQuality + "\" src=\"" + background + "\" size=\"" + Invariant(width) + "," + Invariant(height) + "\" />");
 				clipMML.Append("\r\n<TextField flags=\"noselect,Html,multiline,wordwrap\" size=\"" + Invariant(width) + "," + Invariant(height) + "\" >");
-				foreach (XmlElement paragraph in shape.SelectNodes(".//paragraph"))
+				foreach (XmlElement paragraph in part == shape ? shape.SelectNodes(".//paragraph[not(animation)]") : part.SelectNodes("self::paragraph"))
 				{
 					clipMML.Append("<p>");
 					foreach (XmlElement run in paragraph.SelectNodes(".//run"))
@@ -404,7 +423,7 @@ namespace PRIRIRIO.Xml2Flash
 			}
 
 			XmlElement effectInfo = (XmlElement)animation.SelectSingleNode("effectinfo");
-			if (useAudio && effectInfo != null && effectInfo.GetAttribute("soundeffectname").Length > 0)
+			if (useAudio && effectInfo != null && File.Exists(effectInfo.GetAttribute("soundeffectname")))
 			{
 				attributeValue.Add("soundeffect", "\r\n<Audio src=\"" + effectInfo.GetAttribute("soundeffectname") + "\" type=\"start\" encoding=\"" + AudioEncoding() + "\" />");
 				hasAudio = true;

@@ -1083,7 +1083,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
                     {
                         // The working folder is named after the presentation file
                         tempFolderName = Path.GetFileNameWithoutExtension(pptLocation);
-                        tempFolderName = Path.GetDirectoryName(tempFolderName.Trim() + "\\temp");
+                        tempFolderName = Path.GetDirectoryName(Path.Combine(tempFolderName.Trim(), "temp"));
                         // The below method will erase the folder completely in case some folder exists with the same name
                         if (Directory.Exists(outPutDir.FullName + tempFolderName))
                         {
@@ -1259,12 +1259,12 @@ namespace PRIRIRIO.PPT2FlashConvertor
                     File.Copy(thumbSourcePath, thumbTargetPath, true);
                 }
                 // Copy search.xml file to output
-                if (File.Exists(bkPath + "\\search.xml") && !File.Exists(outPutFolderPath + "\\search.xml"))
+                if (File.Exists(searchXMLPath) && !File.Exists(outPutFolderPath + "\\search.xml"))
                 {
                     thumbSourcePath = "";
                     thumbTargetPath = "";
 
-                    thumbSourcePath = bkPath + @"\search.xml";
+                    thumbSourcePath = searchXMLPath;
                     thumbTargetPath = outPutFolderPath + @"\search.xml";
 
                     File.Copy(thumbSourcePath, thumbTargetPath, true);
