@@ -138,6 +138,7 @@ namespace PRIRIRIO.Xml2Flash
 				int slideCount = 0;
 				double totalTime = 0;
 				bool navigationOnClick = false;
+				bool hasTransitions = false;
 				foreach (XmlElement slide in slides)
 				{
 					slideCount++;
@@ -158,6 +159,8 @@ namespace PRIRIRIO.Xml2Flash
 					XmlElement transition = (XmlElement)slide.SelectSingleNode("transition");
 					if (transition == null || transition.GetAttribute("advanceontime") != "T")
 						navigationOnClick = true;
+					if (transition != null && transition.GetAttribute("name").Length > 0 && transition.GetAttribute("name") != "ppEffectNone")
+						hasTransitions = true;
 
 					ProcessSlideEventArgs slideArgs = new ProcessSlideEventArgs();
 					slideArgs.PresentSlide = slideCount;
@@ -174,6 +177,7 @@ namespace PRIRIRIO.Xml2Flash
 
 				SetProperty(infoXml, "animations", hasAnimations.ToString().ToLower());
 				SetProperty(infoXml, "audio", hasAudio ? "on" : "off");
+				SetProperty(infoXml, "transitions", hasTransitions.ToString().ToLower());
 				SetProperty(infoXml, "navigationonclick", navigationOnClick.ToString().ToLower());
 				SetProperty(infoXml, "totaltime", Convert.ToString(Math.Round(totalTime, 2), CultureInfo.InvariantCulture));
 				infoXml.Save(pptInfoFilePath);
