@@ -131,8 +131,8 @@ namespace WelteVan.Lite
                 if (File.Exists(inputFilePath))
                 {
                     outPutPath = outPutPath + "\\" + presentationFolderName;
-                    powerPointFileName = inputFilePath.Substring(inputFilePath.LastIndexOf("\\") + 1);
-                    pptFilePath = outPutPath + "\\PowerPoint" + "\\" + inputFilePath.Substring(inputFilePath.LastIndexOf("\\") + 1);
+                    powerPointFileName = Path.GetFileName(inputFilePath);
+                    pptFilePath = outPutPath + "\\PowerPoint" + "\\" + Path.GetFileName(inputFilePath);
 
                     #region CreateProjectFolders
 
@@ -195,17 +195,17 @@ namespace WelteVan.Lite
                             switch (audioQuality.ToLower())
                             {
                                 case "very low":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", true, true, PPT2Flash.AudioQualitySettings.VeryLow, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", true, true, PPT2Flash.AudioQualitySettings.VeryLow, convertPresentationThumbnailSizes);
                                     break;
                                 case "medium":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", true, true, PPT2Flash.AudioQualitySettings.Medium, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", true, true, PPT2Flash.AudioQualitySettings.Medium, convertPresentationThumbnailSizes);
                                     break;
                                 case "high":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", true, true, PPT2Flash.AudioQualitySettings.High, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", true, true, PPT2Flash.AudioQualitySettings.High, convertPresentationThumbnailSizes);
                                     break;
                                 case "low":
                                 default:
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", true, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", true, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
                                     break;
                             }
                         }
@@ -214,17 +214,17 @@ namespace WelteVan.Lite
                             switch (audioQuality.ToLower())
                             {
                                 case "very low":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", false, true, PPT2Flash.AudioQualitySettings.VeryLow, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", false, true, PPT2Flash.AudioQualitySettings.VeryLow, convertPresentationThumbnailSizes);
                                     break;
                                 case "medium":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", false, true, PPT2Flash.AudioQualitySettings.Medium, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", false, true, PPT2Flash.AudioQualitySettings.Medium, convertPresentationThumbnailSizes);
                                     break;
                                 case "high":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", false, true, PPT2Flash.AudioQualitySettings.High, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", false, true, PPT2Flash.AudioQualitySettings.High, convertPresentationThumbnailSizes);
                                     break;
                                 case "low":
                                 default:
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", false, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", false, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
                                     break;
                             }
                         }
@@ -236,19 +236,19 @@ namespace WelteVan.Lite
                             switch (audioQuality.ToLower())
                             {
                                 case "very low":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", true, true, PPT2Flash.AudioQualitySettings.VeryLow, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", true, true, PPT2Flash.AudioQualitySettings.VeryLow, convertPresentationThumbnailSizes);
                                     break;
                                 case "medium":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", true, true, PPT2Flash.AudioQualitySettings.Medium, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", true, true, PPT2Flash.AudioQualitySettings.Medium, convertPresentationThumbnailSizes);
                                     break;
                                 case "high":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", true, true, PPT2Flash.AudioQualitySettings.High, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", true, true, PPT2Flash.AudioQualitySettings.High, convertPresentationThumbnailSizes);
                                     break;
                                 case "low":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", true, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", true, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
                                     break;
                                 case "exclude":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", false, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", false, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
                                     break;
                             }
                         }
@@ -257,19 +257,19 @@ namespace WelteVan.Lite
                             switch (audioQuality.ToLower())
                             {
                                 case "very low":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", false, true, PPT2Flash.AudioQualitySettings.VeryLow, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", false, true, PPT2Flash.AudioQualitySettings.VeryLow, convertPresentationThumbnailSizes);
                                     break;
                                 case "medium":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", false, true, PPT2Flash.AudioQualitySettings.Medium, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", false, true, PPT2Flash.AudioQualitySettings.Medium, convertPresentationThumbnailSizes);
                                     break;
                                 case "high":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", false, true, PPT2Flash.AudioQualitySettings.High, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", false, true, PPT2Flash.AudioQualitySettings.High, convertPresentationThumbnailSizes);
                                     break;
                                 case "low":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", false, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", false, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
                                     break;
                                 case "exclude":
-                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "Powerpoint", false, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", false, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
                                     break;
                             }
                         }
@@ -322,14 +322,14 @@ namespace WelteVan.Lite
 
                         //create a "Images" folder inside outputpath then delete ppt thumbnails
                         try
-                        { Directory.CreateDirectory(outPutPath + "\\Powerpoint\\" + "Images"); }
+                        { Directory.CreateDirectory(outPutPath + "\\PowerPoint\\" + "Images"); }
                         catch { }
                         fileInfo = directory.GetFiles();
                         for (int i = 0; i < fileInfo.Length; i++)
                         {
                             if (fileInfo[i].Name.Contains("600,400"))
                             {
-                                File.Copy(fileInfo[i].FullName, outPutPath + "\\Powerpoint\\" + "Images" + "\\" + fileInfo[i].Name, true);
+                                File.Copy(fileInfo[i].FullName, outPutPath + "\\PowerPoint\\" + "Images" + "\\" + fileInfo[i].Name, true);
                             }
                             else
                             {
@@ -656,9 +656,9 @@ namespace WelteVan.Lite
                     string slideimagepath = fileURL.ToLower().Replace(".swf", ".jpg");
                     slideimagepath = slideimagepath.Insert(slideimagepath.LastIndexOf("."), "_200,150");
 
-                    if (File.Exists(outPutPath + "\\ap Lite Flash\\Images\\" + slideimagepath))
+                    if (File.Exists(outPutPath + "\\aP Lite Flash\\Images\\" + slideimagepath))
                     {
-                        bitmapSlideImage = new Bitmap(outPutPath + "\\ap Lite Flash\\Images\\" + slideimagepath);
+                        bitmapSlideImage = new Bitmap(File.OpenRead(outPutPath + "\\aP Lite Flash\\Images\\" + slideimagepath));
                         presentationInfo.Append("<slideimage height =\"" + Convert.ToString(bitmapSlideImage.Height) + "\" width=\"" + Convert.ToString(bitmapSlideImage.Width) + "\">" + "Images/" + slideimagepath + "</slideimage>" + "\r\n");
                     }
                     presentationInfo.Append("<title><![CDATA[" + slideTitle.Trim().Replace("\x0B", "") + "]]></title>" + "\r\n");
@@ -779,7 +779,7 @@ namespace WelteVan.Lite
                 AddNewTagsToInnerXml();
 
                 ///For the new thumbnail from the slide 1.
-                if (File.Exists(outPutPath + "\\aP Lite Flash\\Images\\Slide1_" + presentationThumbnailSuffix + ".jpg"))
+                if (File.Exists(outPutPath + "\\aP Lite Flash\\Images\\slide1_" + presentationThumbnailSuffix + ".jpg"))
                 {
                     File.Copy(outPutPath + "\\aP Lite Flash\\Images\\slide1_" + presentationThumbnailSuffix + ".jpg", outPutPath + "\\aP Lite Flash\\Images\\" + "thumbnail.jpg", true);
                 }
@@ -855,19 +855,19 @@ namespace WelteVan.Lite
 
         private void ppt2flash_SlideFlashCreatedEvent(double currentslide, double totalslides)
         {
-            if (File.Exists(outPutPath + "\\" + "Powerpoint" + "\\" + presentationFolderName + "\\" + "slide" + (int)currentslide + ".swf"))
+            if (File.Exists(outPutPath + "\\" + "PowerPoint" + "\\" + presentationFolderName + "\\" + "slide" + (int)currentslide + ".swf"))
             {
                 //copy all slides to outputpath
-                string currentSlide1 = outPutPath + "\\" + "Powerpoint" + "\\" + presentationFolderName + "\\" + "slide" + (int)currentslide + ".swf";
+                string currentSlide1 = outPutPath + "\\" + "PowerPoint" + "\\" + presentationFolderName + "\\" + "slide" + (int)currentslide + ".swf";
                 File.Copy(currentSlide1, outPutPath + "\\aP Lite Flash\\Slides\\" + "slide" + (int)currentslide + ".swf", true);
-                File.Delete(outPutPath + "\\" + "Powerpoint" + "\\" + presentationFolderName + "\\" + "slide" + (int)currentslide + ".swf");
+                File.Delete(outPutPath + "\\" + "PowerPoint" + "\\" + presentationFolderName + "\\" + "slide" + (int)currentslide + ".swf");
             }
-            else if (File.Exists(outPutPath + "\\" + "Powerpoint" + "\\" + presentationFolderName + "\\" + "Slide" + (int)currentslide + ".swf"))
+            else if (File.Exists(outPutPath + "\\" + "PowerPoint" + "\\" + presentationFolderName + "\\" + "Slide" + (int)currentslide + ".swf"))
             {
                 //copy all slides to outputpath
-                string currentSlide1 = outPutPath + "\\" + "Powerpoint" + "\\" + presentationFolderName + "\\" + "Slide" + (int)currentslide + ".swf";
+                string currentSlide1 = outPutPath + "\\" + "PowerPoint" + "\\" + presentationFolderName + "\\" + "Slide" + (int)currentslide + ".swf";
                 File.Copy(currentSlide1, outPutPath + "\\aP Lite Flash\\Slides\\" + "slide" + (int)currentslide + ".swf", true);
-                File.Delete(outPutPath + "\\" + "Powerpoint" + "\\" + presentationFolderName + "\\" + "Slide" + (int)currentslide + ".swf");
+                File.Delete(outPutPath + "\\" + "PowerPoint" + "\\" + presentationFolderName + "\\" + "Slide" + (int)currentslide + ".swf");
             }
 
             AccessImportObject.Invoke(AccessImportObject.updateStatusObject, "statusBar", "Publishing Slide " + currentslide + " to flash of " + totalslides);
