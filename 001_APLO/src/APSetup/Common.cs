@@ -2123,11 +2123,10 @@ namespace WelteVan.Lite
                     {
                         single = settingsXMLDom.CreateElement("presenterimage");
                         ScaleImage(valuesToFill.presenterImage,
-                            profileImagesResourcePath + @"\" + valuesToFill.presenterImage.Substring(valuesToFill.presenterImage.LastIndexOf("\\") + 1),
+                            profileImagesResourcePath + @"\" + Path.GetFileName(valuesToFill.presenterImage),
                             presenterImageHeight, presenterImageWidth, out newWidth, out newHeight);
 
-                        single.InnerText = profileImagesResourcePath + @"\" + valuesToFill.presenterImage.Substring(
-                            valuesToFill.presenterImage.LastIndexOf("\\") + 1);
+                        single.InnerText = profileImagesResourcePath + @"\" + Path.GetFileName(valuesToFill.presenterImage);
                         profilesNode.AppendChild(single);
 
                         single = settingsXMLDom.CreateElement("imageheight");
@@ -2142,10 +2141,10 @@ namespace WelteVan.Lite
                     if (File.Exists(valuesToFill.presenterLogo))
                     {
                         single = settingsXMLDom.CreateElement("logoname");
-                        ScaleImage(valuesToFill.presenterLogo, profileImagesResourcePath + @"\" + valuesToFill.presenterLogo.Substring(valuesToFill.presenterLogo.LastIndexOf("\\") + 1),
+                        ScaleImage(valuesToFill.presenterLogo, profileImagesResourcePath + @"\" + Path.GetFileName(valuesToFill.presenterLogo),
                             logoHeight, logoWidth, out newWidth, out newHeight);
 
-                        single.InnerText = profileImagesResourcePath + @"\" + valuesToFill.presenterLogo.Substring(valuesToFill.presenterLogo.LastIndexOf("\\") + 1);
+                        single.InnerText = profileImagesResourcePath + @"\" + Path.GetFileName(valuesToFill.presenterLogo);
                         profilesNode.AppendChild(single);
 
                         single = settingsXMLDom.CreateElement("logoheight");
