@@ -2824,7 +2824,7 @@ namespace WelteVan.Lite
 				//-----------------
 				//Getting the bitmap based input image
 				//-----------------
-				bmp = new Bitmap(sourceImage);
+				bmp = new Bitmap(new Uri(sourceImage).LocalPath);
 				newWidth = bmp.Width;
 				newHeight = bmp.Height;
 				//Condition added to copy image without resizing in case the source and destination
@@ -2918,7 +2918,7 @@ namespace WelteVan.Lite
 				else
 				{
 					//converting source image to Graphics
-					Image image = Image.FromFile(sourceImage);
+					Image image = Image.FromFile(new Uri(sourceImage).LocalPath);
 					Bitmap bitMap = new Bitmap((int)dblImgWd, (int)dblImgHt);
 					//Provinding Graphics context for drawing with the size given
 					//<image> is the original image and <bitMap> is the image where we want to draw the graphics
@@ -2935,7 +2935,7 @@ namespace WelteVan.Lite
 					//dispose image (graphics)
 					image.Dispose();
 					//saving the image in the destination
-					bitMap.Save(destinationImage, System.Drawing.Imaging.ImageFormat.Jpeg);
+					bitMap.Save(new Uri(destinationImage).LocalPath, System.Drawing.Imaging.ImageFormat.Jpeg);
 					//dispose bitmap
 					bitMap.Dispose();
 					//dispose Graphics
@@ -2961,7 +2961,7 @@ namespace WelteVan.Lite
 		public Image GetImageAsGraphics(string sourceImage, int src_height, int src_width)
 		{
 			//converting source image to Graphics
-			Image image = Image.FromFile(sourceImage);
+			Image image = Image.FromFile(new Uri(sourceImage).LocalPath);
 			int imageHeight = src_height;
 			int imageWidth = src_width;
 			Bitmap bitMap;
