@@ -308,9 +308,10 @@ namespace WelteVan.Lite
             return textBox;
         }
 
-        private static Button NewButton(string text, int x, int y, EventHandler click)
+        private static Button NewButton(string name, string text, int x, int y, EventHandler click)
         {
             Button button = new Button();
+            button.Name = name;
             button.Location = new Point(x, y);
             button.Size = new Size(90, 23);
             button.Text = text;
@@ -355,7 +356,7 @@ namespace WelteVan.Lite
             this.defaultLocationLabel = NewLabel("Save presentations at :", 12, 130);
             this.defaultLocationTextBox = NewTextBox(160, 130, 200);
             this.defaultLocationTextBox.Name = "defaultLocationTextBox";
-            this.browseLocationButton = NewButton("Browse...", 365, 129, new EventHandler(this.browseLocationButton_Click));
+            this.browseLocationButton = NewButton("browseLocationButton", "Browse...", 365, 129, new EventHandler(this.browseLocationButton_Click));
             this.automaticUpdatesCheckBox = new CheckBox();
             this.automaticUpdatesCheckBox.Text = "Check for updates when rensaLio Lite starts";
             this.automaticUpdatesCheckBox.Location = new Point(12, 165);
@@ -395,16 +396,16 @@ namespace WelteVan.Lite
             this.photoLabel = NewLabel("Photo :", 140, 147);
             this.photoTextBox = NewTextBox(230, 147, 140);
             this.photoTextBox.Name = "photoTextBox";
-            this.browsePhotoButton = NewButton("...", 374, 146, new EventHandler(this.browsePhotoButton_Click));
+            this.browsePhotoButton = NewButton("browsePhotoButton", "...", 374, 146, new EventHandler(this.browsePhotoButton_Click));
             this.browsePhotoButton.Size = new Size(26, 23);
             this.logoLabel = NewLabel("Logo :", 140, 174);
             this.logoTextBox = NewTextBox(230, 174, 140);
             this.logoTextBox.Name = "logoTextBox";
-            this.browseLogoButton = NewButton("...", 374, 173, new EventHandler(this.browseLogoButton_Click));
+            this.browseLogoButton = NewButton("browseLogoButton", "...", 374, 173, new EventHandler(this.browseLogoButton_Click));
             this.browseLogoButton.Size = new Size(26, 23);
-            this.saveProfileButton = NewButton("Save Profile", 140, 205, new EventHandler(this.saveProfileButton_Click));
-            this.deleteProfileButton = NewButton("Delete", 235, 205, new EventHandler(this.deleteProfileButton_Click));
-            this.defaultProfileButton = NewButton("Set as Default", 330, 205, new EventHandler(this.defaultProfileButton_Click));
+            this.saveProfileButton = NewButton("saveProfileButton", "Save Profile", 140, 205, new EventHandler(this.saveProfileButton_Click));
+            this.deleteProfileButton = NewButton("deleteProfileButton", "Delete", 235, 205, new EventHandler(this.deleteProfileButton_Click));
+            this.defaultProfileButton = NewButton("defaultProfileButton", "Set as Default", 330, 205, new EventHandler(this.defaultProfileButton_Click));
             this.defaultProfileLabel = NewLabel("Default profile :", 12, 215);
             this.defaultProfileLabel.AutoSize = false;
             this.defaultProfileLabel.Size = new Size(120, 30);
@@ -439,10 +440,8 @@ namespace WelteVan.Lite
             this.optionsTabControl.Size = new Size(480, 275);
             this.optionsTabControl.Name = "optionsTabControl";
 
-            this.okButton = NewButton("OK", 302, 292, new EventHandler(this.okButton_Click));
-            this.okButton.Name = "okButton";
-            this.cancelButton = NewButton("Cancel", 398, 292, new EventHandler(this.cancelButton_Click));
-            this.cancelButton.Name = "cancelButton";
+            this.okButton = NewButton("okButton", "OK", 302, 292, new EventHandler(this.okButton_Click));
+            this.cancelButton = NewButton("cancelButton", "Cancel", 398, 292, new EventHandler(this.cancelButton_Click));
 
             // Options
             this.AcceptButton = this.okButton;
