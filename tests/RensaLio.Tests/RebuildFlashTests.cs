@@ -8,10 +8,14 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using WelteVan.CM.Rebuild.Flash;
+using WelteVan.CM.Rebuild.Flash.PPT2XMLXP;
 using Xunit;
 
 namespace RensaLio.Tests
 {
+    // 007 (AG_APXTFXP.dll): parseXML turns the XP engine's PPT2XML.xml into slide SWFs. Data/XP/PPT2XML.xml
+    // is a small file in the XP engine's layout (paths @DIR@) for the rules the slides rest on.
+    [Collection("PowerPoint")]
     public class RebuildFlashTests
     {
         static string DataXml()
@@ -36,7 +40,7 @@ namespace RensaLio.Tests
         {
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(DataXml());
-            return doc.SelectSingleNode("//slide[@index='" + slide + "']/type[@name='" + name + "']").OuterXml;
+            return doc.SelectSingleNode("//slide[@index='" + slide + "']/content/type[@name='" + name + "']").OuterXml;
         }
 
         static ExtraTags Tags()
@@ -67,11 +71,9 @@ namespace RensaLio.Tests
                 Convert.ToInt32(eventType.GetProperty("FramesInCurrentSlide").GetValue(e, null)) });
         }
 
-        [Fact]
-        public void ParseXmlCalledAsPPT2FlashDoesWritesSlideSwfsAndClicksXml()
+        // parseXML as PPT2Flash.ProcessPowerPointXP makes it: AG_APXTFXP.dll from the install folder, by reflection
+        object ConvertAsPPT2FlashDoes(string xmlPath, string clicksXml)
         {
-            string dir = PrepareSlides();
-            // as PPT2Flash.ProcessPowerPointXP: AG_APXTFXP.dll from the install folder, by reflection
             Assembly assembly = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AG_APXTFXP.dll"));
             Type type = assembly.GetType("WelteVan.CM.Rebuild.Flash.parseXML");
             object converter = Activator.CreateInstance(type);
@@ -83,20 +85,64 @@ namespace RensaLio.Tests
             type.GetProperty("SetImageQuality").SetValue(converter, 100, null);
             type.GetProperty("UseRelativePathForSlides").SetValue(converter, true, null);
             type.GetProperty("AddPPT2FlashSDKWaterMark").SetValue(converter, false, null);
-            type.GetProperty("LogFilePath").SetValue(converter, Path.Combine(dir, "log.txt"), null);
+            type.GetProperty("LogFilePath").SetValue(converter, clicksXml + ".log", null);
             type.GetProperty("WriteClicksXML").SetValue(converter, true, null);
-            type.GetProperty("ClicksXMLFile").SetValue(converter, Path.Combine(dir, "Slides.Xml"), null);
+            type.GetProperty("ClicksXMLFile").SetValue(converter, clicksXml, null);
             type.GetProperty("IsCallFromXP").SetValue(converter, true, null);
             type.GetProperty("SetAudioQualitySettings").SetValue(converter, 2, null);
-            type.GetMethod("InitializeXML").Invoke(converter, new object[] { Path.Combine(dir, "PPT2XML.xml"), false, false, 0, 0, null });
+            type.GetMethod("InitializeXML").Invoke(converter, new object[] { xmlPath, false, false, 0, 0, null });
+            return converter;
+        }
+
+        [Fact]
+        public void SampleConvertedByTheXPEngineBecomesOneSwfPerSlide()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "rebuildflash_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "sample.pptx"), Path.Combine(dir, "Sample.ppt"));
+            PPT2XMLConversion engine = new PPT2XMLConversion();
+            engine.slideChangeEvent += (sender, e) => { };
+            engine.PPTFilePath = dir + "\\Sample.ppt";
+            engine.PPT2XMLPath = dir;
+            engine.ConvertPPT2XML(false);
+            string xmlPath = engine.PPT2XMLPath;
+            string slidesDir = Path.GetDirectoryName(Path.GetFullPath(xmlPath));
+
+            ConvertAsPPT2FlashDoes(xmlPath, Path.Combine(dir, "Slides.Xml"));
+
+            Assert.Equal(3, slideEvents.Count);
+            XmlDocument clicks = new XmlDocument();
+            clicks.Load(Path.Combine(dir, "Slides.Xml"));
+            XmlNodeList slides = clicks.SelectNodes("/root/slide[@frame='0']");
+            Assert.Equal(3, slides.Count);
+            for (int i = 0; i < 3; i++)
+            {
+                int[] e = (int[])slideEvents[i];
+                Assert.Equal(i + 1, e[0]);
+                Assert.Equal(3, e[1]);
+                // the slide MML opens a frame with the objects, one per slide frame, and a last one that stops
+                Assert.Equal(e[2] + 3, SwfFrameCount(Path.Combine(slidesDir, "slide" + (i + 1) + ".swf")));
+                Assert.Equal("slide" + (i + 1) + ".swf", slides[i].Attributes["path"].Value);
+                Assert.Equal((e[2] + 4).ToString(), slides[i].Attributes["totalframes"].Value);
+            }
+            // slide 1 ends with its last bullet flying in (3 s), slide 2 lasts its rehearsed 3 s; slide 3 has no animation
+            Assert.Equal(61, ((int[])slideEvents[0])[2]);
+            Assert.Equal(60, ((int[])slideEvents[1])[2]);
+            Assert.Equal(20, ((int[])slideEvents[2])[2]);
+            // slide 1 waits for a click before each of its bullets
+            Assert.True(clicks.SelectNodes("/root/slide[@frame!='0' and @path='slide1.swf']").Count >= 2);
+        }
+
+        [Fact]
+        public void RehearsedSlideLengthTransitionSoundAndNarration()
+        {
+            string dir = PrepareSlides();
+            ConvertAsPPT2FlashDoes(Path.Combine(dir, "PPT2XML.xml"), Path.Combine(dir, "Slides.Xml"));
 
             // slide 1 ends with its exit fade (1.5 s); slide 2 lasts its rehearsed 2.5 s, longer than
             // its motion path (2 s): 20 frames a second, animations from frame 1
-            Assert.Equal(2, slideEvents.Count);
             Assert.Equal(new int[] { 1, 2, 31 }, (int[])slideEvents[0]);
             Assert.Equal(new int[] { 2, 2, 50 }, (int[])slideEvents[1]);
-            // the slide MML opens a frame with the objects, one per slide frame, and a last one that stops
-            Assert.Equal(31 + 3, SwfFrameCount(Path.Combine(dir, "slide1.swf")));
             Assert.Equal(50 + 3, SwfFrameCount(Path.Combine(dir, "slide2.swf")));
             // the sound of slide 1's transition is a clip of its own
             Assert.True(File.Exists(Path.Combine(dir, "chime.swf")));
@@ -104,10 +150,7 @@ namespace RensaLio.Tests
             XmlDocument clicks = new XmlDocument();
             clicks.Load(Path.Combine(dir, "Slides.Xml"));
             XmlNodeList slides = clicks.SelectNodes("/root/slide[@frame='0']");
-            Assert.Equal(2, slides.Count);
-            Assert.Equal("slide1.swf", slides[0].Attributes["path"].Value);
             Assert.Equal("Fade,0.75", slides[0].Attributes["transition"].Value);
-            Assert.Equal("35", slides[0].Attributes["totalframes"].Value);
             Assert.Equal("BlindsHorizontal,1", slides[1].Attributes["transition"].Value);
             // both slides wait for a click before their first animation
             Assert.Equal(2, clicks.SelectNodes("/root/slide[@frame='2']").Count);
