@@ -92,7 +92,7 @@ namespace RensaLio.Tests
             Assert.True(File.Exists(converted.Folder + "\\Slide2\\imgSlide2.jpg"));
             using (Image thumbnail = Image.FromFile(Path.GetFullPath(converted.Folder + "\\Thumbnails\\Slide3_100,75.jpg")))
                 Assert.Equal(new Size(100, 75), thumbnail.Size);
-            Assert.False(Directory.Exists(converted.Folder + "\\Thumbnails\\Slide1_100,75_high.jpg"));
+            Assert.False(File.Exists(converted.Folder + "\\Thumbnails\\Slide1_100,75_high.jpg"));
         }
 
         [Fact]
@@ -139,6 +139,25 @@ namespace RensaLio.Tests
             Assert.Equal("Sample presentation", search.Attributes["title"].Value);
             Assert.NotEqual("", search.SelectSingleNode("slidenotes").InnerText);
             Assert.Contains("First point", search.SelectSingleNode("slidetext").InnerText);
+        }
+
+        [Fact]
+        public void ConvertingWithMediaCopiesTheLinkedSoundAndListsIt()
+        {
+            string dir = CopyPresentation(Data("Data", "PPT2XMLXP", "media.pptx"), "Talk.ppt");
+            PPT2XMLConversion conversion = new PPT2XMLConversion();
+            conversion.slideChangeEvent += (sender, e) => { };
+            conversion.PPTFilePath = dir + "\\Talk.ppt";
+            conversion.PPT2XMLPath = dir;
+            conversion.ConvertPPT2XML(true);
+
+            XmlNode audio = Load(dir + "\\Talk\\PPT2XML.xml").SelectSingleNode("/presentation/slide[@index='3']/content/type[@name='audio']");
+            Assert.Equal("F", audio.SelectSingleNode("embedded").InnerText);
+            Assert.Equal(dir + "\\Talk\\Media\\audio1.wav", audio.SelectSingleNode("audiopath").InnerText);
+            Assert.True(File.Exists(audio.SelectSingleNode("imgpath").InnerText));
+            Assert.True(File.Exists(Path.Combine(dir, "Talk", "Media", "audio1.wav")));
+            XmlNode linked = Load(dir + "\\Talk\\PPT2XMLWeb.xml").SelectSingleNode("/webDisplay/question[@qID='4']/LinkFile");
+            Assert.EndsWith("audio1.wav", linked.Attributes["fileName"].Value);
         }
 
         [Fact]
