@@ -142,6 +142,25 @@ namespace RensaLio.Tests
         }
 
         [Fact]
+        public void OnlyTheSlidesToProcessAreConvertedAndCounted()
+        {
+            string dir = CopyPresentation(Data("Data", "sample.pptx"), "Sample.ppt");
+            PPT2XMLConversion conversion = new PPT2XMLConversion();
+            List<string> events = new List<string>();
+            conversion.slideChangeEvent += (sender, e) => events.Add(((MyEventArgs)e).PresentSlide + "/" + ((MyEventArgs)e).TotalSlides);
+            conversion.PPTFilePath = dir + "\\Sample.ppt";
+            conversion.PPT2XMLPath = dir;
+            conversion.SlideToProcess = new int[] { 2 };
+            conversion.ConvertPPT2XML(false);
+
+            Assert.Equal(new List<string> { "2/1" }, events);
+            XmlDocument xml = Load(dir + "\\Sample\\PPT2XML.xml");
+            Assert.Equal("1", xml.DocumentElement.GetAttribute("slidecount"));
+            Assert.Equal("2", ((XmlElement)xml.SelectSingleNode("/presentation/slide")).GetAttribute("index"));
+            Assert.Equal(1, xml.SelectNodes("/presentation/slide").Count);
+        }
+
+        [Fact]
         public void ConvertingWithMediaCopiesTheLinkedSoundAndListsIt()
         {
             string dir = CopyPresentation(Data("Data", "PPT2XMLXP", "media.pptx"), "Talk.ppt");
