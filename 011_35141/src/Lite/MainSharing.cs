@@ -67,6 +67,11 @@ namespace WelteVan.Lite
             pwdToolStripTextBox.Text = "";
             uploadAndShareToolStripButton.Checked = true;
             loginToolStrip.Show();
+            // Mono's ToolStripTextBox sizes itself to nothing: keep the designer's width
+            emailIDToolStripTextBox.AutoSize = pwdToolStripTextBox.AutoSize = false;
+            emailIDToolStripTextBox.Width = pwdToolStripTextBox.Width = 150;
+            emailIDToolStripTextBox.TextBox.Width = pwdToolStripTextBox.TextBox.Width = 150;
+            loginToolStrip.PerformLayout();
             emailIDToolStripTextBox.Focus();
         }
 
