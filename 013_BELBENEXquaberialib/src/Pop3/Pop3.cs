@@ -50,8 +50,8 @@ public class Pop3
 		}
 		line = connection.ReadLine();
 		while (line != ".") {
-			if (line == "..") {
-				line = ".";
+			if (line.StartsWith("..")) {
+				line = line.Substring(1);
 			}
 			message.Append(line + "\r\n");
 			line = connection.ReadLine();
@@ -71,8 +71,8 @@ public class Pop3
 		}
 		line = connection.ReadLine();
 		while (line != ".") {
-			if (line == "..") {
-				line = ".";
+			if (line.StartsWith("..")) {
+				line = line.Substring(1);
 			}
 			message.Append(line + "\r\n");
 			line = connection.ReadLine();
