@@ -157,6 +157,16 @@ namespace RensaLio.Tests
             Assert.Equal("", config.GetConfigSettings("no such setting"));
         }
 
+        [Fact]
+        public void TheAddinsImagesAndResourcesComeFromConfig()
+        {
+            using (Image image = Config.GetAddinImage("wiz_32x32.gif"))
+                Assert.Equal(new Size(32, 32), image.Size);
+            using (Image image = Config.GetAddinImage("aS_32x32.gif"))
+                Assert.Equal(new Size(32, 32), image.Size);
+            Assert.Null(Config.GetResource("no such resource.xml"));
+        }
+
         [Theory]
         [InlineData(Common.SharingServer.authorSTREAM, "View on authorSTREAM")]
         [InlineData(Common.SharingServer.WiZiQ, "View on WiZiQ")]
