@@ -15,6 +15,9 @@ namespace Examples
                 case "dirinfo": return ZipVerbs.DirInfo(args);
                 case "convert": return ConvertVerbs.Convert(args);
                 case "linkedmedia": return ConvertVerbs.LinkedMedia(args);
+                case "ftp": return MailFtpVerbs.Ftp(args);
+                case "smtp": return MailFtpVerbs.Smtp(args);
+                case "pop3": return MailFtpVerbs.Pop3(args);
                 default:
                     Console.Error.WriteLine("usage: Examples <verb> [arguments]; verbs: zip unzip dirinfo");
                     return 2;

@@ -1,5 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Linq;
 using System.Text;
 using IM.quabeRia.Web.Ftp;
@@ -52,6 +55,18 @@ namespace RensaLio.Tests
             var e = Assert.Throws<ApplicationException>(() => FtpConnection.Create("127.0.0.1", server.Port, client, replies, "rensa", "wrong"));
             Assert.StartsWith("530", e.Message);
             Assert.Contains("PASS XXXXX", client.ToString());
+        }
+
+        [Fact]
+        public void GivesUpWaitingForAServerAfterTheReceiveTimeout()
+        {
+            int port = ServerProcess.FreePort();
+            var silent = new TcpListener(IPAddress.Loopback, port);
+            silent.Start();
+            var watch = Stopwatch.StartNew();
+            Assert.Throws<ApplicationException>(() => FtpConnection.Create("127.0.0.1", (short)port, client, replies, "rensa", "secret", 60000, 300));
+            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(20), watch.Elapsed.ToString());
+            silent.Stop();
         }
 
         [Fact]
@@ -145,6 +160,49 @@ namespace RensaLio.Tests
             FileNode[] nodes = new UnixFileNode().FromFtpList(Encoding.ASCII.GetString(list.GetList(folder, client, replies)), folder);
             foreach (FileNode node in nodes) node.Delete(list, client, replies);
             Assert.Empty(Directory.GetFileSystemEntries(Remote("delete")));
+        }
+    }
+
+    // The rules of 013's FTP listing parsers.
+    public class QuabeRiaListingTests
+    {
+        [Fact]
+        public void UnixListingGivesFilesFoldersAndLinks()
+        {
+            FileNode[] nodes = new UnixFileNode().FromFtpList("total 12\r\n"
+                + "drwxr-xr-x   2 rensa    staff        4096 Jan 05  2021 slides\r\n"
+                + "-rw-r--r--   1 rensa    staff         120 Mar 03 10:15 notes.txt\r\n"
+                + "lrwxrwxrwx   1 rensa    staff          11 Feb 02  2020 latest -> slides/v2\r\n"
+                + "-rw-r--r--   1 rensa          77 Apr 30  2019 nogroup.txt\r\n", "/decks/");
+            Assert.Equal(new[] { "slides", "notes.txt", "latest", "nogroup.txt" }, nodes.Select(n => n.Name));
+            Assert.Equal(new[] { true, false, true, false }, nodes.Select(n => n.IsDirectory));
+            Assert.Equal(new DateTime(2021, 1, 5), nodes[0].LastWriteTime);
+            Assert.Equal(new DateTime(DateTime.Now.Month < 3 ? DateTime.Now.Year - 1 : DateTime.Now.Year, 3, 3, 10, 15, 0), nodes[1].LastWriteTime);
+            Assert.Equal(120, nodes[1].Length);
+            Assert.Equal(".txt", nodes[1].Extension);
+            Assert.Equal("/decks/notes.txt", nodes[1].FullName);
+            var link = (UnixFileNode)nodes[2];
+            Assert.True(link.IsSymbolicLink);
+            Assert.Equal("slides/v2", link.SymbolicLinkTo);
+            var noGroup = (UnixFileNode)nodes[3];
+            Assert.Equal(("rensa", "", 77L), (noGroup.Owner, noGroup.Group, noGroup.Length));
+            Assert.Throws<FormatException>(() => new UnixFileNode().Parse("-rw-r--r-- 1 rensa staff many Mar 03 10:15 x y", "/"));
+        }
+
+        [Fact]
+        public void WindowsListingGivesFilesAndFoldersWithTwelveHourTimes()
+        {
+            FileNode[] nodes = new WindowsFileNode().FromFtpList("02-06-03  11:02AM                    9 test.txt\r\n"
+                + "12-31-99  12:15AM       <DIR>          Old Slides\r\n"
+                + "01-15-24  12:30PM                 1024 deck.swf\r\n"
+                + "07-04-10  01:05PM                    0 empty.txt", "/");
+            Assert.Equal(new[] { "test.txt", "Old Slides", "deck.swf", "empty.txt" }, nodes.Select(n => n.Name));
+            Assert.Equal(new[] { false, true, false, false }, nodes.Select(n => n.IsDirectory));
+            Assert.Equal(new[] { new DateTime(2003, 2, 6, 11, 2, 0), new DateTime(1999, 12, 31, 0, 15, 0), new DateTime(2024, 1, 15, 12, 30, 0), new DateTime(2010, 7, 4, 13, 5, 0) },
+                nodes.Select(n => n.LastWriteTime));
+            Assert.Equal(new[] { 9L, 0, 1024, 0 }, nodes.Select(n => n.Length));
+            Assert.Equal("/Old Slides", nodes[1].FullName);
+            Assert.Throws<FormatException>(() => new WindowsFileNode().Parse("drwxr-xr-x 2 rensa staff 4096 Jan 05 2021 slides", "/"));
         }
     }
 }
