@@ -56,13 +56,13 @@ namespace WelteVan.Lite
     }
 
     /// <summary>
-    /// Panel of the Lite windows, double buffered.
+    /// Panel of the Lite windows, repainted whole when resized.
     /// </summary>
     public class AGPanel : Panel
     {
         public AGPanel()
         {
-            SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw, true);
+            SetStyle(ControlStyles.ResizeRedraw, true);
         }
     }
 }

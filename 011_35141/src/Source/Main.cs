@@ -6,7 +6,7 @@ using System.Drawing.Text;
 using System.Resources;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Common;
+using static WelteVan.Lite.Common;
 using System.Security.Cryptography;
 
 

@@ -346,13 +346,13 @@ namespace WelteVan.Lite
                 case Keys.Up:
                     if (presentationsFlowLayoutPanel.Focused)
                     {
-                        ChangeSelectedThumbnail(false, true);
+                        ChangeSelectedThumbnail(false, false);
                     }
                     break;
                 case Keys.Down:
                     if (presentationsFlowLayoutPanel.Focused)
                     {
-                        ChangeSelectedThumbnail(false, false);
+                        ChangeSelectedThumbnail(false, true);
                     }
                     break;
                 case Keys.Right:

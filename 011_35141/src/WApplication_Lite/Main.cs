@@ -8,14 +8,9 @@ using System.Xml;
 
 using Microsoft.Win32;
 
-using WelteVan.SDK07;
-using WelteVan.SDK07.AP2Common;
 using PRIRIRIO.PPT2FlashConvertor;
 
 using WelteVan.Lite;
-using Dashboard;
-using TabStrip;
-using WelteVan.Assessment;
 using System.Drawing.Printing;
 
 namespace WelteVan.Lite

@@ -69,13 +69,13 @@ namespace WelteVan.Lite
 
         private void InitializeComponent()
         {
-            this.mainTableLayoutPanel = new RensaLio.Lite.AGTableLayout();
+            this.mainTableLayoutPanel = new AGTableLayout();
             this.slideBgPanel = new System.Windows.Forms.Panel();
             this.slideImagePictureBox = new System.Windows.Forms.PictureBox();
             this.bottomPanel = new System.Windows.Forms.Panel();
             this.presentationDurationLabel = new System.Windows.Forms.Label();
             this.presentationTitleLabel = new System.Windows.Forms.Label();
-            this.leftFlowLayoutPanel = new RensaLio.Lite.AGFlowLayoutPanel();
+            this.leftFlowLayoutPanel = new AGFlowLayoutPanel();
             this.firstLabel = new System.Windows.Forms.PictureBox();
             this.secondLabel = new System.Windows.Forms.PictureBox();
             this.thirdLabel = new System.Windows.Forms.PictureBox();

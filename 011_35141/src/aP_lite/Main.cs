@@ -4,10 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Resources;
-using SELVARIA.Frameworks;
 using System.IO;
-using XMLLib;
-using SELVARIA.Framework;
 namespace WelteVan.Lite
 {
     public partial class Main : Form
@@ -143,7 +140,7 @@ namespace WelteVan.Lite
             this.importToolStripMenuItem.Name = "importToolStripMenuItem";
             this.importToolStripMenuItem.Size = new Size(147, 22);
             this.importToolStripMenuItem.Text = "&Import";
-            this.importToolStripMenuItem.Click += new EventHandler(this.importToolStripMenuItem_Click);
+            this.importToolStripMenuItem.Click += new EventHandler(this.importToolStripButton_Click);
             // viewToolStripMenuItem
             this.viewToolStripMenuItem.Enabled = false;
             this.viewToolStripMenuItem.Image = global::WelteVan.Lite.Properties.Resources.view;
@@ -179,7 +176,7 @@ namespace WelteVan.Lite
             this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
             this.exitToolStripMenuItem.Size = new Size(147, 22);
             this.exitToolStripMenuItem.Text = "E&xit";
-            this.exitToolStripMenuItem.Click += new EventHandler(this.ExitToolsStripMenuItem_Click);
+            this.exitToolStripMenuItem.Click += new EventHandler(this.exitToolStripMenuItem_Click);
             // toolsToolStripMenuItem
             this.toolsToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
             this.uploadAndShareToolStripMenuItem,
@@ -286,7 +283,7 @@ namespace WelteVan.Lite
             this.aboutAPLiteToolStripMenuItem.Name = "aboutAPLiteToolStripMenuItem";
             this.aboutAPLiteToolStripMenuItem.Size = new Size(this.V_SPLIT_DISTANCE, 22);
             this.aboutAPLiteToolStripMenuItem.Text = "About aPLite";
-            this.aboutAPLiteToolStripMenuItem.Click += new EventHandler(this.aboutRensaLioLiteToolStripMenuItem_Click);
+            this.aboutAPLiteToolStripMenuItem.Click += new EventHandler(this.aboutToolStripMenuItem_Click);
             // mainToolStripContainer.BottomToolStripPanel
             this.mainToolStripContainer.BottomToolStripPanel.Controls.Add(this.statusStrip);
             // mainToolStripContainer.ContentPanel

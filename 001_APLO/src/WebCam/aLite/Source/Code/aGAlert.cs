@@ -343,7 +343,7 @@ namespace WelteVan.Lite
         private Boolean CheckVersion()
         {
             string currentVersion = Assembly.GetExecutingAssembly().Location;
-            currentVersion = Assembly.LoadFrom(currentVersion.Substring(0, currentVersion.LastIndexOf("\\") + 1) + "aPLite.exe").GetName().Version.ToString();
+            currentVersion = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(currentVersion), "aPLite.exe")).GetName().Version.ToString();
 
             char[] delimiterCharacters = { '.' };
             int currentVersionMajor = 0, currentVersionMinor = 0, currentVersionBuild = 0, currentVersionRevision = 0;

@@ -6,10 +6,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
-using WelteVan.APEX;
-using WelteVan.Common;
-using WelteVan.APLO;
-using WelteVan.Controls;
 using WelteVan.APException;
 
 namespace WelteVan.Lite
@@ -764,7 +760,6 @@ namespace WelteVan.Lite
             }
         }
 
-        public delegate void SetMenusItems(bool enable);
         private void SetMenus(bool enable)
         {
             exceptionLog.WriteLog(this.commonFields.LogFilePath, "Start setting Menus in Main class. \r\n");
@@ -793,13 +788,6 @@ namespace WelteVan.Lite
                 this.refreshToolStripMenuItem.Enabled = false;
             }
         }
-        public delegate void ClearSlides();
-
-        /// <summary>
-        /// Removes a presentation thumbnail from the list of presentations
-        /// </summary>
-        /// <param name="presentationObjectToRemove">Presentation thumbnail to remove</param>
-        public delegate void RemovePresentation(PresentationThumbnail presentationObjectToRemove);
 
         private void selectedSlide_Load(object sender, System.EventArgs e)
         {
