@@ -8,6 +8,7 @@ import os, pwd, sys
 folder, port = os.path.abspath(sys.argv[1]), int(sys.argv[2])
 home = os.path.join(folder, ".dovecot")
 os.makedirs(os.path.join(home, "run"), exist_ok=True)
+os.chmod(folder, 0o755)  # "nobody" passes through to the mailboxes
 nobody = pwd.getpwnam("nobody")
 with open(os.path.join(home, "passwd"), "w") as passwd:
     for user in sys.argv[3:]:
