@@ -60,7 +60,7 @@ namespace WelteVan.Lite
         {
             InitializeComponent();
             commonFieldsObject = commonFields;
-            infoXmlFilePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\selriRel Projects\\Settings\\liteinfo.xml";
+            infoXmlFilePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\authorGEN Projects\\Settings\\liteinfo.xml";
         }
 
         #endregion Constructor Region
@@ -202,7 +202,7 @@ namespace WelteVan.Lite
         {
             try
             {
-                infoXmlFilePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\selriRel Projects\\Settings\\liteinfo.xml";
+                infoXmlFilePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\authorGEN Projects\\Settings\\liteinfo.xml";
                 if (File.Exists(infoXmlFilePath) == true)
                 {   
                         ReadInfoXmlNew(infoXmlFilePath);
