@@ -1,5 +1,6 @@
 // Stand-in for PowerPoint.Application (Microsoft.Office.Interop.PowerPoint): the host program.
-// Like PowerPoint, one running instance: every Application object shares the open presentations.
+// Like PowerPoint, one running instance: every Application object sees all open presentations; Quit
+// closes the presentations opened through this Application object.
 using System;
 using Microsoft.Office.Core;
 
@@ -8,17 +9,25 @@ namespace Microsoft.Office.Interop.PowerPoint
     public partial class Application
     {
         static readonly Presentations running = new Presentations();
+        readonly Presentations presentations;
 
-        public Application() { running.application = this; }
+        public Application()
+        {
+            presentations = new Presentations { application = this, items = running.items };
+            running.application = running.application ?? this;
+        }
 
-        public Presentations Presentations { get { running.application = running.application ?? this; return running; } }
+        public Presentations Presentations { get { return presentations; } }
 
         public Presentation ActivePresentation
         {
             get
             {
-                if (running.Count == 0) throw new System.Runtime.InteropServices.COMException("No presentation is open.");
-                return running[running.Count];
+                lock (running.items)
+                {
+                    if (running.items.Count == 0) throw new System.Runtime.InteropServices.COMException("No presentation is open.");
+                    return running.items[running.items.Count - 1];
+                }
             }
         }
 
@@ -36,7 +45,8 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public void Quit()
         {
-            while (running.Count > 0) running[running.Count].Close();
+            foreach (Presentation presentation in running)
+                if (presentation.owner == presentations) presentation.Close();
         }
 
         // The version "installed" (Install.cs writes it): "12.0" for PowerPoint.Application.12.

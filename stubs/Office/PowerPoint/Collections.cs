@@ -7,14 +7,19 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public abstract partial class ItemCollection<T> : IEnumerable where T : class
     {
-        internal readonly List<T> items = new List<T>();
+        internal List<T> items = new List<T>();
 
-        public int Count { get { return items.Count; } }
+        public int Count { get { lock (items) return items.Count; } }
 
         [System.Runtime.CompilerServices.IndexerName("_Default")]
         public virtual T this[object index] { get { return Item(index); } }
 
         public T Item(object index)
+        {
+            lock (items) return ItemOf(index);
+        }
+
+        T ItemOf(object index)
         {
             if (index is string)
             {
@@ -29,7 +34,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         internal virtual string NameOf(T item) { return null; }
 
-        public IEnumerator GetEnumerator() { return items.ToList().GetEnumerator(); }
+        public IEnumerator GetEnumerator() { lock (items) return items.ToList().GetEnumerator(); }
     }
 
     static class ListExtensions

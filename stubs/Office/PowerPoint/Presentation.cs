@@ -20,7 +20,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             Presentation presentation = new Presentation(this, PackagePath.Local(FileName));
             presentation.ReadOnly = ReadOnly;
-            items.Add(presentation);
+            lock (items) items.Add(presentation);
             return presentation;
         }
 
@@ -86,7 +86,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         {
             if (document != null) document.Dispose();
             document = null;
-            owner.items.Remove(this);
+            lock (owner.items) owner.items.Remove(this);
         }
 
         public void Save()
