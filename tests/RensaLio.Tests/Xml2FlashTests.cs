@@ -59,6 +59,7 @@ namespace RensaLio.Tests
             ParseXML parser = new ParseXML();
             parser.SlideProcessedEvent += new ParseXML.SlideProcessed((sender, e) => events.Add(e));
             parser.SetFrameRate = 20;
+            parser.Backup = true;
             parser.OutputLocation = Path.Combine(dir, "out");
             parser.InitializeXML(ppt2xml);
 
@@ -113,6 +114,7 @@ namespace RensaLio.Tests
             string ppt2xml = CopyPresentation(dir);
             ParseXML parser = new ParseXML();
             parser.DemoVersion = true;
+            parser.Backup = true;
             parser.OutputLocation = dir;
             parser.InitializeXML(ppt2xml);
             Assert.Contains("id=\"WaterMark\"", File.ReadAllText(Path.Combine(dir, "Slide1", "Slide1.mml")));

@@ -148,10 +148,10 @@ namespace PRIRIRIO.Xml2Flash
 					string index = slide.GetAttribute("index").Length > 0 ? slide.GetAttribute("index") : slideCount.ToString();
 					string fileName = "Slide" + index + ".swf";
 
-					// The Flash engine turns the MML into the slide's SWF; the MML is kept with the slide's files
+					// The Flash engine turns the MML into the slide's SWF; with the backup kept, the MML stays with the slide's files
 					Swf.SwfWriter.WriteSwf(slideMML, Path.Combine(outputLocation, fileName));
 					string slideFolder = Path.Combine(Path.GetDirectoryName(ppt2xmlPath), "Slide" + slide.GetAttribute("id"));
-					if (Directory.Exists(slideFolder))
+					if (backup && Directory.Exists(slideFolder))
 						File.WriteAllText(Path.Combine(slideFolder, "Slide" + index + ".mml"), slideMML);
 
 					WriteSlideInfo(infoXml, slide, index, fileName, totalFrames, clickFrames);
