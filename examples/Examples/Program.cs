@@ -18,6 +18,7 @@ namespace Examples
                 case "ftp": return MailFtpVerbs.Ftp(args);
                 case "smtp": return MailFtpVerbs.Smtp(args);
                 case "pop3": return MailFtpVerbs.Pop3(args);
+                case "setting": return LiteVerbs.Setting(args);
                 default:
                     Console.Error.WriteLine("usage: Examples <verb> [arguments]; verbs: zip unzip dirinfo");
                     return 2;
