@@ -31,6 +31,7 @@ namespace RensaLio.Tests
                 Install((string)installedVersion);
             else
                 Registry.LocalMachine.DeleteSubKeyTree(CurVerKey, false);
+            Directory.Delete(dir, true);
         }
 
         // The PowerPoint stand-in "installed" as a version, as bin/PowerPointInstall.exe does
