@@ -52,7 +52,7 @@ namespace WelteVan.Lite
         private Common.PresenationsInfo selectedPresentation;
         private PresentationThumbnail selectedPresentationControl;
         /// <summary>
-        /// Selected presentations (Ctrl+click), keyed by presentation path
+        /// Selected presentations (Ctrl+click), keyed by their project folder (the thumbnails' names)
         /// </summary>
         private Hashtable selectedPresentationControls = new Hashtable();
         private ArrayList selectedPresentationInfoStructures = new ArrayList();
@@ -255,12 +255,12 @@ namespace WelteVan.Lite
                     continue;
                 }
                 Common.PresenationsInfo presentationInfo = ReadPresentationInfo(projectNode);
-                if (presentationsFlowLayoutPanel.Controls.ContainsKey(presentationInfo.presentationPath))
+                if (presentationsFlowLayoutPanel.Controls.ContainsKey(location))
                 {
-                    presentationsFlowLayoutPanel.Controls[presentationInfo.presentationPath].Dispose();
+                    presentationsFlowLayoutPanel.Controls[location].Dispose();
                 }
                 PresentationThumbnail presentationThumbnail = new PresentationThumbnail(presentationInfo, ref commonFields);
-                presentationThumbnail.Name = presentationInfo.presentationPath;
+                presentationThumbnail.Name = location;
                 presentationThumbnail.PresentationClickedEvent += new PresentationThumbnail.PresentationClicked(presentationThumbnail_PresentationClickedEvent);
                 presentationsFlowLayoutPanel.Controls.Add(presentationThumbnail);
                 if (!loadAll)
@@ -349,9 +349,15 @@ namespace WelteVan.Lite
         /// <param name="presentationPath">path of the presentation (its "aP Lite Flash" folder)</param>
         private void FillSlideInfo(string presentationPath)
         {
-            PresentationThumbnail presentationThumbnail = (PresentationThumbnail)presentationsFlowLayoutPanel.Controls[presentationPath];
-            if (presentationThumbnail == null) return;
-            Common.PresenationsInfo presentationInfo = presentationThumbnail.GetPresentationInfo;
+            Common.PresenationsInfo presentationInfo = null;
+            foreach (Control control in presentationsFlowLayoutPanel.Controls)
+            {
+                if (((PresentationThumbnail)control).GetPresentationInfo.presentationPath == presentationPath)
+                {
+                    presentationInfo = ((PresentationThumbnail)control).GetPresentationInfo;
+                }
+            }
+            if (presentationInfo == null) return;
 
             XmlDocument presentationXMLDocument = new XmlDocument();
             presentationXMLDocument.XmlResolver = null;
@@ -458,9 +464,9 @@ namespace WelteVan.Lite
         {
             if (keyPressed == Keys.Control && selectedPresentationControl != null)
             {
-                if (!selectedPresentationControls.ContainsKey(presentationInfo.presentationPath))
+                if (!selectedPresentationControls.ContainsKey(sender.Name))
                 {
-                    selectedPresentationControls.Add(presentationInfo.presentationPath, sender);
+                    selectedPresentationControls.Add(sender.Name, sender);
                     selectedPresentationInfoStructures.Add(presentationInfo);
                     sender.SetSelectionBackGround(false);
                 }
@@ -473,7 +479,7 @@ namespace WelteVan.Lite
             }
             selectedPresentationControls.Clear();
             selectedPresentationInfoStructures.Clear();
-            selectedPresentationControls.Add(presentationInfo.presentationPath, sender);
+            selectedPresentationControls.Add(sender.Name, sender);
             selectedPresentationInfoStructures.Add(presentationInfo);
 
             selectedPresentation = presentationInfo;
