@@ -5,7 +5,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Web.Services;
 using System.Web.Services.Protocols;
 using Microsoft.Win32;
-using SELVARIA;
 
 using System.Windows.Forms;
 

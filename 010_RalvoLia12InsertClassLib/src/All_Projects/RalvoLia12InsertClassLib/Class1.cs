@@ -245,7 +245,7 @@ namespace RalleTia
                                     break;
 
                                 default:
-                                    Image imgSourceDef = Image.FromFile(strFilePath);
+                                    Image imgSourceDef = Image.FromFile(Path.GetFullPath(strFilePath));
 
                                     float imageWidthDef = imgSourceDef.Width;
                                     float imageHeightDef = imgSourceDef.Height;
