@@ -277,9 +277,8 @@ namespace RensaLio.Tests
                 config.SetConfigSettings("updatesServer", server);
                 OpenMain();
                 Get<ToolStripMenuItem>(main, "checkForUpdatesToolStripMenuItem").PerformClick();
-                // the alert is placed above the status bar and shown (Mono disposes it on showing, see the README)
-                Assert.True(WaitFor(() => Get<aGAlert>(main, "updatesOption") != null && Get<aGAlert>(main, "updatesOption").Location.Y > 0, 20000), "the alert did not show");
-                aGAlert shownAlert = Get<aGAlert>(main, "updatesOption");
+                Assert.True(WaitFor(() => Application.OpenForms.OfType<aGAlert>().Any(alert => alert.Visible && alert.Height > 100), 20000), "the alert did not show");
+                aGAlert shownAlert = Application.OpenForms.OfType<aGAlert>().Single();
                 Assert.True(shownAlert.IsAlertAvailable);
                 Assert.Equal(Screen.PrimaryScreen.WorkingArea.Right - 305 - 5, shownAlert.Location.X);
 

@@ -611,7 +611,7 @@ namespace WelteVan.Lite
                 alertAvailable = true;
                 alertWidth = Convert.ToDouble(xmNodeBanner.Attributes["width"].InnerText) + 5;
                 alertHeight = Convert.ToDouble(xmNodeBanner.Attributes["height"].InnerText) + bottomPanel.Height + headerPanel.Height + 5;
-                Height = 0;
+                Height = 10;
                 alertHtmlFile = xmNodeBanner.InnerText;
             }
         }
