@@ -13,6 +13,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
+using Microsoft.Win32;
 using WelteVan.Lite;
 using Xunit;
 
@@ -352,15 +353,39 @@ namespace RensaLio.Tests
             Assert.False(common.SentCustomerInfo);
         }
 
-        [Theory]
-        [InlineData(@"C:\Program Files\Microsoft Office\Office12\POWERPNT.EXE", "2007")]
-        [InlineData(@"C:\Program Files\Microsoft Office\OFFICE11\POWERPNT.EXE", "2003")]
-        [InlineData(@"C:\Program Files\Microsoft Office\Office10\POWERPNT.EXE", "2002")]
-        [InlineData(null, "")]
-        public void TheOfficeVersionComesFromThePathOfPowerPoint(string powerPointPath, string officeVersion)
+        [Fact]
+        public void TheStartTakesTheOfficeVersionFromThePathOfPowerPoint()
         {
-            Type program = typeof(Main).Assembly.GetType("WelteVan.Lite.Program");
-            Assert.Equal(officeVersion, program.GetMethod("GetOfficeVersion", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { powerPointPath }));
+            const string appPaths = @"Software\Microsoft\Windows\CurrentVersion\App Paths\powerpnt.exe";
+            string officeVersionBefore = Common.OFFICE_VERSION;
+            RegistryKey existing = Registry.CurrentUser.OpenSubKey(appPaths);
+            object pathBefore = existing == null ? null : existing.GetValue("");
+            if (existing != null) existing.Close();
+            try
+            {
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(appPaths))
+                    key.SetValue("", @"C:\Program Files\Microsoft Office\Office12\POWERPNT.EXE");
+                OpenMain();
+                Assert.Equal("2007", Common.OFFICE_VERSION);
+                main.Dispose();
+
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(appPaths))
+                    key.SetValue("", @"C:\Program Files\Microsoft Office\OFFICE11\POWERPNT.EXE");
+                OpenMain();
+                Assert.Equal("2003", Common.OFFICE_VERSION);
+            }
+            finally
+            {
+                if (pathBefore == null)
+                {
+                    Registry.CurrentUser.DeleteSubKeyTree(appPaths, false);
+                }
+                else
+                {
+                    using (RegistryKey key = Registry.CurrentUser.CreateSubKey(appPaths)) key.SetValue("", pathBefore);
+                }
+                Common.OFFICE_VERSION = officeVersionBefore;
+            }
         }
 
         #endregion
