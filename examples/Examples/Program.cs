@@ -19,6 +19,7 @@ namespace Examples
                 case "smtp": return MailFtpVerbs.Smtp(args);
                 case "pop3": return MailFtpVerbs.Pop3(args);
                 case "setting": return LiteVerbs.Setting(args);
+                case "addin": return AddinVerbs.Addin(args);
                 default:
                     Console.Error.WriteLine("usage: Examples <verb> [arguments]; verbs: zip unzip dirinfo");
                     return 2;

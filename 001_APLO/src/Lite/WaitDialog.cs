@@ -6,7 +6,7 @@ namespace WelteVan.Lite
     /// <summary>
     /// Small borderless window asking the user to wait while the alert window works.
     /// </summary>
-    public class WaitDialog : Form
+    public partial class WaitDialog : Form
     {
         /// <summary>
         /// When set, the dialog tells that the updates are being looked for.

@@ -4,9 +4,6 @@ using System.Threading;
 using System.Drawing;
 using System.Diagnostics;
 using System.Collections;
-using AG.APLC;
-using AG.APLO;
-using AG.APSH;
 using WelteVan;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -591,11 +588,11 @@ namespace rensaLio
 
                     if (shareDestination == "authorSTREAM")
                     {
-                        sServer = "www.authorstream.com";
+                        sServer = SharingWebServer("aSWebServer", "www.authorstream.com");
                     }
                     else
                     {
-                        sServer = "www.wiziq.com";
+                        sServer = SharingWebServer("wiziqWebServer", "www.wiziq.com");
                     }
 
                     if (CheckServerConnections(sServer))
@@ -977,7 +974,7 @@ namespace rensaLio
                 {
                     using (EnableThemingInScope f = new EnableThemingInScope(true))
                     {
-                        Options oP = new Options(panelToshow, officeversion);
+                        WelteVan.Lite.Options oP = new WelteVan.Lite.Options(panelToshow, officeversion);
                         oP.CreateControl();
                         oP.SetCommonFields = commonObject;
                         oP.ShowDialog();

@@ -49,3 +49,14 @@ namespace Microsoft.Office.Interop.PowerPoint
         public void GotoSlide(int Index) { slideIndex = presentation.Slides[Index].SlideIndex; }
     }
 }
+
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public partial class Application
+    {
+        static readonly Microsoft.Office.Core.CommandBars commandBars = new Microsoft.Office.Core.CommandBars();
+
+        // The host's menus and toolbars (Office 2003).
+        public Microsoft.Office.Core.CommandBars CommandBars { get { return commandBars; } }
+    }
+}
