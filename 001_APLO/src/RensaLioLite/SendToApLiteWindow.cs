@@ -15,7 +15,7 @@ namespace WelteVan.Lite
     /// <summary>
     /// Import Window
     /// </summary>
-    public class SendToApLiteWindow : Form
+    public partial class SendToApLiteWindow : Form
     {
         private System.ComponentModel.IContainer components = null;     // Required designer variable.
         private TableLayoutPanel mainTableLayoutPanel;
@@ -257,6 +257,7 @@ namespace WelteVan.Lite
             this.changeButton.TabIndex = 4;
             this.changeButton.Text = "Change";
             this.changeButton.UseVisualStyleBackColor = true;
+            this.changeButton.Click += new System.EventHandler(this.changeButton_Click);
             // 
             // saveLabel
             // 
@@ -323,6 +324,7 @@ namespace WelteVan.Lite
             this.closeButton.TabIndex = 10;
             this.closeButton.Text = "Close";
             this.closeButton.UseVisualStyleBackColor = true;
+            this.closeButton.Click += new System.EventHandler(this.closeButton_Click);
             // 
             // lastButtonsFlowLayoutPanel
             // 
@@ -355,6 +357,7 @@ namespace WelteVan.Lite
             this.sendButton.Tag = "";
             this.sendButton.Text = "Send";
             this.sendButton.UseVisualStyleBackColor = true;
+            this.sendButton.Click += new System.EventHandler(this.sendButton_Click);
             // 
             // openInaPLiteButton
             // 
@@ -369,6 +372,7 @@ namespace WelteVan.Lite
             this.openInaPLiteButton.TabIndex = 15;
             this.openInaPLiteButton.Text = "Open in rensaLio Lite";
             this.openInaPLiteButton.UseVisualStyleBackColor = true;
+            this.openInaPLiteButton.Click += new System.EventHandler(this.openInaPLiteButton_Click);
             // 
             // dividerGroupBox
             // 
