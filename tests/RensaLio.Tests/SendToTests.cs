@@ -85,6 +85,12 @@ namespace RensaLio.Tests
             Field<Button>("openInaPLiteButton").PerformClick();
         }
 
+        public void CloseWindow()
+        {
+            if (window != null && !window.IsDisposed) window.Dispose();
+            Application.DoEvents();
+        }
+
         public bool ClickClose()
         {
             Field<Button>("closeButton").PerformClick();
@@ -122,6 +128,7 @@ namespace RensaLio.Tests
 
         public void Dispose()
         {
+            runner.CloseWindow();
             AppDomain.Unload(domain);
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(CurVerKey))
             {

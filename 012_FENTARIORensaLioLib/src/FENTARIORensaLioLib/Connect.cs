@@ -362,7 +362,7 @@ namespace rensaLio
                     {
                         if (CheckForNetworkPath(applicationObject.ActivePresentation.Path))
                         {
-                            Process.Start(commonObject.ProductInstallPath + "\\SendToaPLite.exe", "\"" + applicationObject.ActivePresentation.Path + @"\" + applicationObject.ActivePresentation.Name + "\"");
+                            Process.Start(System.IO.Path.Combine(commonObject.ProductInstallPath, "SendToaPLite.exe"), "\"" + applicationObject.ActivePresentation.Path + @"\" + applicationObject.ActivePresentation.Name + "\"");
                         }
                         else
                         {
@@ -559,7 +559,7 @@ namespace rensaLio
                     {
                         if (!FindWindow("rensaLio Lite"))
                         {
-                            Process.Start(commonObject.ProductInstallPath + "\\aPLite.exe");
+                            Process.Start(System.IO.Path.Combine(commonObject.ProductInstallPath, "aPLite.exe"));
                         }
                     }
                     catch (Exception e3)
