@@ -196,6 +196,101 @@ namespace RensaLio.Tests
             Assert.Equal("Options", Dialog(() => connect.ShowAccountSettings(Control("accountSettingsButton"))));
         }
 
+        // A web server on 127.0.0.1 (python3 -m http.server) serving a folder; the callback runs with it.
+        static void WithWebServer(string folder, Action<string> callback)
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            ProcessStartInfo start = new ProcessStartInfo("python3", "-m http.server " + port + " --bind 127.0.0.1 --directory \"" + folder + "\"");
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = start.RedirectStandardError = true;
+            using (Process http = Process.Start(start))
+            {
+                try
+                {
+                    WaitFor(() => { try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; } }, 10000);
+                    callback("127.0.0.1:" + port);
+                }
+                finally
+                {
+                    http.Kill();
+                }
+            }
+        }
+
+        // Waits for a window of that type (shown on another thread), then closes it on its thread.
+        static T CloseWhenShown<T>() where T : Form
+        {
+            T shown = null;
+            WaitFor(() => (shown = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible)) != null, 30000);
+            if (shown != null) shown.Invoke(new MethodInvoker(shown.Close));
+            return shown;
+        }
+
+        [Fact]
+        public void CheckForUpdatesShowsTheAlertOfTheUpdatesServer()
+        {
+            string site = Path.Combine(Path.GetTempPath(), "rensalio-updates-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(site, "Downloads"));
+            WelteVan.Lite.Config config = new WelteVan.Lite.Config();
+            string before = config.GetConfigSettings("updatesServer");
+            try
+            {
+                WithWebServer(site, server =>
+                {
+                    File.WriteAllText(Path.Combine(site, "Downloads", "alerts.xml"),
+                        "<alerts><alert type=\"update\"><updateurl action=\"install\" size=\"1\" version=\"9.0.0.0\">http://" + server + "/Downloads/aPLiteUpdate.exe</updateurl>" +
+                        "<bannerurl width=\"300\" height=\"120\">http://" + server + "/Downloads/banner.html</bannerurl></alert></alerts>");
+                    File.WriteAllText(Path.Combine(site, "Downloads", "banner.html"), "<html><body>rensaLio Lite 9</body></html>");
+                    config.SetConfigSettings("updatesServer", "http://" + server);
+
+                    connect.CheckForUpdates(Control("checkForUpdatesButton"));
+
+                    WelteVan.Lite.aGAlert alert = CloseWhenShown<WelteVan.Lite.aGAlert>();
+                    Assert.NotNull(alert);
+                    Assert.True(alert.IsAlertAvailable);
+                });
+            }
+            finally
+            {
+                config.SetConfigSettings("updatesServer", before);
+                Directory.Delete(site, true);
+            }
+        }
+
+        [Fact]
+        public void ShareOnlineOpensTheSharingWindowWhenTheServerAnswers()
+        {
+            string site = Path.Combine(Path.GetTempPath(), "rensalio-share-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(site);
+            WelteVan.Lite.Config config = new WelteVan.Lite.Config();
+            string[] keys = { "aSWebServer", "sharingPlatform", "defaultAsUser" };
+            string[] before = keys.Select(config.GetConfigSettings).ToArray();
+            try
+            {
+                WithWebServer(site, server =>
+                {
+                    config.SetConfigSettings("aSWebServer", server);
+                    config.SetConfigSettings("sharingPlatform", "authorSTREAM");
+                    config.SetConfigSettings("defaultAsUser", "");
+
+                    connect.ShareOnline(Control("shareOnlineButton"));
+
+                    WelteVan.Lite.NewUploadShare share = CloseWhenShown<WelteVan.Lite.NewUploadShare>();
+                    Assert.NotNull(share);
+                    Assert.Equal("Upload and Share", share.Text);
+                    Assert.Empty(boxes.Texts);
+                });
+            }
+            finally
+            {
+                for (int i = 0; i < keys.Length; i++) config.SetConfigSettings(keys[i], before[i]);
+                Directory.Delete(site, true);
+            }
+        }
+
         [Fact]
         public void TheSearchBoxAndButtonShowTheImageSearchPane()
         {
