@@ -21,7 +21,7 @@ namespace Examples
                 case "setting": return LiteVerbs.Setting(args);
                 case "addin": return AddinVerbs.Addin(args);
                 default:
-                    Console.Error.WriteLine("usage: Examples <verb> [arguments]; verbs: zip unzip dirinfo");
+                    Console.Error.WriteLine("usage: Examples <verb> [arguments]; verbs: zip unzip dirinfo convert linkedmedia ftp smtp pop3 setting addin");
                     return 2;
             }
         }
