@@ -100,6 +100,28 @@ namespace RensaLio.Tests
         }
 
         [Fact]
+        public void ConvertsWithTheXPEngine()
+        {
+            Install("PowerPoint.Application.11");
+            string output = Path.Combine(dir, "out");
+            List<string> lines = new List<string>();
+            Assert.Equal(0, Run(lines, "convert", CopySample("sample.ppt"), output, "low", "200,150"));
+
+            Assert.Contains("flash of slide 3 of 3 created", lines);
+            foreach (string file in new[] { "index.html", "index.swf", "slide1.swf", "slide2.swf", "slide3.swf", "Slides.Xml", "PresentationInfo.xml", "Thumbnails/Slide1_200,150.jpg" })
+                Assert.True(File.Exists(Path.Combine(output, file)), file);
+            Assert.False(File.Exists(Path.Combine(output, "SlidesInfo.xml")));
+
+            // the engine's slides information, completed with each slide's SWF and frames
+            XmlDocument info = new XmlDocument();
+            info.Load(Path.Combine(output, "PresentationInfo.xml"));
+            XmlNodeList slides = info.SelectNodes("presentation/slides/slide[@index]");
+            Assert.Equal(3, slides.Count);
+            foreach (XmlNode slide in slides)
+                Assert.Equal(int.Parse(slide.SelectSingleNode("totalframes").InnerText) + 3, SwfFrames(Path.Combine(output, slide.SelectSingleNode("fileurl").InnerText)));
+        }
+
+        [Fact]
         public void ExtractLinkedMediaListsTheLinkedFiles()
         {
             foreach (string file in new[] { "linked.pptx", "clip.wav" })

@@ -38,7 +38,8 @@ namespace WelteVan.CM.Rebuild.Flash
 	/// <summary>
 	/// Summary description for parseXML.
 	/// Turns the PPT2XML.xml written by the Office XP/2003 engine into one SWF per slide
-	/// (slideN.swf next to the XML), the background images of the slides and the clicks XML.
+	/// (slideN.swf next to the XML), the background images of the slides, the clicks XML and, from the
+	/// engine's SlidesInfo.xml beside the clicks XML, PresentationInfo.xml.
 	/// </summary>
 	[CLSCompliant(true)]
 	public class parseXML
@@ -195,6 +196,17 @@ namespace WelteVan.CM.Rebuild.Flash
 					case 4: audioQty = "adpcm(low)"; break;
 				}
 
+				// The slides information that the XP engine wrote next to the clicks XML (SlidesInfo.xml) gets each slide's
+				// SWF and frames and becomes the presentation information (PresentationInfo.xml) that PPT2Flash completes
+				XmlDocument infoDoc = new XmlDocument();
+				string infoFolder = clicksXMLFile.Length > 0 ? Path.GetDirectoryName(clicksXMLFile) : "";
+				if(File.Exists(Path.Combine(infoFolder, "SlidesInfo.xml")))
+				{
+					infoDoc.Load(Path.Combine(infoFolder, "SlidesInfo.xml"));
+					XmlElement presentationInfo = infoDoc.CreateElement("presentation");
+					presentationInfo.AppendChild(infoDoc.ReplaceChild(presentationInfo, infoDoc.DocumentElement));
+				}
+
 				SortedList clickXmlSL = new SortedList();
 				XmlNodeList slideNodes = presentationNode.SelectNodes("slide");
 				int slideNumber = 0;
@@ -215,6 +227,19 @@ namespace WelteVan.CM.Rebuild.Flash
 					fillClassObj.ClickXmlPathInfo = useRelativePathForSlides ? "" : slidesPath + "\\";
 					fillClassObj.AudioSlidePath = slidesPath;
 					fillClassObj.ExtractSlideXML(slideNode.OuterXml, slideNumber, slideWidth, slideHeight, slideTitle, slidesPath, frameRate, clickXmlSL, rehearsedTimings, extraTags);
+
+					XmlElement slideInfo = (XmlElement)infoDoc.SelectSingleNode("presentation/slides/slide[@id='" + slideNumber + "']");
+					if(slideInfo != null)
+					{
+						slideInfo.SetAttribute("index", slideNumber.ToString());
+						slideInfo.SelectSingleNode("totalframes").InnerText = fillClassObj.TotalFramesInSlide.ToString();
+						slideInfo.SelectSingleNode("framerate").InnerText = frameRate.ToString();
+						if(slideInfo.SelectSingleNode("slidenotes") == null)
+							slideInfo.AppendChild(infoDoc.CreateElement("slidenotes"));
+						slideInfo.AppendChild(infoDoc.CreateElement("width")).InnerText = slideWidth.ToString();
+						slideInfo.AppendChild(infoDoc.CreateElement("height")).InnerText = slideHeight.ToString();
+						slideInfo.AppendChild(infoDoc.CreateElement("fileurl")).InnerText = "slide" + slideNumber + ".swf";
+					}
 
 					if(SlideProcessedEvent != null)
 					{
@@ -241,6 +266,8 @@ namespace WelteVan.CM.Rebuild.Flash
 					}
 					clicksDoc.Save(clicksXMLFile);
 				}
+				if(infoDoc.DocumentElement != null)
+					infoDoc.Save(Path.Combine(infoFolder, "PresentationInfo.xml"));
 			}
 			catch(RensaLioException)
 			{
