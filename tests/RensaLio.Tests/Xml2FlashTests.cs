@@ -63,33 +63,34 @@ namespace RensaLio.Tests
             parser.OutputLocation = Path.Combine(dir, "out");
             parser.InitializeXML(ppt2xml);
 
-            // 1500 ms of effects at 20 frames a second: frames 0..30; slide 2 lasts its 2 s
-            Assert.Equal(new int[] { 31, 20, 14400, 10800, 0x0080FF }, ReadSwf(Path.Combine(dir, "out", "Slide1.swf")));
+            // 1500 ms of effects at 20 frames a second after the opening frame: frames 0..31; slide 2 lasts its 2 s
+            Assert.Equal(new int[] { 32, 20, 14400, 10800, 0x0080FF }, ReadSwf(Path.Combine(dir, "out", "Slide1.swf")));
             Assert.Equal(new int[] { 40, 20, 14400, 10800, 0xFFFFFF }, ReadSwf(Path.Combine(dir, "out", "Slide2.swf")));
             Assert.Equal(2, events.Count);
             Assert.Equal(new[] { 1, 2 }, new[] { events[0].PresentSlide, events[1].PresentSlide });
-            Assert.Equal(new[] { 31, 40 }, new[] { events[0].FramesInCurrentSlide, events[1].FramesInCurrentSlide });
+            Assert.Equal(new[] { 32, 40 }, new[] { events[0].FramesInCurrentSlide, events[1].FramesInCurrentSlide });
             Assert.Equal(2, events[1].TotalSlides);
 
             XmlDocument info = new XmlDocument();
             info.Load(Path.Combine(dir, "out", "PresentationInfo.xml"));
             XmlNode slide = info.SelectSingleNode("presentation/slides/slide[@id='1']");
             Assert.Equal("Slide1.swf", slide.SelectSingleNode("fileurl").InnerText);
-            Assert.Equal("31", slide.SelectSingleNode("totalframes").InnerText);
-            // the two clicks start the frames 0 and 10
+            Assert.Equal("32", slide.SelectSingleNode("totalframes").InnerText);
+            // the two clicks start the frames 1 and 11: frame 0 keys the slide itself in the slides XML
             XmlNodeList clicks = slide.SelectNodes("animations/animation");
-            Assert.Equal("0", clicks[0].Attributes["frame"].Value);
-            Assert.Equal("10", clicks[1].Attributes["frame"].Value);
+            Assert.Equal("1", clicks[0].Attributes["frame"].Value);
+            Assert.Equal("11", clicks[1].Attributes["frame"].Value);
 
             // the MML kept with the slide: the title waits hidden for its entrance, the movie stops
-            // before the second click and at the end
+            // on its opening frame, before the second click and at the end
             string mml = File.ReadAllText(Path.Combine(dir, "Slide1", "Slide1.mml"));
             Assert.Contains("<MovieClip id=\"Clip_10\" instance=\"clip_10\" pos=\"54,40\" depth=\"10\" angle=\"0\" alpha=\"0\" >", mml);
             Assert.Contains("<MovieClip id=\"Clip_20\" instance=\"clip_20\" pos=\"100,150\" depth=\"20\" angle=\"0\" alpha=\"100\" >", mml);
             string[] frames = mml.Split(new[] { "<frame>" }, StringSplitOptions.None);
-            Assert.Contains("stop();", frames[10]);
-            Assert.DoesNotContain("stop();", frames[11]);
-            Assert.Contains("stop();", frames[31]);
+            Assert.Contains("stop();", frames[1]);
+            Assert.Contains("stop();", frames[11]);
+            Assert.DoesNotContain("stop();", frames[12]);
+            Assert.Contains("stop();", frames[32]);
         }
 
         [Theory]

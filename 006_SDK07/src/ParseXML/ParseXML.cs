@@ -439,14 +439,15 @@ namespace PRIRIRIO.Xml2Flash
 		#region Timings
 		/// <summary>
 		/// Frame where the effect starts: its start time, or its rehearsed start time when the
-		/// animations are taken as rehearsed.
+		/// animations are taken as rehearsed, counted from frame 1 (frame 0 shows the slide as it opens,
+		/// and a slide waits there for its first click; the slides XML keys a slide by frame 0).
 		/// </summary>
 		private int StartFrame(XmlElement animation)
 		{
 			double start = ToDouble(ChildText(animation, "starttime"), 0);
 			if (callFromALIVE && ToDouble(ChildText(animation, "rend"), 0) > 0)
 				start = ToDouble(ChildText(animation, "rstarttime"), start);
-			return ToFrame(start);
+			return ToFrame(start) + 1;
 		}
 
 		private int EndFrame(XmlElement animation)
@@ -455,7 +456,7 @@ namespace PRIRIRIO.Xml2Flash
 			double end = ToDouble(ChildText(animation, "end"), start + ToDouble(ChildText(animation, "duration"), 0));
 			if (callFromALIVE && ToDouble(ChildText(animation, "rend"), 0) > 0)
 				end = ToDouble(ChildText(animation, "rend"), end);
-			int endFrame = ToFrame(end);
+			int endFrame = ToFrame(end) + 1;
 			int startFrame = StartFrame(animation);
 			return endFrame > startFrame ? endFrame : startFrame + 1;
 		}
