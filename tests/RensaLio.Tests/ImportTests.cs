@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -13,10 +14,10 @@ using Xunit;
 
 namespace RensaLio.Tests
 {
-    // Runs the Import window and the Options window in a domain whose base is the install folder (bin/),
-    // as aPLite.exe does: ConvertPowerPoint converts through PPT2Flash with the installed engine.
-    // Common keeps its settings.xml and solution.xml in the folder given. Results come back as text.
-    public class ImportRunner : MarshalByRefObject
+    // Runs the Import window, the Options window and the main window as aPLite.exe does: ConvertPowerPoint
+    // converts through PPT2Flash with the engine installed next to it. Common keeps its settings.xml and
+    // solution.xml in the folder given. Results come back as text.
+    public class ImportRunner
     {
         Common common;
 
@@ -102,6 +103,82 @@ namespace RensaLio.Tests
             return results.ToArray();
         }
 
+        static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        static void Call(object owner, string method, params object[] arguments)
+        {
+            owner.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(owner, arguments);
+        }
+
+        // Opens the main window on the projects, edits the first slide's title and notes (and the image quality),
+        // then saves them (save) or exits answering No to the save question. Returns whether the question was asked.
+        public bool EditInMainWindow(string title, string notes, string imageQuality, bool save)
+        {
+            bool asked = false;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            Main main = new Main();
+            Common mainCommon = (Common)Field(main, "commonFields");
+            mainCommon.DefaultProjectsPath = common.DefaultProjectsPath;
+            mainCommon.ProjectsSolutionPath = common.ProjectsSolutionPath;
+            mainCommon.ProjectSettingsPath = common.ProjectSettingsPath;
+            mainCommon.SetDefaultUpdatesOption("no");
+            main.Show();
+            Pump(() => false, 1000);
+            Slide slide = (Slide)Field(main, "selectedSlide");
+            Call(slide, "editSlideTitleButton_Click", null, EventArgs.Empty);
+            ((TextBox)Field(slide, "slideTitleTextBox")).Text = title;
+            Call(slide, "slideTitleTextBox_LostFocus", null, EventArgs.Empty);
+            Call(slide, "editSlideNotesButton_Click", null, EventArgs.Empty);
+            ((TextBox)Field(slide, "slideNotesTextBox")).Text = notes;
+            Call(slide, "slideNotesTextBox_LostFocus", null, EventArgs.Empty);
+            if (imageQuality != null)
+                ((ComboBox)Field(Field(main, "presentationSettingsObject"), "imageQualityComboBox")).SelectedItem = imageQuality;
+            if (save)
+            {
+                Call(main, "SaveDetails");
+                BackgroundWorker worker = (BackgroundWorker)Field(main, "saveChangesBackgroundWorker");
+                Pump(() => !worker.IsBusy, 120000);
+                Pump(() => false, 500);
+            }
+            else
+            {
+                // the save question on exit is a modal message box: answer it from a timer of its loop
+                System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
+                answer.Interval = 200;
+                answer.Tick += (sender, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                        foreach (Button no in AllControls(form).OfType<Button>())
+                            if (answer.Enabled && no.Text.Replace("&", "") == "No")
+                            {
+                                answer.Stop();
+                                asked = true;
+                                no.PerformClick();
+                            }
+                };
+                answer.Start();
+                main.BeginInvoke(new MethodInvoker(main.Close));
+                Pump(() => main.IsDisposed, 30000);
+                answer.Stop();
+            }
+            if (!main.IsDisposed)
+                main.Dispose();
+            return asked;
+        }
+
         // The Options window: adds a presenter profile with photo and logo and makes it the default,
         // sets the template and the updates option, then OK.
         public string Options(string photo, string logo)
@@ -135,29 +212,42 @@ namespace RensaLio.Tests
         const string CurVerKey = @"SOFTWARE\Classes\PowerPoint.Application\CurVer";
         static readonly string InstallDir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin"));
         readonly object installedVersion;
-        readonly AppDomain domain;
-        readonly ImportRunner runner;
+        readonly ImportRunner runner = new ImportRunner();
         readonly string dir = Path.Combine(Path.GetTempPath(), "import_" + Guid.NewGuid().ToString("N"));
         readonly string projects;
 
         public ImportTests()
         {
+            InstallEngine();
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(CurVerKey))
                 installedVersion = key == null ? null : key.GetValue("");
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(CurVerKey))
                 key.SetValue("", "PowerPoint.Application.12");
-            AppDomainSetup setup = new AppDomainSetup();
-            setup.ApplicationBase = InstallDir;
-            setup.ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
-            domain = AppDomain.CreateDomain("installed", null, setup);
-            runner = (ImportRunner)domain.CreateInstanceFromAndUnwrap(typeof(ImportRunner).Assembly.Location, typeof(ImportRunner).FullName);
             projects = Path.Combine(dir, "authorGEN Projects");
             runner.Setup(projects);
         }
 
+        // PPT2Flash finds its engines and player files next to itself: the installed ones (bin/) go beside the test's copy
+        static void InstallEngine()
+        {
+            string testBin = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (string installed in new[] { "Office12", "Office10", Path.Combine("Common", "Templates") })
+                foreach (string file in Directory.GetFiles(Path.Combine(InstallDir, installed)))
+                {
+                    string copy = Path.Combine(testBin, installed, Path.GetFileName(file));
+                    if (!File.Exists(copy))
+                    {
+                        Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                        File.Copy(file, copy);
+                    }
+                }
+            foreach (string file in new[] { "index.swf", "index.html" })
+                if (!File.Exists(Path.Combine(testBin, file)))
+                    File.Copy(Path.Combine(InstallDir, file), Path.Combine(testBin, file));
+        }
+
         public void Dispose()
         {
-            AppDomain.Unload(domain);
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(CurVerKey))
             {
                 if (installedVersion != null)
@@ -260,6 +350,38 @@ namespace RensaLio.Tests
 
             Assert.Equal(new[] { "imported Lecture 00:00:06", "Broken.pptx: Failed", "Lecture.pptx: Imported" }, results);
             Assert.Equal(new[] { "Lecture " + projects + "/Lecture" }, Projects());
+        }
+
+        [Fact]
+        public void EditsOfASlideAndTheImageQualityAreSavedReconvertingThePresentation()
+        {
+            runner.Import(new[] { Sample("Lecture.pptx") }, null, new string[0], false);
+            string conversionLog = Path.Combine(projects, "Lecture", "PowerPoint", "ConversionLog.txt");
+            DateTime converted = File.GetLastWriteTimeUtc(conversionLog);
+            Thread.Sleep(1100);
+
+            runner.EditInMainWindow("Opening slide", "New notes", "7", true);
+
+            XmlDocument presentation = Presentation("Lecture");
+            Assert.Equal("Opening slide", presentation.SelectSingleNode("presentation/slides/slide/title").InnerText);
+            Assert.Equal("New notes", presentation.SelectSingleNode("presentation/slides/slide/notes").InnerText);
+            Assert.Equal("7", presentation.SelectSingleNode("presentation/properties/imagequality").InnerText);
+            XmlDocument powerPointInfo = new XmlDocument();
+            powerPointInfo.Load(Path.Combine(projects, "Lecture", "PowerPoint", "PresentationInfo.xml"));
+            Assert.Equal("Opening slide", powerPointInfo.SelectSingleNode("presentation/slides/slide/title").InnerText);
+            Assert.True(File.GetLastWriteTimeUtc(conversionLog) > converted, "the presentation was not converted again");
+            Assert.Equal(new[] { "Lecture " + projects + "/Lecture" }, Projects());
+        }
+
+        [Fact]
+        public void EditsAreDiscardedWhenTheSaveQuestionOnExitIsAnsweredNo()
+        {
+            runner.Import(new[] { Sample("Lecture.pptx") }, null, new string[0], false);
+            string before = File.ReadAllText(Path.Combine(projects, "Lecture", "aP Lite Flash", "Data", "authorPresentation.xml"));
+
+            Assert.True(runner.EditInMainWindow("Discarded title", "Discarded notes", null, false), "the save question was not asked");
+
+            Assert.Equal(before, File.ReadAllText(Path.Combine(projects, "Lecture", "aP Lite Flash", "Data", "authorPresentation.xml")));
         }
 
         [Fact]

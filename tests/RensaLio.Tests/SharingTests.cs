@@ -16,7 +16,7 @@ namespace RensaLio.Tests
 {
     // Sharing to authorSTREAM and WiZiQ (Upload, its windows, Config) against pyftpdlib on 127.0.0.1,
     // which the settings of both sharing servers point at. Run under Xvfb.
-    [Collection("Sharing")]
+    [Collection("PowerPoint")]
     public class SharingTests : IClassFixture<SharingTests.Server>, IDisposable
     {
         public class Server : FtpServer
