@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace WelteVan.Lite
@@ -66,12 +67,9 @@ namespace WelteVan.Lite
             emailIDToolStripTextBox.Text = userName;
             pwdToolStripTextBox.Text = "";
             uploadAndShareToolStripButton.Checked = true;
-            loginToolStrip.Show();
             // Mono's ToolStripTextBox sizes itself to nothing: keep the designer's width
-            emailIDToolStripTextBox.AutoSize = pwdToolStripTextBox.AutoSize = false;
-            emailIDToolStripTextBox.Width = pwdToolStripTextBox.Width = 150;
-            emailIDToolStripTextBox.TextBox.Width = pwdToolStripTextBox.TextBox.Width = 150;
-            loginToolStrip.PerformLayout();
+            emailIDToolStripTextBox.TextBox.MinimumSize = pwdToolStripTextBox.TextBox.MinimumSize = new Size(150, 0);
+            loginToolStrip.Show();
             emailIDToolStripTextBox.Focus();
         }
 
