@@ -82,10 +82,11 @@ namespace RensaLio.Tests
         static string Dialog(Action callback)
         {
             string shown = null;
+            List<Form> before = System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList();
             System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 200 };
             close.Tick += delegate
             {
-                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal);
+                Form dialog = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal && !before.Contains(f));
                 if (dialog == null) return;
                 close.Stop();
                 shown = dialog.Text;
@@ -180,10 +181,19 @@ namespace RensaLio.Tests
         }
 
         [Fact]
-        public void OpenAPLiteStartsLite()
+        public void OpenAPLiteStartsLiteOrLeavesTheRunningOne()
         {
+            bool running = FindWindow(0, "rensaLio Lite") != 0;
             connect.OpenAPLite(Control("openApLiteButton"));
-            Assert.NotNull(Started("aPLite.exe"));
+            if (running)
+            {
+                Thread.Sleep(1000);
+                Assert.DoesNotContain(Process.GetProcesses(), p => Parent(p) == Process.GetCurrentProcess().Id && CommandLine(p).Contains("aPLite.exe"));
+            }
+            else
+            {
+                Assert.NotNull(Started("aPLite.exe"));
+            }
         }
 
         [Fact]

@@ -13,6 +13,10 @@ using RalleTia;
 using WelteVan;
 using Xunit;
 
+// The tests share one X display, the running PowerPoint stand-in (its active presentation), the settings
+// in the registry and the open windows that they look for and close: they run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RensaLio.Tests
 {
     // Opens a copy of the sample presentation in the PowerPoint stand-in (the running PowerPoint that
