@@ -407,6 +407,15 @@ namespace RensaLio.Tests
 
             runner.Import(new[] { Sample("Lecture.pptx") }, null, new string[0], false);
             Assert.Equal("Blue", Presentation("Lecture").SelectSingleNode("presentation/properties/templatecolor").InnerText);
+
+            // the main window gives the imported presentation the default profile when it is saved
+            runner.EditInMainWindow("Opening slide", "New notes", null, true);
+            XmlDocument presentation = Presentation("Lecture");
+            Assert.Equal("Ada Lovelace", presentation.SelectSingleNode("presentation/properties/presentername").InnerText);
+            Assert.Equal("Images/PI.jpg", presentation.SelectSingleNode("presentation/properties/presenterphoto").InnerText);
+            Assert.Equal("Images/PL.jpg", presentation.SelectSingleNode("presentation/properties/presentationlogo").InnerText);
+            Assert.True(File.Exists(Path.Combine(projects, "Lecture", "aP Lite Flash", "Images", "PI.jpg")));
+            Assert.True(File.Exists(Path.Combine(projects, "Lecture", "aP Lite Flash", "Images", "PL.jpg")));
         }
     }
 }
