@@ -396,7 +396,7 @@ namespace WelteVan.Lite
             XmlDocument customerInformationXml = null;
             try
             {
-                string presentationPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\selriRel Projects\\Settings" + "\\liteinfo.xml";
+                string presentationPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\authorGEN Projects\\Settings" + "\\liteinfo.xml";
 
                 if (File.Exists(presentationPath))
                 {
