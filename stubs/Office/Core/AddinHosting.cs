@@ -20,7 +20,6 @@ namespace Microsoft.Office.Core
     public partial interface IRibbonUI
     {
         void Invalidate();
-        void InvalidateControl(string ControlID);
     }
 
     public partial interface IRibbonControl
@@ -36,8 +35,6 @@ namespace Microsoft.Office.Core
         public event Action<string> Invalidated;
 
         public void Invalidate() { if (Invalidated != null) Invalidated(null); }
-
-        public void InvalidateControl(string ControlID) { if (Invalidated != null) Invalidated(ControlID); }
     }
 
     // A control of the host's ribbon, as handed to the add-in's callbacks.
@@ -90,7 +87,6 @@ namespace Microsoft.Office.Core
         internal CustomTaskPane(Control control, string title)
         {
             ContentControl = control;
-            Title = title;
             window.Text = title;
             window.ShowInTaskbar = false;
             window.Height = 560;
@@ -103,11 +99,9 @@ namespace Microsoft.Office.Core
         }
 
         public object ContentControl { get; private set; }
-        public string Title { get; private set; }
         public MsoCTPDockPosition DockPosition { get; set; } = MsoCTPDockPosition.msoCTPDockPositionRight;
         public MsoCTPDockPositionRestrict DockPositionRestrict { get; set; } = MsoCTPDockPositionRestrict.msoCTPDockPositionRestrictNone;
         public int Width { get { return window.Width; } set { window.Width = value; } }
-        public int Height { get { return window.Height; } set { window.Height = value; } }
 
         public bool Visible
         {

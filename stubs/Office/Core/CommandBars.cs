@@ -33,8 +33,6 @@ namespace Microsoft.Office.Core
             }
         }
 
-        public int Count { get { return bars.Count; } }
-
         public CommandBar Add(object Name, object Position, object MenuBar, object Temporary)
         {
             CommandBar bar = new CommandBar(this, Name as string ?? "Custom " + (bars.Count + 1));
@@ -65,10 +63,6 @@ namespace Microsoft.Office.Core
     {
         internal readonly List<CommandBarControl> controls = new List<CommandBarControl>();
 
-        public int Count { get { return controls.Count; } }
-
-        public CommandBarControl this[object Index] { get { return controls[Convert.ToInt32(Index) - 1]; } }
-
         public CommandBarControl Add(object Type, object Id, object Parameter, object Before, object Temporary)
         {
             CommandBarControl control = Type is MsoControlType && (MsoControlType)Type == MsoControlType.msoControlPopup
@@ -87,11 +81,7 @@ namespace Microsoft.Office.Core
 
         public string Caption { get; set; } = string.Empty;
         public string OnAction { get; set; } = string.Empty;
-        public string Tag { get; set; } = string.Empty;
-        public string TooltipText { get; set; } = string.Empty;
         public bool Visible { get; set; } = true;
-        public bool Enabled { get; set; } = true;
-        public bool BeginGroup { get; set; }
 
         public void Delete(object Temporary = null) { owner.controls.Remove(this); }
     }

@@ -1,6 +1,5 @@
 // Stand-in for PowerPoint's document windows (DocumentWindows / DocumentWindow / View): each open
-// presentation shows in one window in normal view, whose current slide is the one the view went to
-// (the first slide until GotoSlide).
+// presentation shows in one window in normal view, whose current slide is its first slide.
 using System;
 using System.Runtime.InteropServices;
 
@@ -32,7 +31,6 @@ namespace Microsoft.Office.Interop.PowerPoint
     public partial class View
     {
         readonly Presentation presentation;
-        int slideIndex = 1;
 
         internal View(Presentation presentation) { this.presentation = presentation; }
 
@@ -42,11 +40,9 @@ namespace Microsoft.Office.Interop.PowerPoint
             get
             {
                 if (presentation.Slides.Count == 0) throw new COMException("There is no slide in the view.");
-                return presentation.Slides[Math.Min(slideIndex, presentation.Slides.Count)];
+                return presentation.Slides[1];
             }
         }
-
-        public void GotoSlide(int Index) { slideIndex = presentation.Slides[Index].SlideIndex; }
     }
 }
 
