@@ -228,7 +228,7 @@ namespace RensaLio.Tests
         }
 
         // PPT2Flash finds its engines and player files next to itself: the installed ones (bin/) go beside the test's copy
-        static void InstallEngine()
+        internal static void InstallEngine()
         {
             string testBin = AppDomain.CurrentDomain.BaseDirectory;
             foreach (string installed in new[] { "Office12", "Office10", Path.Combine("Common", "Templates") })

@@ -13,8 +13,8 @@ using Xunit;
 
 namespace RensaLio.Tests
 {
-    // Drives the Send to rensaLio Lite window inside the install folder (as SendToaPLite.exe runs it).
-    public class SendToRunner : MarshalByRefObject
+    // Drives the Send to rensaLio Lite window, with the installed engines beside it (as SendToaPLite.exe runs it).
+    public class SendToRunner
     {
         SendToApLiteWindow window;
 
@@ -103,24 +103,18 @@ namespace RensaLio.Tests
     public class SendToTests : IDisposable
     {
         const string CurVerKey = @"SOFTWARE\Classes\PowerPoint.Application\CurVer";
-        static readonly string InstallDir = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin"));
         readonly object installedVersion;
-        readonly AppDomain domain;
-        readonly SendToRunner runner;
+        readonly SendToRunner runner = new SendToRunner();
         readonly string dir = Path.Combine(Path.GetTempPath(), "sendto_" + Guid.NewGuid().ToString("N"));
         readonly string deck;
 
         public SendToTests()
         {
+            ImportTests.InstallEngine();
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(CurVerKey))
                 installedVersion = key == null ? null : key.GetValue("");
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(CurVerKey))
                 key.SetValue("", "PowerPoint.Application.12");
-            AppDomainSetup setup = new AppDomainSetup();
-            setup.ApplicationBase = InstallDir;
-            setup.ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
-            domain = AppDomain.CreateDomain("installed", null, setup);
-            runner = (SendToRunner)domain.CreateInstanceFromAndUnwrap(typeof(SendToRunner).Assembly.Location, typeof(SendToRunner).FullName);
             Directory.CreateDirectory(Path.Combine(dir, "in"));
             deck = Path.Combine(dir, "in", "Deck.pptx");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "sample.pptx"), deck);
@@ -129,7 +123,6 @@ namespace RensaLio.Tests
         public void Dispose()
         {
             runner.CloseWindow();
-            AppDomain.Unload(domain);
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(CurVerKey))
             {
                 if (installedVersion != null)

@@ -303,7 +303,7 @@ namespace WelteVan.Lite
 
                     if (conversionResult == "Complete")
                     {
-                        importedPresentations.Add(AddProjectToSolutionFile(convertObject.OutPutPath, presentationName));
+                        importedPresentations.Add(AddProjectToSolutionFile(commonFields, presentationInfo, convertObject.OutPutPath, presentationName));
                         this.Invoke(updateStatusObject, "listitem", "Imported");
                     }
                     else if (conversionResult != "")
@@ -367,12 +367,14 @@ namespace WelteVan.Lite
         }
 
         /// <summary>
-        /// Enters the imported presentation in solution.xml
+        /// Enters the imported (or sent) presentation in solution.xml
         /// </summary>
+        /// <param name="commonFields">Common, which knows where solution.xml is</param>
+        /// <param name="presentationInfo">hasAudio, autoNavigate, hasAnimations, totalTime as ConvertPowerPoint reports them</param>
         /// <param name="presentationFolder">Folder of the imported presentation</param>
         /// <param name="presentationName">Title of the imported presentation</param>
         /// <returns>The project node written</returns>
-        private XmlNode AddProjectToSolutionFile(string presentationFolder, string presentationName)
+        internal static XmlNode AddProjectToSolutionFile(Common commonFields, string presentationInfo, string presentationFolder, string presentationName)
         {
             XmlDocument solutionXMLDocument = new XmlDocument();
             if (File.Exists(commonFields.ProjectsSolutionPath))

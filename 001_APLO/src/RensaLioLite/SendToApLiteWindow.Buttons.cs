@@ -4,7 +4,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml;
 
 namespace WelteVan.Lite
 {
@@ -81,7 +80,7 @@ namespace WelteVan.Lite
         {
             if (conversionResult == "Complete")
             {
-                AddProjectToSolutionFile(convertObject.OutPutPath, presentationTitleTextBox.Text);
+                Import.AddProjectToSolutionFile(commonFields, presentationInfo, convertObject.OutPutPath, presentationTitleTextBox.Text);
                 pictureBox.Image = Properties.Resources.right_icon;
                 label.Text = "Sent to rensaLio Lite.";
             }
@@ -118,43 +117,6 @@ namespace WelteVan.Lite
                     presentationInfo = statusMessage;
                     break;
             }
-        }
-
-        /// <summary>
-        /// Enters the sent presentation in solution.xml, as the Import window enters an imported one
-        /// </summary>
-        private void AddProjectToSolutionFile(string presentationFolder, string presentationTitle)
-        {
-            XmlDocument solutionXMLDocument = new XmlDocument();
-            if (File.Exists(commonFields.ProjectsSolutionPath))
-            {
-                solutionXMLDocument.Load(commonFields.ProjectsSolutionPath);
-            }
-            XmlNode solutionNode = solutionXMLDocument.SelectSingleNode("solution");
-            if (solutionNode == null)
-            {
-                solutionXMLDocument.AppendChild(solutionXMLDocument.CreateXmlDeclaration("1.0", null, null));
-                solutionNode = solutionXMLDocument.AppendChild(solutionXMLDocument.CreateElement("solution"));
-            }
-            foreach (XmlNode oldProjectNode in solutionNode.SelectNodes("project"))
-            {
-                if (oldProjectNode.Attributes["location"] != null && oldProjectNode.Attributes["location"].Value == presentationFolder)
-                {
-                    solutionNode.RemoveChild(oldProjectNode);
-                }
-            }
-            // hasAudio, autoNavigate, hasAnimations, totalTime as ConvertPowerPoint reports them
-            string[] info = (presentationInfo + ",,,").Split(',');
-            XmlElement projectNode = solutionXMLDocument.CreateElement("project");
-            projectNode.SetAttribute("location", presentationFolder);
-            projectNode.SetAttribute("title", presentationTitle);
-            projectNode.SetAttribute("date", commonFields.ArrangeDateAsMMDDYYYY(DateTime.Now));
-            projectNode.SetAttribute("duration", info[3]);
-            projectNode.SetAttribute("isNarrated", info[0]);
-            projectNode.SetAttribute("isAnimated", info[2]);
-            projectNode.SetAttribute("isRehearsed", info[1]);
-            solutionNode.AppendChild(projectNode);
-            solutionXMLDocument.Save(commonFields.ProjectsSolutionPath);
         }
 
         private void openInaPLiteButton_Click(object sender, EventArgs e)
