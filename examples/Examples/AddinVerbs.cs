@@ -28,12 +28,15 @@ namespace Examples
         {
             if (args.Length < 2)
             {
-                Console.Error.WriteLine("usage: Examples addin <presentation> [control | control=text | wait=<seconds>] ...");
+                Console.Error.WriteLine("usage: Examples addin <presentation | new> [control | control=text | wait=<seconds>] ...");
                 return 2;
             }
             Application.EnableVisualStyles();
             PowerPoint.Application powerPoint = new PowerPoint.ApplicationClass();
-            powerPoint.Presentations.Open(args[1]);
+            if (args[1] == "new")
+                powerPoint.Presentations.Add();
+            else
+                powerPoint.Presentations.Open(args[1]);
 
             object addin = CreateAddin("rensaLio.Connect");
             Array custom = new object[0];

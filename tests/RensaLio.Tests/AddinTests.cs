@@ -161,6 +161,23 @@ namespace RensaLio.Tests
         static extern int FindWindow(int lpClassName, String lpWindowName);
 
         [Fact]
+        public void SendToApLiteAsksToSaveANewPresentationFirst()
+        {
+            Presentation unsaved = new ApplicationClass().Presentations.Add();
+            try
+            {
+                connect.SendToApLite(Control("sendToApLiteButton"));
+                WaitFor(() => boxes.Texts.Count > 0, 5000);
+                Assert.Equal(new[] { "rensaLio Lite: Please save the PowerPoint file in order to send it.\r\nDo you want to save it now?" }, boxes.Texts);
+                Assert.Null(Process.GetProcesses().FirstOrDefault(p => Parent(p) == Process.GetCurrentProcess().Id && CommandLine(p).Contains("SendToaPLite.exe")));
+            }
+            finally
+            {
+                unsaved.Close();
+            }
+        }
+
+        [Fact]
         public void SendToApLiteRefusesAPathNotOnThisComputer()
         {
             string folder = Path.Combine("rensalio-relative-" + Guid.NewGuid().ToString("N"));

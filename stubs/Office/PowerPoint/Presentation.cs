@@ -58,7 +58,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Application Application { get { return owner.Application; } }
 
-        public string FullName { get; private set; }
+        public string FullName { get; internal set; }
 
         public string Name { get { return System.IO.Path.GetFileName(FullName); } }
 
