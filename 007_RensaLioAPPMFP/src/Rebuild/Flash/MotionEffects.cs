@@ -88,6 +88,18 @@ namespace WelteVan.CM.Rebuild.Flash
         }
 
         /// <summary>
+        /// Points of the animation's motion path over the given frames, around the object's centre;
+        /// null when the animation has no path
+        /// </summary>
+        private static string[] MotionPathPoints(AnimationProperties tempAnim, int frames, double centerX, double centerY)
+        {
+            AfterEffectParameters afterEffectParams = tempAnim.GetAfterEffectParamsValue;
+            if (afterEffectParams != null && afterEffectParams.MotionPath != null)
+                return GetMotionPathPoints(afterEffectParams.MotionPath, frames, centerX, centerY);
+            return null;
+        }
+
+        /// <summary>
         /// Create MML for the straight motion paths (down, up, left, right, diagonals): the object moves
         /// from the first to the last point of its path
         /// </summary>
@@ -109,10 +121,7 @@ namespace WelteVan.CM.Rebuild.Flash
 
             if (endFrame == 0) endFrame = 20;
 
-            string[] pathPoints = null;
-            AfterEffectParameters afterEffectParams = tempAnim.GetAfterEffectParamsValue;
-            if (afterEffectParams != null && afterEffectParams.MotionPath != null)
-                pathPoints = GetMotionPathPoints(afterEffectParams.MotionPath, endFrame - startFrame, centerX, centerY);
+            string[] pathPoints = MotionPathPoints(tempAnim, endFrame - startFrame, centerX, centerY);
 
             if (pathPoints == null || pathPoints.Length == 0)
             {
@@ -150,10 +159,7 @@ namespace WelteVan.CM.Rebuild.Flash
 
             if (endFrame == 0) endFrame = 20;
 
-            string[] pathPoints = null;
-            AfterEffectParameters afterEffectParams = tempAnim.GetAfterEffectParamsValue;
-            if (afterEffectParams != null && afterEffectParams.MotionPath != null)
-                pathPoints = GetMotionPathPoints(afterEffectParams.MotionPath, endFrame - startFrame, centerX, centerY);
+            string[] pathPoints = MotionPathPoints(tempAnim, endFrame - startFrame, centerX, centerY);
 
             if (pathPoints == null || pathPoints.Length == 0)
             {
