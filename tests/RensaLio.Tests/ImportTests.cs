@@ -293,6 +293,8 @@ namespace RensaLio.Tests
                 Directory.GetFiles(Path.Combine(flash, "Slides"), "*.swf").Select(Path.GetFileName).OrderBy(n => n));
             Assert.True(File.Exists(Path.Combine(flash, "Images", "thumbnail.jpg")));
             Assert.True(File.Exists(Path.Combine(projects, "Lecture", "PowerPoint", "Lecture.pptx")));
+            foreach (string player in new[] { "index.html", "index.swf", "AC_RunActiveContent.js", "Data/color.xml", "Data/layout.xml" })
+                Assert.True(File.Exists(Path.Combine(flash, player)), player);
             XmlDocument presentation = Presentation("Lecture");
             Assert.Equal(3, presentation.SelectNodes("presentation/slides/slide").Count);
             Assert.Equal("Lecture", presentation.SelectSingleNode("presentation/properties/presentationtitle").InnerText);

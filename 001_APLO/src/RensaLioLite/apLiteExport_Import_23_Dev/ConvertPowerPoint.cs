@@ -337,6 +337,7 @@ namespace WelteVan.Lite
                             }
                         }
                         excepObj.WriteLog(commonFieldsObject.LogFilePath, "Thumbnails for authorSTREAM copied---" + Environment.NewLine);
+                        commonFieldsObject.CopyDefaultFiles(outPutPath + "\\aP Lite Flash");
                         try
                         { Directory.Delete(ppt2flash.PresentationFilePath.Substring(0, ppt2flash.PresentationFilePath.LastIndexOf("\\")), true); }
                         catch { }
