@@ -124,7 +124,10 @@ namespace RensaLio.Tests
         }
 
         // Opens the main window on the projects, edits the first slide's title and notes (and the image quality),
-        // then saves them (save) or exits answering No to the save question. Returns whether the question was asked.
+        // then saves them (save) or exits answering No to the save question. Returns whether the question was asked;
+        // ShownSlide: the first slide's title and notes as the window showed them.
+        public string ShownSlide;
+
         public bool EditInMainWindow(string title, string notes, string imageQuality, bool save)
         {
             bool asked = false;
@@ -138,6 +141,7 @@ namespace RensaLio.Tests
             main.Show();
             Pump(() => false, 1000);
             Slide slide = (Slide)Field(main, "selectedSlide");
+            ShownSlide = ((TextBox)Field(slide, "slideTitleTextBox")).Text + "|" + ((TextBox)Field(slide, "slideNotesTextBox")).Text;
             Call(slide, "editSlideTitleButton_Click", null, EventArgs.Empty);
             ((TextBox)Field(slide, "slideTitleTextBox")).Text = title;
             Call(slide, "slideTitleTextBox_LostFocus", null, EventArgs.Empty);
@@ -235,10 +239,10 @@ namespace RensaLio.Tests
                 foreach (string file in Directory.GetFiles(Path.Combine(InstallDir, installed)))
                 {
                     string copy = Path.Combine(testBin, installed, Path.GetFileName(file));
-                    if (!File.Exists(copy))
+                    if (!File.Exists(copy) || File.GetLastWriteTimeUtc(copy) < File.GetLastWriteTimeUtc(file))
                     {
                         Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                        File.Copy(file, copy);
+                        File.Copy(file, copy, true);
                     }
                 }
             foreach (string file in new[] { "index.swf", "index.html" })
@@ -354,16 +358,21 @@ namespace RensaLio.Tests
             Assert.Equal(new[] { "Lecture " + projects + "/Lecture" }, Projects());
         }
 
-        [Fact]
-        public void EditsOfASlideAndTheImageQualityAreSavedReconvertingThePresentation()
+        [Theory]
+        [InlineData("12", "Lecture.pptx")]
+        [InlineData("11", "Lecture.ppt")]
+        public void EditsOfASlideAndTheImageQualityAreSavedReconvertingThePresentation(string version, string file)
         {
-            runner.Import(new[] { Sample("Lecture.pptx") }, null, new string[0], false);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(CurVerKey))
+                key.SetValue("", "PowerPoint.Application." + version);
+            runner.Import(new[] { Sample(file) }, null, new string[0], false);
             string conversionLog = Path.Combine(projects, "Lecture", "PowerPoint", "ConversionLog.txt");
             DateTime converted = File.GetLastWriteTimeUtc(conversionLog);
             Thread.Sleep(1100);
 
             runner.EditInMainWindow("Opening slide", "New notes", "7", true);
 
+            Assert.Equal("Sample presentation|Speaker notes for the first slide.", runner.ShownSlide);
             XmlDocument presentation = Presentation("Lecture");
             Assert.Equal("Opening slide", presentation.SelectSingleNode("presentation/slides/slide/title").InnerText);
             Assert.Equal("New notes", presentation.SelectSingleNode("presentation/slides/slide/notes").InnerText);

@@ -108,7 +108,7 @@ namespace RensaLio.Tests
             Assert.Equal(0, Run(lines, "convert", CopySample("sample.ppt"), output, "low", "200,150"));
 
             Assert.Contains("flash of slide 3 of 3 created", lines);
-            foreach (string file in new[] { "index.html", "index.swf", "slide1.swf", "slide2.swf", "slide3.swf", "Slides.Xml", "PresentationInfo.xml", "Thumbnails/Slide1_200,150.jpg" })
+            foreach (string file in new[] { "index.html", "index.swf", "slide1.swf", "slide2.swf", "slide3.swf", "Slides.xml", "PresentationInfo.xml", "Thumbnails/slide1_200,150.jpg" })
                 Assert.True(File.Exists(Path.Combine(output, file)), file);
             Assert.False(File.Exists(Path.Combine(output, "SlidesInfo.xml")));
 

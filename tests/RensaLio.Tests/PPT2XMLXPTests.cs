@@ -90,9 +90,9 @@ namespace RensaLio.Tests
             Assert.Equal(3, Load(converted.Dir + "\\SlidesInfo.xml").SelectNodes("/slides/slide").Count);
             Assert.Contains("Sample.ppt", File.ReadAllText(converted.Folder + "\\ConversionReport.txt"));
             Assert.True(File.Exists(converted.Folder + "\\Slide2\\imgSlide2.jpg"));
-            using (Image thumbnail = Image.FromFile(Path.GetFullPath(converted.Folder + "\\Thumbnails\\Slide3_100,75.jpg")))
+            using (Image thumbnail = Image.FromFile(Path.GetFullPath(converted.Folder + "\\Thumbnails\\slide3_100,75.jpg")))
                 Assert.Equal(new Size(100, 75), thumbnail.Size);
-            Assert.False(File.Exists(converted.Folder + "\\Thumbnails\\Slide1_100,75_high.jpg"));
+            Assert.False(File.Exists(converted.Folder + "\\Thumbnails\\slide1_100,75_high.jpg"));
         }
 
         [Fact]

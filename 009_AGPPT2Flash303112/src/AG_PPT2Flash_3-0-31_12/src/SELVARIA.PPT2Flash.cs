@@ -742,7 +742,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
                         /// File path with XML clicks file path.
                         propInfo = ppt2xmlType1.GetProperty("ClicksXMLFile");
                         if (propInfo != null)
-                            propInfo.SetValue(objPPt2XML1, (outPutFolderPath) + "\\Slides.Xml", null);
+                            propInfo.SetValue(objPPt2XML1, (outPutFolderPath) + "\\Slides.xml", null);
 
                         /// Define SDK call by XP or 9
                         propInfo = ppt2xmlType1.GetProperty("IsCallFromXP");

@@ -32,7 +32,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 
                         if (item.Value.ToString().ToUpper()=="TRUE" || SlideNumber ==1)
                         {
-                            string thumbNailFileName = "Slide" + SlideNumber.ToString() + "_" + item.Key.ToString();
+                            string thumbNailFileName = "slide" + SlideNumber.ToString() + "_" + item.Key.ToString();
                             string filePath = item.Key.ToString();
                             string outputPath;
                             string thumwidth = filePath.Substring(0, filePath.IndexOf(","));
