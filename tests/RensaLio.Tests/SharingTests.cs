@@ -27,7 +27,7 @@ namespace RensaLio.Tests
         static readonly string[] Keys = { Upload.AS_SERVER_HOST, Upload.AS_SERVER_PORT, Upload.AS_WEB_ADDRESS,
             Upload.WIZIQ_SERVER_HOST, Upload.WIZIQ_SERVER_PORT, Upload.WIZIQ_WEB_ADDRESS, Common.SHARING_PLATFORM_KEY,
             Common.DEFAULT_AS_USER, Common.AS_USERS_LIST, Common.DEFAULT_WIZIQ_USER, Common.WIZIQ_USERS_LIST,
-            "ada@example.com_AS", "ada@example.com_WZ", "bob@example.com_AS" };
+            "ada@example.com_AS", "ada@example.com_WZ", "bob@example.com_AS", Common.AS_SHARING_LIST, Common.WIZIQ_SHARING_LIST };
         const string Web = "http://127.0.0.1:8000/shared/";
 
         readonly Server server;
@@ -275,6 +275,47 @@ namespace RensaLio.Tests
             upload.StartUpload();
             Pump(() => Find<Button>(upload, "syncButton").Enabled && File.Exists(Path.Combine(server.Folder, "Railways.zip")));
             Assert.False(File.Exists(Path.Combine(server.Folder, "Canals.zip")));
+        }
+
+        [Fact]
+        public void AnUploadedPresentationKeepsItsLinkInANewMainWindowUntilSyncFindsItGone()
+        {
+            config.SetConfigSettings(Common.AS_SHARING_LIST, "");
+            config.SetConfigSettings(Common.WIZIQ_SHARING_LIST, "");
+            Upload upload = SignedIn(Common.SharingServer.authorSTREAM);
+            Common.PresenationsInfo info = Converted("Steam Age");
+            upload.Show();
+            Add(upload, info);
+            upload.StartUpload();
+            Pump(() => Find<Button>(upload, "syncButton").Enabled && File.Exists(Path.Combine(server.Folder, "Steam-Age.zip")));
+            XmlDocument solution = new XmlDocument();
+            solution.LoadXml("<solution><project title=\"Steam Age\" date=\"12/1/2025 10:0:0\" duration=\"00:00:02\" /></solution>");
+            ((XmlElement)solution.DocumentElement.FirstChild).SetAttribute("location", Path.Combine(dir, "Steam Age"));
+            solution.Save(Path.Combine(dir, "solution.xml"));
+
+            // a new main window (as after a restart) reads the link of the shared presentation
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            Main main = new Main();
+            Common common = (Common)typeof(Main).GetField("commonFields", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+            common.DefaultProjectsPath = dir;
+            common.ProjectsSolutionPath = Path.Combine(dir, "solution.xml");
+            common.ProjectSettingsPath = Path.Combine(dir, "settings.xml");
+            common.CreateSettingsXML();
+            common.SetDefaultUpdatesOption("no");
+            common.GetDefaultSettings(false);
+            main.Show();
+            LinkLabel aSLink = Find<LinkLabel>(main, "aSLinkLabel");
+            Pump(() => aSLink.Text == Web + "Steam-Age.zip");
+            Assert.Equal("Not uploaded", Find<LinkLabel>(main, "wZLinkLabel").Text);
+
+            // Sync in the new session finds it gone from the server and drops it
+            File.Delete(Path.Combine(server.Folder, "Steam-Age.zip"));
+            Upload again = SignedIn(Common.SharingServer.authorSTREAM);
+            again.Show();
+            Common.PresenationsInfo read = ((PresentationThumbnail)Find<FlowLayoutPanel>(main, "presentationsFlowLayoutPanel").Controls[0]).GetPresentationInfo;
+            Add(again, read);
+            Assert.Equal(1, again.SyncWithServer().Count);
+            Assert.Equal("", config.GetConfigSettings(Common.AS_SHARING_LIST));
         }
 
         [Fact]

@@ -216,6 +216,46 @@ namespace WelteVan.Lite
         }
 
         /// <summary>
+        /// Keeps a presentation shared with its link (null: drops it) in the server's sharing list
+        /// (Config keys aSSharingList / wiziqSharingList: uploadName|link, comma separated)
+        /// </summary>
+        internal void RememberShared(Common.PresenationsInfo presentationInfo, string link)
+        {
+            string sharingListKey = (sharingServer == Common.SharingServer.WiZiQ) ? Common.WIZIQ_SHARING_LIST : Common.AS_SHARING_LIST;
+            string entryStart = UploadName(presentationInfo) + "|";
+            ArrayList sharingList = new ArrayList();
+            foreach (string entry in configSettings.GetConfigSettings(sharingListKey).Split(','))
+            {
+                if (entry != "" && !entry.StartsWith(entryStart))
+                {
+                    sharingList.Add(entry);
+                }
+            }
+            if (link != null)
+            {
+                sharingList.Add(entryStart + link);
+            }
+            configSettings.SetConfigSettings(sharingListKey, String.Join(",", (string[])sharingList.ToArray(typeof(string))));
+        }
+
+        /// <summary>
+        /// Link of a presentation in the server's sharing list, "" when it is not shared there
+        /// </summary>
+        internal static string SharedLink(Common.SharingServer server, Common.PresenationsInfo presentationInfo)
+        {
+            string sharingListKey = (server == Common.SharingServer.WiZiQ) ? Common.WIZIQ_SHARING_LIST : Common.AS_SHARING_LIST;
+            string entryStart = UploadName(presentationInfo) + "|";
+            foreach (string entry in new Config().GetConfigSettings(sharingListKey).Split(','))
+            {
+                if (entry.StartsWith(entryStart))
+                {
+                    return entry.Substring(entryStart.Length);
+                }
+            }
+            return "";
+        }
+
+        /// <summary>
         /// Reads the categories and languages of the server from the data file
         /// </summary>
         private void LoadCategories()
@@ -484,6 +524,7 @@ namespace WelteVan.Lite
                 try
                 {
                     string link = UploadPresentation(details.PresentationInfo);
+                    RememberShared(details.PresentationInfo, link);
                     this.Invoke(new MethodInvoker(delegate
                     {
                         details.UpdateProgressBar(100);
@@ -553,6 +594,7 @@ namespace WelteVan.Lite
                     if (shared && !sharedNames.Contains(UploadName(details.PresentationInfo)))
                     {
                         missingOnServer.Add(details.Name, details.Name);
+                        RememberShared(details.PresentationInfo, null);
                     }
                 }
                 statusLabel.Text = missingOnServer.Count + " presentation(s) no longer on " + sharingServer.ToString() + ".";

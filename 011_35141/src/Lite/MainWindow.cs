@@ -322,6 +322,10 @@ namespace WelteVan.Lite
             {
                 exceptionLog.WriteLog(commonFields.LogFilePath, "Could not read the presentation " + location + " : " + exc.Message + "\r\n");
             }
+            presentationInfo.aSLink = Upload.SharedLink(Common.SharingServer.authorSTREAM, presentationInfo);
+            presentationInfo.isUploadedOnaS = presentationInfo.aSLink != "";
+            presentationInfo.wzLink = Upload.SharedLink(Common.SharingServer.WiZiQ, presentationInfo);
+            presentationInfo.isUploadedOnWiziq = presentationInfo.wzLink != "";
             if (String.IsNullOrEmpty(presentationInfo.presentationTitle))
             {
                 presentationInfo.presentationTitle = Path.GetFileName(location.Replace("\\", "/"));
