@@ -307,6 +307,12 @@ namespace WelteVan {
         public aPSearchTaskPane()
         {
             InitializeComponent();
+            // Mono's ToolStripPanel orders its rows by TabIndex (not by the designer's locations), makes each strip
+            // a stack and draws a transparent strip black: the status strip (Insert) keeps its row under the paging
+            // strip, its table layout and a background
+            statusStrip.TabIndex = pagingToolStrip.TabIndex + 1;
+            statusStrip.LayoutStyle = ToolStripLayoutStyle.Table;
+            statusStrip.BackColor = pagingToolStrip.BackColor;
             this.SetStyle(ControlStyles.Selectable, true);
 
             paths = new string[100];

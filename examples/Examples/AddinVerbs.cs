@@ -19,7 +19,8 @@ namespace Examples
     // what the ribbon's getters answer, then acts on the named ribbon controls as a click does: a button's
     // onAction, an edit box's onChange with the text typed, a check box's onAction with its new state.
     // wait=<seconds> lets the windows the add-in opened run that long; at the end the host waits until the
-    // add-in's windows are closed, then shuts the add-in down (OnBeginShutdown, OnDisconnection).
+    // add-in's windows are closed, prints the shapes of the slide in the active window (name, type, left, top,
+    // width, height), then shuts the add-in down (OnBeginShutdown, OnDisconnection).
     static class AddinVerbs
     {
         static readonly XNamespace Ui = "http://schemas.microsoft.com/office/2006/01/customui";
@@ -77,6 +78,11 @@ namespace Examples
                 Pump(TimeSpan.FromSeconds(0.5));
             }
             Pump(TimeSpan.Zero);
+
+            // as PowerPoint shows it: the shapes of the slide in the active window
+            if (powerPoint.ActivePresentation.Slides.Count > 0)
+                foreach (PowerPoint.Shape shape in ((PowerPoint.Slide)powerPoint.ActivePresentation.Windows[1].View.Slide).Shapes)
+                    Console.WriteLine("shape " + shape.Name + " " + shape.Type + " " + shape.Left + " " + shape.Top + " " + shape.Width + " " + shape.Height);
 
             ((IDTExtensibility2)addin).OnBeginShutdown(ref custom);
             ((IDTExtensibility2)addin).OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
