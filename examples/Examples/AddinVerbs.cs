@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -13,11 +14,13 @@ using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 namespace Examples
 {
     // Plays PowerPoint for the add-in rensaLio.Connect (012):
-    //   addin <presentation> [control | control=text | control=true|false | wait=<seconds>] ...
+    //   addin <presentation> [control | control=text | control=true|false | caption | wait=<seconds>] ...
     // opens the presentation in the PowerPoint stand-in, loads the add-in by its ProgID from the install
     // folder, connects it (OnConnection, OnStartupComplete, CTPFactoryAvailable), prints its ribbon XML and
     // what the ribbon's getters answer, then acts on the named ribbon controls as a click does: a button's
     // onAction, an edit box's onChange with the text typed, a check box's onAction with its new state.
+    // Below version 12 (PowerPoint 2003 / XP) there is no ribbon: it prints the add-in's toolbar and
+    // Tools > rensaLio Lite menu instead, and a button's caption clicks that button (Execute).
     // wait=<seconds> lets the windows the add-in opened run that long; at the end the host waits until the
     // add-in's windows are closed, prints the shapes of the slide in the active window (name, type, left, top,
     // width, height), then shuts the add-in down (OnBeginShutdown, OnDisconnection).
@@ -29,7 +32,7 @@ namespace Examples
         {
             if (args.Length < 2)
             {
-                Console.Error.WriteLine("usage: Examples addin <presentation | new> [control | control=text | wait=<seconds>] ...");
+                Console.Error.WriteLine("usage: Examples addin <presentation | new> [control | control=text | caption | wait=<seconds>] ...");
                 return 2;
             }
             Application.EnableVisualStyles();
@@ -45,13 +48,24 @@ namespace Examples
             ((IDTExtensibility2)addin).OnStartupComplete(ref custom);
             ((ICustomTaskPaneConsumer)addin).CTPFactoryAvailable(new CTPFactory());
 
-            string xml = ((IRibbonExtensibility)addin).GetCustomUI("Microsoft.PowerPoint.Presentation");
-            Console.WriteLine(xml);
-            XElement customUI = XElement.Parse(xml);
-            RibbonUI ribbon = new RibbonUI();
-            ribbon.Invalidated += delegate(string id) { ShowRibbon(addin, customUI, id); };
-            Call(addin, (string)customUI.Attribute("onLoad"), ribbon);
-            ShowRibbon(addin, customUI, null);
+            // PowerPoint 2003 / XP (below 12) has no ribbon: the add-in's toolbar and Tools menu instead
+            bool ribbonHost = Double.Parse(powerPoint.Version.Split('.')[0]) >= 12;
+            List<CommandBarButton> buttons = null;
+            XElement customUI = null;
+            if (ribbonHost)
+            {
+                string xml = ((IRibbonExtensibility)addin).GetCustomUI("Microsoft.PowerPoint.Presentation");
+                Console.WriteLine(xml);
+                customUI = XElement.Parse(xml);
+                RibbonUI ribbon = new RibbonUI();
+                ribbon.Invalidated += delegate(string id) { ShowRibbon(addin, customUI, id); };
+                Call(addin, (string)customUI.Attribute("onLoad"), ribbon);
+                ShowRibbon(addin, customUI, null);
+            }
+            else
+            {
+                buttons = ShowCommandBars(powerPoint);
+            }
 
             foreach (string arg in args.Skip(2))
             {
@@ -59,6 +73,19 @@ namespace Examples
                 if (parts[0] == "wait")
                 {
                     Pump(TimeSpan.FromSeconds(Double.Parse(parts[1])));
+                    continue;
+                }
+                if (!ribbonHost)
+                {
+                    CommandBarButton button = buttons.FirstOrDefault(b => b.Caption == arg);
+                    if (button == null)
+                    {
+                        Console.Error.WriteLine("no toolbar or menu button " + arg);
+                        return 1;
+                    }
+                    Console.WriteLine("> " + arg);
+                    button.Execute();
+                    Pump(TimeSpan.FromSeconds(0.5));
                     continue;
                 }
                 XElement element = customUI.Descendants().FirstOrDefault(e => (string)e.Attribute("id") == parts[0]);
@@ -107,6 +134,20 @@ namespace Examples
                 }
             }
             throw new COMException("The add-in " + progId + " is not registered.");
+        }
+
+        // Prints the buttons of the add-in's toolbar and of its Tools > rensaLio Lite menu, with whether each is visible.
+        static List<CommandBarButton> ShowCommandBars(PowerPoint.Application powerPoint)
+        {
+            CommandBarPopup menu = powerPoint.CommandBars["Tools"].Controls.OfType<CommandBarPopup>().Last(popup => popup.Caption == "rensaLio Lite");
+            List<CommandBarButton> buttons = new List<CommandBarButton>();
+            foreach (var bar in new[] { Tuple.Create("toolbar rensaLio Lite", powerPoint.CommandBars["rensaLio Lite"].Controls), Tuple.Create("Tools > rensaLio Lite", menu.Controls) })
+                foreach (CommandBarButton button in bar.Item2)
+                {
+                    Console.WriteLine(bar.Item1 + " > " + button.Caption + " visible=" + button.Visible);
+                    buttons.Add(button);
+                }
+            return buttons;
         }
 
         // Prints what the ribbon shows: the answers of the getters and the images it loads.

@@ -223,6 +223,40 @@ namespace RensaLio.Tests
             Assert.Equal("Options", Dialog(() => connect.ShowAccountSettings(Control("accountSettingsButton"))));
         }
 
+        [Fact]
+        public void OnPowerPoint2003TheToolbarAndTheToolsMenuReachTheJobs()
+        {
+            const string curVer = @"SOFTWARE\Classes\PowerPoint.Application\CurVer";
+            object installed;
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(curVer)) installed = key == null ? null : key.GetValue("");
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(curVer)) key.SetValue("", "PowerPoint.Application.11");
+            ApplicationClass powerPoint = new ApplicationClass();
+            rensaLio.Connect connect2003 = new rensaLio.Connect();
+            CommandBarPopup menu = null;
+            try
+            {
+                connect2003.OnConnection(powerPoint, ext_ConnectMode.ext_cm_Startup, null, ref custom);
+                connect2003.OnStartupComplete(ref custom);
+                menu = powerPoint.CommandBars["Tools"].Controls.OfType<CommandBarPopup>().Last(popup => popup.Caption == "rensaLio Lite");
+
+                Assert.Equal(new[] { "Send to rensaLio Lite", "Share PowerPoint", "Upgrade Now" },
+                    powerPoint.CommandBars["rensaLio Lite"].Controls.Cast<CommandBarButton>().Select(b => b.Caption));
+                CommandBarButton[] entries = menu.Controls.Cast<CommandBarButton>().ToArray();
+                Assert.Equal(new[] { "Send to rensaLio Lite", "Open rensaLio Lite", "Share PowerPoint", "Settings", "How it works", "Online Help",
+                    "Check for Updates", "Customer Experience Program", "Why Upgrade", "Upgrade Now", "About rensaLio Lite" }, entries.Select(b => b.Caption));
+                // the Family version is not installed: the Upgrade entries show, as the ribbon's do
+                Assert.All(entries.Concat(powerPoint.CommandBars["rensaLio Lite"].Controls.Cast<CommandBarButton>()), b => Assert.True(b.Visible));
+                Assert.Equal("About rensaLio Lite", Dialog(entries.Last().Execute));
+            }
+            finally
+            {
+                connect2003.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+                if (menu != null) menu.Delete();
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(curVer))
+                    if (installed != null) key.SetValue("", installed); else key.DeleteValue("", false);
+            }
+        }
+
         // A web server on 127.0.0.1 (python3 -m http.server) serving a folder; the callback runs with it.
         static void WithWebServer(string folder, Action<string> callback)
         {
