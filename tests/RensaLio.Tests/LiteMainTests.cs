@@ -401,14 +401,22 @@ namespace RensaLio.Tests
         }
 
         /// <summary>
-        /// Opens the main window on this test's own projects folder, with updates and the
-        /// Customer Experience Program question off
+        /// Opens the main window on this test's own projects folder
         /// </summary>
         private void OpenMain()
         {
+            main = OpenMain(projects);
+        }
+
+        /// <summary>
+        /// Opens the main window on the projects folder given (solution.xml, Settings\settings.xml), with
+        /// updates and the Customer Experience Program question off
+        /// </summary>
+        internal static Main OpenMain(string projects)
+        {
             // the window's background work reports back on this thread, as in the program
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            main = new Main();
+            Main main = new Main();
             Common common = Get<Common>(main, "commonFields");
             common.DefaultProjectsPath = projects;
             common.ProjectsSolutionPath = Path.Combine(projects, "solution.xml");
@@ -422,6 +430,7 @@ namespace RensaLio.Tests
             main.WindowState = FormWindowState.Normal;
             main.Show();
             Pump(300);
+            return main;
         }
 
         /// <summary>

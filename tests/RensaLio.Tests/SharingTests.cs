@@ -294,16 +294,8 @@ namespace RensaLio.Tests
             solution.Save(Path.Combine(dir, "solution.xml"));
 
             // a new main window (as after a restart) reads the link of the shared presentation
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            Main main = new Main();
-            Common common = (Common)typeof(Main).GetField("commonFields", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
-            common.DefaultProjectsPath = dir;
-            common.ProjectsSolutionPath = Path.Combine(dir, "solution.xml");
-            common.ProjectSettingsPath = Path.Combine(dir, "settings.xml");
-            common.CreateSettingsXML();
-            common.SetDefaultUpdatesOption("no");
-            common.GetDefaultSettings(false);
-            main.Show();
+            Directory.CreateDirectory(Path.Combine(dir, "Settings"));
+            Main main = LiteMainTests.OpenMain(dir);
             LinkLabel aSLink = Find<LinkLabel>(main, "aSLinkLabel");
             Pump(() => aSLink.Text == Web + "Steam-Age.zip");
             Assert.Equal("Not uploaded", Find<LinkLabel>(main, "wZLinkLabel").Text);
