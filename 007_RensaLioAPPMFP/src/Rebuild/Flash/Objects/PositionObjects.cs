@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 
 namespace WelteVan.CM.Rebuild.Flash
 {
@@ -50,6 +51,20 @@ namespace WelteVan.CM.Rebuild.Flash
 		}
 
 		#endregion
+
+		/// <summary>
+		/// The rectangle in a node's left, top, width and height attributes (each optional), left and top
+		/// moved by the screen adjustment
+		/// </summary>
+		internal static PositionObjects FromAttributes(XmlNode node, double adjX, double adjY)
+		{
+			PositionObjects position = new PositionObjects();
+			if(node.Attributes.GetNamedItem("left") != null) position.Left = Convert.ToDouble(node.Attributes.GetNamedItem("left").Value) + adjX;
+			if(node.Attributes.GetNamedItem("top") != null) position.Top = Convert.ToDouble(node.Attributes.GetNamedItem("top").Value) + adjY;
+			if(node.Attributes.GetNamedItem("width") != null) position.Width = Convert.ToDouble(node.Attributes.GetNamedItem("width").Value);
+			if(node.Attributes.GetNamedItem("height") != null) position.Height = Convert.ToDouble(node.Attributes.GetNamedItem("height").Value);
+			return position;
+		}
 
 		#region IDisposable Members
 

@@ -76,10 +76,7 @@ namespace WelteVan.CM.Rebuild.Flash
 				XmlNode imageNode = node.SelectSingleNode("Tableimage");
 				if(imageNode != null)
 				{
-					if(imageNode.Attributes.GetNamedItem("left") != null) posObj.Left = Convert.ToDouble(imageNode.Attributes.GetNamedItem("left").Value) + adjX;
-					if(imageNode.Attributes.GetNamedItem("top") != null) posObj.Top = Convert.ToDouble(imageNode.Attributes.GetNamedItem("top").Value) + adjY;
-					if(imageNode.Attributes.GetNamedItem("width") != null) posObj.Width = Convert.ToDouble(imageNode.Attributes.GetNamedItem("width").Value);
-					if(imageNode.Attributes.GetNamedItem("height") != null) posObj.Height = Convert.ToDouble(imageNode.Attributes.GetNamedItem("height").Value);
+					posObj = PositionObjects.FromAttributes(imageNode, adjX, adjY);
 					if(imageNode.Attributes.GetNamedItem("name") != null) tableObj.TableImageAsBkg = imageNode.Attributes.GetNamedItem("name").Value;
 				}
 				tableObj.TablePosition = posObj;
@@ -96,12 +93,7 @@ namespace WelteVan.CM.Rebuild.Flash
 					foreach(XmlNode colNode in colNodes)
 					{
 						TableCellInfo cell = new TableCellInfo();
-						PositionObjects cellPos = new PositionObjects();
-						if(colNode.Attributes.GetNamedItem("left") != null) cellPos.Left = Convert.ToDouble(colNode.Attributes.GetNamedItem("left").Value) + adjX;
-						if(colNode.Attributes.GetNamedItem("top") != null) cellPos.Top = Convert.ToDouble(colNode.Attributes.GetNamedItem("top").Value) + adjY;
-						if(colNode.Attributes.GetNamedItem("width") != null) cellPos.Width = Convert.ToDouble(colNode.Attributes.GetNamedItem("width").Value);
-						if(colNode.Attributes.GetNamedItem("height") != null) cellPos.Height = Convert.ToDouble(colNode.Attributes.GetNamedItem("height").Value);
-						cell.cellPosition = cellPos;
+						cell.cellPosition = PositionObjects.FromAttributes(colNode, adjX, adjY);
 
 						// fill color is written as transparency + RGB, 3 digits each
 						if(colNode.SelectSingleNode("fillcolor") != null)

@@ -83,11 +83,7 @@ namespace WelteVan.CM.Rebuild.Flash
 				xmldoc.LoadXml(textTagXml);
 				XmlNode node = xmldoc.SelectSingleNode("//type");
 
-				PositionObjects posObj = new PositionObjects();
-				if(node.Attributes.GetNamedItem("left") != null) posObj.Left = Convert.ToDouble(node.Attributes.GetNamedItem("left").Value) + adjX;
-				if(node.Attributes.GetNamedItem("top") != null) posObj.Top = Convert.ToDouble(node.Attributes.GetNamedItem("top").Value) + adjY;
-				if(node.Attributes.GetNamedItem("width") != null) posObj.Width = Convert.ToDouble(node.Attributes.GetNamedItem("width").Value);
-				if(node.Attributes.GetNamedItem("height") != null) posObj.Height = Convert.ToDouble(node.Attributes.GetNamedItem("height").Value);
+				PositionObjects posObj = PositionObjects.FromAttributes(node, adjX, adjY);
 				textBgObj.PosMovieClip = posObj;
 				textBgObj.PosClip = posObj;
 
@@ -110,12 +106,7 @@ namespace WelteVan.CM.Rebuild.Flash
 				XmlNode bkNode = node.SelectSingleNode("textbackground");
 				if(bkNode != null)
 				{
-					PositionObjects bkPos = new PositionObjects();
-					if(bkNode.Attributes.GetNamedItem("left") != null) bkPos.Left = Convert.ToDouble(bkNode.Attributes.GetNamedItem("left").Value) + adjX;
-					if(bkNode.Attributes.GetNamedItem("top") != null) bkPos.Top = Convert.ToDouble(bkNode.Attributes.GetNamedItem("top").Value) + adjY;
-					if(bkNode.Attributes.GetNamedItem("width") != null) bkPos.Width = Convert.ToDouble(bkNode.Attributes.GetNamedItem("width").Value);
-					if(bkNode.Attributes.GetNamedItem("height") != null) bkPos.Height = Convert.ToDouble(bkNode.Attributes.GetNamedItem("height").Value);
-					textBgObj.PosClip = bkPos;
+					textBgObj.PosClip = PositionObjects.FromAttributes(bkNode, adjX, adjY);
 					if(bkNode.Attributes.GetNamedItem("rotation") != null) textBgObj.RotationAngleTxtBackGround = double.Parse(bkNode.Attributes.GetNamedItem("rotation").Value);
 					else textBgObj.RotationAngleTxtBackGround = rotation;
 					if(bkNode.SelectSingleNode("path") != null) textBgObj.TextBackGroundAsImagePath = bkNode.SelectSingleNode("path").InnerText;
