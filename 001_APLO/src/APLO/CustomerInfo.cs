@@ -206,6 +206,7 @@ namespace WelteVan.Lite
                 if (File.Exists(infoXmlFilePath) == true)
                 {   
                         ReadInfoXmlNew(infoXmlFilePath);
+                        infoMailText = ReadInfoXml(infoXmlFilePath);
 
                         //This condition is used for to check wether rensalio has send mail or not.
                         if (infoMailText != "")
