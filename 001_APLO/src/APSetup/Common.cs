@@ -709,6 +709,10 @@ namespace WelteVan.Lite
 
             try
             {
+                if (defaultTemplate.color == null)
+                {
+                    defaultTemplate = GetDefaultTemplateInfo();
+                }
                 if (defaultTemplate.color.Equals("silver", StringComparison.CurrentCultureIgnoreCase))
                 {
                     sources = installFolder + "\\Common\\Templates\\silver.swf";
@@ -2063,10 +2067,13 @@ namespace WelteVan.Lite
                         //------------------------
                         //End To append and handle profile name field
                         //------------------------
-                        //Delete the image path
+                        //Delete the image path when the profile is deleted
                         try
                         {
-                            Directory.Delete(profileImagesResourcePath, true);
+                            if (deleteProfile)
+                            {
+                                Directory.Delete(profileImagesResourcePath, true);
+                            }
                         }
                         catch
                         {
@@ -2409,6 +2416,7 @@ namespace WelteVan.Lite
                     //Which will update the same to solution.xml file which contains the final structure of settings.xml file.
                     template.layout = "E-Learning Standard";
                     template.color = "Silver";
+                    defaultTemplate = template;
                     modeAttribute.Value = contentString;
                     templateNode.Attributes.Append(modeAttribute);
                     //production name template
