@@ -38,6 +38,7 @@ namespace WelteVan.Lite
                     {
                         MemoryStream thumbnailStream = new MemoryStream();
                         package.GetInputStream(thumbnailEntry).CopyTo(thumbnailStream);
+                        thumbnailStream.Position = 0;
                         pptFileThumbnail = true;
                         return Image.FromStream(thumbnailStream);
                     }
