@@ -325,7 +325,14 @@ namespace WelteVan.Lite
             {
                 excepLog.WriteLog(commonFields.LogFilePath, "Import failed in Import class with the Error Message " + ex.ToString() + " ----\n\r");
             }
-            this.BeginInvoke(new MethodInvoker(ImportFinished));
+            try
+            {
+                this.BeginInvoke(new MethodInvoker(ImportFinished));
+            }
+            catch (InvalidOperationException)
+            {
+                // the window is already closed, there is nothing left to update
+            }
         }
 
         /// <summary>
