@@ -511,6 +511,8 @@ namespace WelteVan.Lite
 
         private void UploadPresentations(object presentationsToUpload)
         {
+            try
+            {
             foreach (PresentationDetails details in (ArrayList)presentationsToUpload)
             {
                 this.Invoke(new MethodInvoker(delegate
@@ -556,6 +558,10 @@ namespace WelteVan.Lite
                 uploadButton.Enabled = presentationsFlowLayoutPanel.Controls.Count > 0;
                 syncButton.Enabled = true;
             }));
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         private void RaiseUploaded(string key, string link)
