@@ -203,6 +203,9 @@ namespace WelteVan.Lite
                                 case "high":
                                     conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", true, true, PPT2Flash.AudioQualitySettings.High, convertPresentationThumbnailSizes);
                                     break;
+                                case "exclude":
+                                    conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", true, false, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
+                                    break;
                                 case "low":
                                 default:
                                     conversionSuccessfull = ppt2flash.ConvertPPT2Flash(pptFilePath, outPutPath + "\\" + "PowerPoint", true, true, PPT2Flash.AudioQualitySettings.Low, convertPresentationThumbnailSizes);
@@ -1087,7 +1090,7 @@ namespace WelteVan.Lite
                         if (File.Exists(outPutPath + "\\" + outPutPath.Substring(outPutPath.LastIndexOf("\\") + 1) + ".agn"))
                         {
                             aPLiteMessageBoxObject.Owner = AccessImportObject;
-                            aPLiteMessageBoxObject.TopLevel = false;
+                            aPLiteMessageBoxObject.TopLevel = true;
                             aPLiteMessageBoxObject.SetMessageText = "An rensaLio Project exists at the location you specified." + Environment.NewLine + "Do you wish to overwrite it?";
 
                             if (aPLiteMessageBoxObject.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
