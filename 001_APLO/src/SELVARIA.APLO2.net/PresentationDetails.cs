@@ -87,7 +87,7 @@ namespace WelteVan.Lite
         public int DisplayedValue
         {
             get { return display; }
-             set { display = displayComboBox.SelectedIndex; }
+             set { display = value; }
         }
 
         internal bool UploadUsingWiziq
