@@ -627,6 +627,10 @@ namespace WelteVan.Lite
         /// <param name="e">Additional Event.</param>
         private void statusToolStripStatusLabel_Click(object sender, EventArgs e)
         {
+            if (webClientObject != null && webClientObject.IsBusy)
+            {
+                return;
+            }
             if (downloadComplete == false)
             {
                 statusToolStripProgressBar.Visible = true;
