@@ -1313,7 +1313,7 @@ namespace WelteVan {
                 return;
             }
 
-            if (TextChange == true)
+            if (TextChange == true && searchToolStripComboBox.Text != "")
             {
                 //We are doing a new Live Search hence all the previous data is cleared off
                 startPosition = 1;
