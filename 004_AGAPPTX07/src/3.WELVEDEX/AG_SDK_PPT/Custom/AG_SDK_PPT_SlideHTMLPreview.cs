@@ -496,6 +496,7 @@ namespace PRIRIRIO.PPT2XML
             }
             catch
             {
+                destinationImagePath = "";
             }
             return destinationImagePath;
         }
@@ -832,7 +833,7 @@ namespace PRIRIRIO.PPT2XML
 
                     strDestSlidePath = DestinationFolderPath + "\\" + "slide" + i.ToString() + ".jpg";
                     //Save slide - image in original folder
-                    objPPTPresentation.Slides[i].Export(DestinationFolderPath + "\\" + "slide" + i.ToString() + ".jpg", "jpg", width, newheight);
+                    objPPTPresentation.Slides[i].Export(DestinationFolderPath + "\\" + "slide" + i.ToString() + ".jpg", "jpg", newwidth, newheight);
                 }
             }
         }
