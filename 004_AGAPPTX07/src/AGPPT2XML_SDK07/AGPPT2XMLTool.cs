@@ -178,7 +178,7 @@ namespace PRIRIRIO.PPT2XML
             #region find top & left
 
             string neo_top = "", neo_left = "";
-            if (Convert.ToDouble(CalloutDrop) < 0)
+            if (CalloutDrop != string.Empty && Convert.ToDouble(CalloutDrop) < 0)
             {
                 double ydiff = Convert.ToDouble(height) - Convert.ToDouble(height1);
                 neo_top = Convert.ToString(Convert.ToDouble(top) - ydiff);
@@ -188,7 +188,7 @@ namespace PRIRIRIO.PPT2XML
             else
                 neo_top = top;
 
-            if (Convert.ToDouble(length) < 0)
+            if (length != string.Empty && Convert.ToDouble(length) < 0)
             {
                 double xdiff = Convert.ToDouble(width) - Convert.ToDouble(width1);
                 neo_left = Convert.ToString(Convert.ToDouble(left) - xdiff);
@@ -231,10 +231,10 @@ namespace PRIRIRIO.PPT2XML
             #endregion
 
             #region setting attributes
-            hashShapeAttributes.Add("left", neo_left);
-            hashShapeAttributes.Add("top", neo_top);
-            hashShapeAttributes.Add("width", width);
-            hashShapeAttributes.Add("height", height);
+            hashShapeAttributes["left"] = neo_left;
+            hashShapeAttributes["top"] = neo_top;
+            hashShapeAttributes["width"] = width;
+            hashShapeAttributes["height"] = height;
             try
             {
                 hashShapeAttributes.Add("DROPTYPE", shapeCallout.Callout.DropType.ToString());
