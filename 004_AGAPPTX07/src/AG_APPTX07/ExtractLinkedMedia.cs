@@ -222,6 +222,14 @@ namespace PRIRIRIO.PPT2XML
 			{
 				MessageBox.Show(ex.ToString());
 			}
+			finally
+			{
+				if(this.objPresentation != null)
+				{
+					this.objPresentation.Close();
+					this.objPresentation = null;
+				}
+			}
 		}
 
 		/// <summary>
