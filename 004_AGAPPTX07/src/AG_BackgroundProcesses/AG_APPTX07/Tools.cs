@@ -178,6 +178,8 @@ namespace PRIRIRIO.PPT2XML
                     //Incase of Disign having Title master but no Title slide
                 }
             }
+            if (currentMaster == null)
+                currentMaster = currentSlide.Master;
             string masterSlideName = currentMaster.Name;
             int numberOfMasterShapes = currentMaster.Shapes.Count;
 
