@@ -121,6 +121,7 @@ namespace PRIRIRIO.PPT2XML
 						if (mastseq.Count > 0)
 						{
 							masterAnimation = true;
+							bMasterAnim = true;
 							AnimationExtraction(slideObject, mastseq, folderPath, htmlFolderPath, teilems);
 						}
 					}
@@ -131,7 +132,7 @@ namespace PRIRIRIO.PPT2XML
 					try
 					{
 						Sequence mastseq = slideObject.Master.TimeLine.MainSequence;
-						if (mastseq.Count > 0)
+						if (!bMasterAnim && mastseq.Count > 0)
 						{
 							masterAnimation = true;
 							bMasterAnim = true;
@@ -1287,6 +1288,8 @@ namespace PRIRIRIO.PPT2XML
 						temp1 = temp1.Trim();
 					else if (count == 1 && temp1.Length == 2)
 						temp1 = temp1.Trim();
+					if (count > 0 && temp1.IndexOf(" ") == count)
+						temp1 = temp1.Substring(count + 1);
 				}
 			}
 
