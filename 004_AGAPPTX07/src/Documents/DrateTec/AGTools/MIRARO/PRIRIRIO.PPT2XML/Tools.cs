@@ -485,8 +485,11 @@ namespace PRIRIRIO.PPT2XML
                                 {
                                     if (hyperLink.Trim().Length < 1)
                                     {
-                                        hyperLink = this.currentShape.GroupItems[grpItem].ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink.SubAddress;
-                                        break;
+                                        hyperLink = this.currentShape.GroupItems[grpItem].ActionSettings[PowerPoint.PpMouseActivation.ppMouseClick].Hyperlink.SubAddress ?? "";
+                                        if (hyperLink.Trim().Length > 0)
+                                        {
+                                            break;
+                                        }
                                     }
                                     grpItem += 1;
                                 }
