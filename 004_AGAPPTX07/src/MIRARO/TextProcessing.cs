@@ -97,7 +97,7 @@ namespace PRIRIRIO.PPT2XML
             h.Add("left", objShape.Left.ToString());
             string topTempText = objShape.Top.ToString();
             if (topTempText.IndexOf("E") >= 0)
-                h.Add("top", topTempText.Substring(0, topTempText.IndexOf("E")-2));
+                h.Add("top", ((decimal)objShape.Top).ToString());
             else
                 h.Add("top", topTempText);
             h.Add("height", objShape.Height.ToString());
@@ -209,7 +209,7 @@ namespace PRIRIRIO.PPT2XML
                 xmlAttribute = xmlForFlash.CreateAttribute("top");
                 string objTopTemp = objShape.Top.ToString();
                 if(objTopTemp.IndexOf("E") >= 0)
-                    xmlAttribute.Value = objTopTemp.Substring(0, objTopTemp.IndexOf("E") - 2);
+                    xmlAttribute.Value = ((decimal)objShape.Top).ToString();
                 else
                     xmlAttribute.Value = objTopTemp;
                 background.Attributes.Append(xmlAttribute);
