@@ -414,7 +414,7 @@ namespace PRIRIRIO.PPT2XML
 
                         XmlNode audiopath = xmlForFlash.CreateElement("audiopath");
                         string audiopathValue = CopyAndSaveMediaFiles(true, currentShape.Id, out AnimNo, out AnimDuration, "audio", currentShape.Name, currentSlide.SlideIndex, currentSlide.Name);
-                        audiopath.InnerXml = audiopathValue;
+                        audiopath.InnerText = audiopathValue;
                         resultElement.AppendChild(audiopath);
 
                         if (isTypeNaration)
@@ -481,7 +481,7 @@ namespace PRIRIRIO.PPT2XML
                                             linkedMediaNode.InnerText = sPath;
                                     else
                                     {
-                                        objDomParser.AddElement(this.linkedMediaFilePath, "presentation/LinkedFILES", objDomParser.CreateElementNode("Slide" + this.currentSlideCount + "_" + currentShape.Name.Replace("'", "_") + currentShape.Id, sPath));
+                                        objDomParser.AddElement(this.linkedMediaFilePath, "presentation/LinkedFILES", objDomParser.CreateElementNode("Slide" + this.currentSlideCount + "_" + currentShape.Name.Replace(" ", "") + currentShape.Id, sPath));
                                     }
 
                                 }
@@ -523,7 +523,7 @@ namespace PRIRIRIO.PPT2XML
 
                         XmlNode audiopath = xmlForFlash.CreateElement("moviepath");
                         string audiopathValue = CopyAndSaveMediaFiles(true, currentShape.Id, out AnimNo, out AnimDuration, "audio", currentShape.Name, currentSlide.SlideIndex, currentSlide.Name);
-                        audiopath.InnerXml = audiopathValue;
+                        audiopath.InnerText = audiopathValue;
                         resultElement.AppendChild(audiopath);
 
                     }
@@ -567,7 +567,7 @@ namespace PRIRIRIO.PPT2XML
                                             linkedMediaNode.InnerText = sPath;
                                     else
                                     {
-                                        objDomParser.AddElement(this.linkedMediaFilePath, "presentation/LinkedFILES", objDomParser.CreateElementNode("Slide" + this.currentSlideCount + "_" + currentShape.Name.Replace("'", "_") + currentShape.Id, sPath));
+                                        objDomParser.AddElement(this.linkedMediaFilePath, "presentation/LinkedFILES", objDomParser.CreateElementNode("Slide" + this.currentSlideCount + "_" + currentShape.Name.Replace(" ", "") + currentShape.Id, sPath));
                                     }
                                 }
                                 else
