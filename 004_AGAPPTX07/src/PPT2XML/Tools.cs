@@ -308,7 +308,7 @@ namespace PRIRIRIO.PPT2XML
                 {
                     for (short slideCount = 1; slideCount <= totalSlidesToProcess; slideCount++)
                     {
-                        if (slidesToProcess != null)
+                        if (slidesToProcess != null && slidesToProcess.Length > 0)
                         {
                             currentSlideCount = slidesToProcess[slideCount - 1];
                         }
