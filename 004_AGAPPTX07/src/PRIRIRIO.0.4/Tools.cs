@@ -315,7 +315,7 @@ namespace PRIRIRIO.PPT2XML
             }
             XmlNode tempGif = null;
             tempGif = xmlForFlash.CreateElement("path");
-            tempGif.InnerXml = sPath;
+            tempGif.InnerText = sPath;
             tempSlidePathNode.AppendChild(tempGif);
             objDomParser.AddElement(ppp2XmlFilePath, sXpath, tempSlidePathNode);
             if (gifImagePath.Trim().Length == 0)
@@ -368,7 +368,7 @@ namespace PRIRIRIO.PPT2XML
 
                 XmlNode oleControlPath = xmlForFlash.CreateElement("moviepath");
                 string sControlObjectPath = controlObjectPath;
-                oleControlPath.InnerXml = sControlObjectPath;
+                oleControlPath.InnerText = sControlObjectPath;
                 tempSlidePathNode.AppendChild(oleControlPath);
 
                 //Check for attribute to indicate whether movie should play
