@@ -154,7 +154,7 @@ namespace PRIRIRIO.PPT2XML
         {
             try
             {
-                ProcessSlideEvent(0, "Initializing PPT Presentation", 0);
+                if (ProcessSlideEvent != null) ProcessSlideEvent(0, "Initializing PPT Presentation", 0);
                 objTools.sbExceptionText.Append("Initialization Started " + System.DateTime.Now.ToShortTimeString() + System.Environment.NewLine);
                 if (objPPTApplication != null)
                 {
@@ -217,7 +217,7 @@ namespace PRIRIRIO.PPT2XML
 
 
                 objTools.ProcessSlides();
-                ProcessSlidesCompleteEvent("Processing slides Completed.");
+                if (ProcessSlidesCompleteEvent != null) ProcessSlidesCompleteEvent("Processing slides Completed.");
 
                 try
                 {
@@ -445,7 +445,7 @@ namespace PRIRIRIO.PPT2XML
         private void objTools_ProcessSlideInternalEvent(int shortSlideNumber, string strMessage, int shortTotalSlides)
         {
             if (shortTotalSlides == 0 && shortSlideNumber == 0) return;
-            ProcessSlideEvent(shortSlideNumber, strMessage, shortTotalSlides);
+            if (ProcessSlideEvent != null) ProcessSlideEvent(shortSlideNumber, strMessage, shortTotalSlides);
         }
 
         private void CloseAplication()
@@ -572,7 +572,7 @@ namespace PRIRIRIO.PPT2XML
                 openPresentation(sourceFilePath);
                 int slideid = System.Convert.ToInt32(slideIdentifierToRemove.Substring("AGsdk".Length).Trim());
                 objTools.objPresentation.Slides.FindBySlideID(slideid).Delete();
-                objTools.objPresentation.Save();
+                objTools.objPresentation.SaveAs(sourceFilePath, Microsoft.Office.Interop.PowerPoint.PpSaveAsFileType.ppSaveAsPresentation, Microsoft.Office.Core.MsoTriState.msoFalse);
             }
             catch (Exception ex)
             {
