@@ -35,8 +35,8 @@ namespace PRIRIRIO.PPT2XML
                 xmDomT.PreserveWhitespace = true;
                 XmlElement rootElt = xmDomT.CreateElement(strRootElementName);
                 xmDomT.AppendChild(rootElt);
-                XmlProcessingInstruction xmInsruction = xmDomT.CreateProcessingInstruction("xml", "version='1.0' encoding='UTF-16'");
-                xmDomT.AppendChild(xmInsruction);
+                XmlDeclaration xmInsruction = xmDomT.CreateXmlDeclaration("1.0", "UTF-16", null);
+                xmDomT.InsertBefore(xmInsruction, rootElt);
                 xmDomT.Save(strFilePath);
 
             }
