@@ -103,7 +103,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                         m_XmlWriter.WriteAttributeString("height", word.BoundHeight.ToString());
                         m_XmlWriter.WriteAttributeString("width", word.BoundWidth.ToString());
                         m_XmlWriter.WriteAttributeString("indent", word.IndentLevel.ToString());
-                        m_XmlWriter.WriteAttributeString("allign", m_PPTShape.TextFrame.TextRange.ParagraphFormat.Alignment.ToString().Substring(7));
+                        m_XmlWriter.WriteAttributeString("allign", word.ParagraphFormat.Alignment.ToString().Substring(7));
                         m_XmlWriter.WriteAttributeString("leftmargin", m_PPTShape.TextFrame.MarginLeft.ToString());
                         m_XmlWriter.WriteAttributeString("rightmargin", m_PPTShape.TextFrame.MarginRight.ToString());
                         m_XmlWriter.WriteAttributeString("charleft", word.Characters(0, 1).BoundLeft.ToString());
@@ -207,6 +207,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                             m_XmlWriter.WriteAttributeString("bullet", "F");
                         #endregion
                         IncLeft = 0;
+                        bool lineCharOpen = false;
 
                         #region new implementation
                         //this section checks if Subscript/ Superscript (or tab stops) then write char by char else run by run
@@ -293,6 +294,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                                 + word.Lines(1, 1).Characters(j, 1).Text.Replace(" ", "&nbsp;") + "</font>";
                                         }
                                         m_XmlWriter.WriteStartElement("linechar");
+                                        lineCharOpen = true;
 
                                         //set values to the top and left of the subscript-word - start
                                         m_XmlWriter.WriteAttributeString("left", word.Lines(1, 1).Characters(j, 1).BoundLeft.ToString());
@@ -305,6 +307,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                         m_XmlWriter.WriteElementString("text", lineWords);
 
                                         m_XmlWriter.WriteEndElement();
+                                        lineCharOpen = false;
                                     }
                                     m_XmlWriter.WriteEndElement();
                                 }
@@ -364,6 +367,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                         lineWords = lineWords + "</font>";
 
                                         m_XmlWriter.WriteStartElement("linechar");
+                                        lineCharOpen = true;
 
                                         //set values to the top and left of the subscript-word - start
                                         m_XmlWriter.WriteAttributeString("left", word.Lines(1, 1).Runs(RunCount1, 1).BoundLeft.ToString());
@@ -376,6 +380,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                         m_XmlWriter.WriteElementString("text", lineWords);
 
                                         m_XmlWriter.WriteEndElement();
+                                        lineCharOpen = false;
                                     }
                                     m_XmlWriter.WriteEndElement();
                                 }
@@ -388,6 +393,9 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                         catch (Exception ex)
                         {
                             string str32 = ex.ToString();
+                            if (lineCharOpen)
+                                m_XmlWriter.WriteEndElement();
+                            m_XmlWriter.WriteEndElement();
                         }
                         #endregion
                     }
@@ -437,10 +445,8 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
             }
             catch
             {
-                m_XmlWriter.WriteAttributeString("left", m_PPTShape.Left.ToString());
-                m_XmlWriter.WriteAttributeString("top", m_PPTShape.Top.ToString());
-                m_XmlWriter.WriteAttributeString("width", m_PPTShape.Width.ToString());
-                m_XmlWriter.WriteAttributeString("height", m_PPTShape.Height.ToString());
+                shapeadjustmentvalue1 = "0";
+                shapeadjustmentvalue2 = "0";
             }
 
 
@@ -464,6 +470,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 
             string strActualHeight = img.Height.ToString();
             string strActualWidth = img.Width.ToString();
+            img.Dispose();
 
             string newX = "";
             string newY = "";
