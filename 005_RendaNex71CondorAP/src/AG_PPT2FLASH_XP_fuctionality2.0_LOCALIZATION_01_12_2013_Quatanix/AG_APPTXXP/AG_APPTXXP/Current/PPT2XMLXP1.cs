@@ -310,6 +310,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                 catch
                                 {
                                 }
+                                m_XmlWriter.WriteEndElement();
                             }
                             break;
                         case MsoShapeType.msoMedia:
@@ -463,6 +464,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                             catch
                             {
                                 string strOLEFound = "OLE object found";
+                                m_XmlWriter.WriteEndElement();
                             }
                             break;
 
@@ -622,6 +624,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
             {
                 if (bLogFile) writeLogFileObject.WriteLog(logFilePath,"Starting The Process", "CMP_000");
                 ChangeSlideMediaPath(NewMediaPath);
+                m_PPTPresentation.SaveAs(PPTPath, PPT.PpSaveAsFileType.ppSaveAsPresentation, MsoTriState.msoTrue);
                 if (bLogFile) writeLogFileObject.WriteLog(logFilePath,"Process Complete ", "CMP_000");
             }
             catch (Exception ex)
@@ -631,7 +634,6 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
             }
             finally
             {
-                m_PPTPresentation.SaveAs(PPTPath, PPT.PpSaveAsFileType.ppSaveAsPresentation, MsoTriState.msoTrue);
                 try
                 {
                     ClosePowerPoint();
