@@ -98,8 +98,8 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                         m_XmlWriter.WriteAttributeString("height", bTxtRange.BoundHeight.ToString());
                         m_XmlWriter.WriteAttributeString("width", bTxtRange.BoundWidth.ToString());
                         m_XmlWriter.WriteAttributeString("indent", bTxtRange.IndentLevel.ToString());
-                        string align = m_PPTShape.TextFrame.TextRange.ParagraphFormat.Alignment.ToString();
-                        m_XmlWriter.WriteAttributeString("allign", m_PPTShape.TextFrame.TextRange.ParagraphFormat.Alignment.ToString().Substring(7));
+                        string align = bTxtRange.ParagraphFormat.Alignment.ToString();
+                        m_XmlWriter.WriteAttributeString("allign", bTxtRange.ParagraphFormat.Alignment.ToString().Substring(7));
                         m_XmlWriter.WriteAttributeString("leftmargin", m_PPTShape.TextFrame.MarginLeft.ToString());
                         m_XmlWriter.WriteAttributeString("rightmargin", m_PPTShape.TextFrame.MarginRight.ToString());
                         m_XmlWriter.WriteAttributeString("charleft", bTxtRange.Characters(0, 1).BoundLeft.ToString());
@@ -224,6 +224,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                         IncLeft = 0; // to fix the shape image one pixel left in flash (upon import in captivate)
                         DataRow[] drHyperLinks = null;
                         bool Hyperlinks = false;
+                        bool lineCharOpen = false;
                         try
                         {
                             if (m_bExtractHyperlinkLinks == true)
@@ -308,6 +309,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                             strText = " <font face='" + aTxtFont.Name + "' size='" + aTxtFont.Size * 70 / 100 + "' color='" + rgb + "'>" + bTxtRange.Lines(1, 1).Characters(p, 1).Text.Replace(" ", "&nbsp;") + "</font>";
                                         }
                                         m_XmlWriter.WriteStartElement("linechar");
+                                        lineCharOpen = true;
                                         m_XmlWriter.WriteAttributeString("left", bTxtRange.Lines(1, 1).Characters(p, 1).BoundLeft.ToString());
                                         m_XmlWriter.WriteAttributeString("top", strTopH);
                                         m_XmlWriter.WriteAttributeString("height", bTxtRange.Lines(1, 1).Characters(p, 1).BoundHeight.ToString());
@@ -342,6 +344,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                      
                                         m_XmlWriter.WriteElementString("text", strText);
                                         m_XmlWriter.WriteEndElement();
+                                        lineCharOpen = false;
                                     }
                                     m_XmlWriter.WriteEndElement();
 
@@ -401,10 +404,11 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                                     strText += "</b>";
                                                 strText += "</font>";
                                                 m_XmlWriter.WriteStartElement("linechar");
+                                                lineCharOpen = true;
                                                 m_XmlWriter.WriteAttributeString("left", bTxtRange.Lines(1, 1).Runs(totalCount, 1).Characters(j1, 1).BoundLeft.ToString());
                                                 m_XmlWriter.WriteAttributeString("top", strTopH);
                                                 m_XmlWriter.WriteAttributeString("height", bTxtRange.Lines(1, 1).Runs(totalCount, 1).BoundHeight.ToString());
-                                                m_XmlWriter.WriteAttributeString("width", bTxtRange.Lines(1, 1).Runs(totalCount, 1).Characters(j1, strArr.Length).BoundWidth.ToString());
+                                                m_XmlWriter.WriteAttributeString("width", bTxtRange.Lines(1, 1).Runs(totalCount, 1).Characters(j1, strArr[j].Length).BoundWidth.ToString());
                                                 if (strOppish.Length > 2 && strOppish.IndexOf("\t") > -1)
                                                     m_XmlWriter.WriteAttributeString("characterbycharacter", "false");
                                                 else 
@@ -415,6 +419,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                                
                                                 m_XmlWriter.WriteElementString("text", strText);
                                                 m_XmlWriter.WriteEndElement();
+                                                lineCharOpen = false;
                                                 j1 += strArr[j].Length;
                                                 if (j < cnt - 1)
                                                 {
@@ -436,6 +441,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                                         strText += "</b>";
                                                     strText += "</font>";
                                                     m_XmlWriter.WriteStartElement("linechar");
+                                                    lineCharOpen = true;
                                                     m_XmlWriter.WriteAttributeString("left", bTxtRange.Lines(1, 1).Runs(totalCount, 1).Characters(j1, 1).BoundLeft.ToString());
                                                     m_XmlWriter.WriteAttributeString("top", strTopH);
                                                     m_XmlWriter.WriteAttributeString("height", bTxtRange.Lines(1, 1).Runs(totalCount, 1).BoundHeight.ToString());
@@ -446,6 +452,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                                     
                                                     m_XmlWriter.WriteElementString("text", strText); ;
                                                     m_XmlWriter.WriteEndElement();
+                                                    lineCharOpen = false;
                                                 }
                                                 j1++;
                                             }
@@ -475,6 +482,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                                 strText += "</b>";
                                             strText += "</font>";
                                             m_XmlWriter.WriteStartElement("linechar");
+                                            lineCharOpen = true;
                                             m_XmlWriter.WriteAttributeString("left", bTxtRange.Lines(1, 1).Runs(totalCount, 1).BoundLeft.ToString());
                                             m_XmlWriter.WriteAttributeString("top", strTopH);
                                             m_XmlWriter.WriteAttributeString("height", bTxtRange.Lines(1, 1).Runs(totalCount, 1).BoundHeight.ToString());
@@ -485,6 +493,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                             
                                             m_XmlWriter.WriteElementString("text", strText);
                                             m_XmlWriter.WriteEndElement();
+                                            lineCharOpen = false;
                                         }
                                     }
                                     m_XmlWriter.WriteEndElement();
@@ -496,6 +505,9 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                         catch (Exception exLineText)
                         {
                             string strLineErrMsg = exLineText.ToString();
+                            if (lineCharOpen)
+                                m_XmlWriter.WriteEndElement();
+                            m_XmlWriter.WriteEndElement();
                         }
                     }
                     ParaTotCount += bTxtRange.Text.Length;
