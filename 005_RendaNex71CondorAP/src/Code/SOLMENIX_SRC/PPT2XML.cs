@@ -175,6 +175,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 
                             string texts = "";
                             IncLeft = 0;
+                            bool lineCharOpen = false;
 
                             try
                             {
@@ -236,6 +237,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                         }
 
                                         m_XmlWriter.WriteStartElement("linechar");
+                                        lineCharOpen = true;
 
                                         m_XmlWriter.WriteAttributeString("left", CurrRange.Lines(1, 1).Characters(cI, 1).BoundLeft.ToString());
                                         m_XmlWriter.WriteAttributeString("top", tmpTop);
@@ -246,6 +248,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                         m_XmlWriter.WriteAttributeString("characterbycharacter", "true");
                                         m_XmlWriter.WriteElementString("text", Line_text);
                                         m_XmlWriter.WriteEndElement();
+                                        lineCharOpen = false;
                                     }
                                     m_XmlWriter.WriteEndElement();
                                 }
@@ -289,6 +292,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                         Line_text = Line_text + "</font>";
 
                                         m_XmlWriter.WriteStartElement("linechar");
+                                        lineCharOpen = true;
                                         m_XmlWriter.WriteAttributeString("left", CurrRange.Lines(1, 1).Runs(r1, 1).BoundLeft.ToString());
                                         m_XmlWriter.WriteAttributeString("top", tmpTop);
                                         m_XmlWriter.WriteAttributeString("height", CurrRange.Lines(1, 1).Runs(r1, 1).BoundHeight.ToString());
@@ -296,6 +300,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                         m_XmlWriter.WriteAttributeString("characterbycharacter", "false");
                                         m_XmlWriter.WriteElementString("text", Line_text);
                                         m_XmlWriter.WriteEndElement();
+                                        lineCharOpen = false;
                                     }
                                     m_XmlWriter.WriteEndElement();
                                 }
@@ -304,6 +309,9 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                             catch (Exception exp)
                             {
                                 texts = exp.ToString();
+                                if (lineCharOpen)
+                                    m_XmlWriter.WriteEndElement();
+                                m_XmlWriter.WriteEndElement();
                             }
                         }
                         k += CurrRange.Text.Length;
@@ -470,16 +478,17 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
             Image img = Image.FromFile(picPath);
             string img_Height = img.Height.ToString();
             string img_Width = img.Width.ToString();
+            img.Dispose();
             string img_Top = "";
             string img_Left = "";
-            if (Convert.ToDouble(top_offset) < 0)
+            if (top_offset.Length > 0 && Convert.ToDouble(top_offset) < 0)
             {
                 double diff_y = Convert.ToDouble(img_Height) - Convert.ToDouble(org_Height);
                 img_Top = Convert.ToString(Convert.ToDouble(org_Top) - diff_y);
             }
             else
                 img_Top = org_Top;
-            if (Convert.ToDouble(left_offset) < 0)
+            if (left_offset.Length > 0 && Convert.ToDouble(left_offset) < 0)
             {
                 double diff_x = Convert.ToDouble(img_Width) - Convert.ToDouble(org_Width);
                 img_Left = Convert.ToString(Convert.ToDouble(org_Left) - diff_x);
@@ -487,10 +496,13 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
             else
                 img_Left = org_Left;
 
-            m_XmlWriter.WriteAttributeString("left", img_Left);
-            m_XmlWriter.WriteAttributeString("top", img_Top);
-            m_XmlWriter.WriteAttributeString("width", img_Width);
-            m_XmlWriter.WriteAttributeString("height", img_Height);
+            if (left_offset.Length > 0)
+            {
+                m_XmlWriter.WriteAttributeString("left", img_Left);
+                m_XmlWriter.WriteAttributeString("top", img_Top);
+                m_XmlWriter.WriteAttributeString("width", img_Width);
+                m_XmlWriter.WriteAttributeString("height", img_Height);
+            }
             if (boolIsEmf)
                 m_XmlWriter.WriteElementString("path", m_ImagesPicturePath + "\\img" + m_PPTShape.Name.ToString() + ".emf");
             else
