@@ -143,6 +143,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                         intChars = objPPTLine.Text.Length;
                         //count the runs having a baseline offset
                         int ty = 0;
+                        intRunCharacterCount = 0;
 
                         while (intChars > 0)
                         {
@@ -231,16 +232,16 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 
                                 atName = objPPTXMLDoc.CreateAttribute("bullet");
                                 atName.Value = "T";
-                                ndType.Attributes.Append(atName);
+                                ndLine.Attributes.Append(atName);
                                 try
                                 {
                                     atName = objPPTXMLDoc.CreateAttribute("bulletheight");
                                     atName.Value = objPPTLine.Runs(1, 1).Characters(1, 1).BoundHeight.ToString();
-                                    ndType.Attributes.Append(atName);
+                                    ndLine.Attributes.Append(atName);
 
                                     atName = objPPTXMLDoc.CreateAttribute("bulletwidth");
                                     atName.Value = objPPTLine.Runs(1, 1).Characters(1, 1).BoundWidth.ToString();
-                                    ndType.Attributes.Append(atName);
+                                    ndLine.Attributes.Append(atName);
                                 }
                                 catch { }
 
@@ -249,7 +250,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                     PowerPoint.Font bulletFont = objPPTLine.Runs(1, 1).Characters(1, 1).Font;
                                     atName = objPPTXMLDoc.CreateAttribute("bulletfont");
                                     atName.Value = bulletFont.Name.ToString();
-                                    ndType.Attributes.Append(atName);
+                                    ndLine.Attributes.Append(atName);
 
                                     atName = objPPTXMLDoc.CreateAttribute("bulletsize");
                                     atName.Value = bulletFont.Size.ToString();
@@ -548,9 +549,10 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                         ndText.InnerText = strCharacter;
                                         ndChar.AppendChild(ndText);
 
-                                        ndType.AppendChild(ndChar);
+                                        ndLine.AppendChild(ndChar);
 
                                     }// end of the line for loop
+                                    ndType.AppendChild(ndLine);
                                 }
                                 else
                                 {
@@ -656,10 +658,10 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                                 ndChar.AppendChild(ndText);
 
 
-                                                ndType.AppendChild(ndChar);
+                                                ndLine.AppendChild(ndChar);
 
                                                 tabCharacterStart += tabCharacters[tabCounter].Length;
-                                                if (tabCounter < tabCharactersCount)
+                                                if (tabCounter < tabCharactersCount - 1)
                                                 {
                                                     //ADD TAB TO XML START
                                                     strCharacter = " <font face='" + objPPTFont.Name + "' size='" + (objPPTFont.Size).ToString() + "' color='" + strTextforWrite + "'>";
