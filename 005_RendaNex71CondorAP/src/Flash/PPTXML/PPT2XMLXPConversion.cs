@@ -127,7 +127,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                         drShapeSentence["shapeName"] = objShape.Name.ToString();
                         drShapeSentence["sentenceCount"] = dtShapeSentences.Rows.Count.ToString();
                         if (dtShapeSentences.Rows.Count > 0)
-                            drShapeSentence["sentenceStartingIndex"] = dtShapeSentences.Rows[dtShapeSentences.Rows.Count - 1]["sentenceEndingIndex"].ToString();
+                            drShapeSentence["sentenceStartingIndex"] = Convert.ToString(Convert.ToInt32(dtShapeSentences.Rows[dtShapeSentences.Rows.Count - 1]["sentenceEndingIndex"].ToString()) + 2);
                         else
                             drShapeSentence["sentenceStartingIndex"] = "0";
 
@@ -200,17 +200,19 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 
                 DataTable dtSentenceProperties = dtHyperLinks;
                 DataRow[] drSelectHLinksOfShape = dtSentenceProperties.Select("shapeId = " + m_PPTShape.Id.ToString() + "and sentenseNumber =" + Convert.ToInt32(sentenceNumber) + "", "hlinkLocation");
+                Array.Sort(drSelectHLinksOfShape, (a, b) => Convert.ToInt32(a["hlinkLocation"].ToString()).CompareTo(Convert.ToInt32(b["hlinkLocation"].ToString())));
+                string embeddedString = "";
                 if (drSelectHLinksOfShape.Length > 0)
                 {
-                    for (int intHyperlink = 1; intHyperlink <= 1; intHyperlink++)
+                    for (int intHyperlink = 1; intHyperlink <= drSelectHLinksOfShape.Length; intHyperlink++)
                     {
                         int hlinkLocation = Convert.ToInt32(drSelectHLinksOfShape[intHyperlink - 1]["hlinkLocation"].ToString());
                         int hlinkLength = Convert.ToInt32(drSelectHLinksOfShape[intHyperlink - 1]["hlinkLength"].ToString());
 
                         //To embed hyperlink in sentence its sentence start index should below and its sentence end index should greater than hlink location
-                        if (intSentenceIndex <= hlinkLocation && (intSentenceIndex + intSentenceTextLength) >= (hlinkLocation + hlinkLength))
+                        if (intSentenceIndex <= hlinkLocation && (intSentenceIndex + intSentenceTextLength) >= (hlinkLocation + hlinkLength) && (hlinkLocation - intSentenceIndex) >= intSentenceEmbeddedStartIndex)
                         {
-                            string part_1String = sentenceText.Substring(intSentenceEmbeddedStartIndex, (hlinkLocation - intSentenceIndex));
+                            string part_1String = sentenceText.Substring(intSentenceEmbeddedStartIndex, (hlinkLocation - intSentenceIndex) - intSentenceEmbeddedStartIndex);
                             intSentenceEmbeddedStartIndex = (hlinkLocation + hlinkLength) - intSentenceIndex;
                             string part_2String = "<a href='" + WebUtility.HtmlEncode(drSelectHLinksOfShape[intHyperlink - 1]["address"].ToString()) + "' _target='blank' >" + WebUtility.HtmlEncode(drSelectHLinksOfShape[intHyperlink - 1]["displayText"].ToString()) + "</a>";
                             string part_3String = "";
@@ -218,7 +220,8 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                             { part_3String = sentenceText.Substring(intSentenceEmbeddedStartIndex, intSentenceTextLength - intSentenceEmbeddedStartIndex); }
                             catch
                             { part_3String = sentenceText.Substring(intSentenceEmbeddedStartIndex); }
-                            sentenceString = part_1String + part_2String + part_3String;
+                            embeddedString += part_1String + part_2String;
+                            sentenceString = embeddedString + part_3String;
                         }
                     }
                 }
