@@ -199,6 +199,8 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                     catch (Exception ExMessg)
                     {
                         string sss = ExMessg.ToString();
+                        if (boolMediaLog) { writeLogFileObject.WriteLog(logFilePath, "Media sequence processing failed : " + sss + Environment.NewLine, "EC_5320"); }
+                        m_XmlWriter.WriteEndElement();
                     }
                 }
                 catch
