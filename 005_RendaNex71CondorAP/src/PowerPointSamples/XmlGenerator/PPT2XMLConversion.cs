@@ -251,7 +251,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 			string strStartTag, sHtmlCode;
 			string sPath = "";
 			strStartTag = "name=\"" + sName;
-			sSlideHTML.Replace("\r\n", "");
+			sSlideHTML = sSlideHTML.Replace("\r\n", "");
 			int sIndex = sSlideHTML.IndexOf(strStartTag);
 			if (sIndex != -1)
 			{
@@ -323,7 +323,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 						if(sIndex != -1)
 							Loop = sHtmlCode.Substring(sIndex + 22, sHtmlCode.IndexOf(">", sIndex + 22) - sIndex - 22);					
 						
-						rPath = m_MediaPath + "\\" + mediatype + m_CtrMedia + SourceFile.Substring(SourceFile.LastIndexOf("."));
+						rPath = m_MediaPath + "\\" + mediatype + m_CtrMedia + (SourceFile.LastIndexOf(".") != -1 ? SourceFile.Substring(SourceFile.LastIndexOf(".")) : "");
 
 						try
 						{
@@ -418,7 +418,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 						else
 							SourceFile = m_PPTShape.LinkFormat.SourceFullName;
 
-						rPath = m_MediaPath + "\\" + mediatype + m_CtrMedia + SourceFile.Substring(SourceFile.LastIndexOf("."));
+						rPath = m_MediaPath + "\\" + mediatype + m_CtrMedia + (SourceFile.LastIndexOf(".") != -1 ? SourceFile.Substring(SourceFile.LastIndexOf(".")) : "");
 
 						try
 						{
@@ -491,7 +491,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 				if (boolMediaLog)
 					writeLogFileObject.WriteLog(logFilePath, "SourceFullName : " + SourceFile + Environment.NewLine, "EC_1458");
 
-				 rPath = m_PPT2XMLPathMedia + "\\" + mediatype + m_CtrMedia + SourceFile.Substring(SourceFile.LastIndexOf("."));
+				 rPath = m_PPT2XMLPathMedia + "\\" + mediatype + m_CtrMedia + (SourceFile.LastIndexOf(".") != -1 ? SourceFile.Substring(SourceFile.LastIndexOf(".")) : "");
 
 				if (boolMediaLog)
 				{
