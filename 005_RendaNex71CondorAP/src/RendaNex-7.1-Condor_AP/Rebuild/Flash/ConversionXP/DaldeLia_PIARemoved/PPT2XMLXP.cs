@@ -462,6 +462,14 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                     }
                     catch { }
 
+                    try
+                    {
+                        ClosePowerPoint();
+                        m_PPTApp = null;
+                        m_PPTPresentation = null;
+                    }
+                    catch { }
+
                     throw ex;
                 }
 
