@@ -280,6 +280,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                         else
                             m_XmlWriter.WriteAttributeString("bullet", "F");
                         bool Chkingtext = false;
+                        bool lineCharOpen = false;
 
                         NoofBaseLine = 0;
                         IncLeft = 0;
@@ -334,6 +335,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                             FinalText = " <font face='" + objFont.Name + "' size='" + (objFont.Size * 70 / 100) + "' color='" + RGBText + "'>" + objPpTextRng.Lines(1, 1).Characters(i, 1).Text.Replace(" ", "&nbsp;") + "</font>";
                                         }
                                         m_XmlWriter.WriteStartElement("linechar");
+                                        lineCharOpen = true;
                                         m_XmlWriter.WriteAttributeString("left", objPpTextRng.Lines(1, 1).Characters(i, 1).BoundLeft.ToString());
                                         m_XmlWriter.WriteAttributeString("top", TopPos);
 
@@ -341,6 +343,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                         m_XmlWriter.WriteAttributeString("width", objPpTextRng.Lines(1, 1).Characters(i, 1).BoundWidth.ToString());
                                         m_XmlWriter.WriteElementString("text", FinalText);
                                         m_XmlWriter.WriteEndElement();
+                                        lineCharOpen = false;
                                     }
                                     m_XmlWriter.WriteEndElement();
                                 }
@@ -373,12 +376,14 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                         FinalText = FinalText + "</font>";
 
                                         m_XmlWriter.WriteStartElement("linechar");
+                                        lineCharOpen = true;
                                         m_XmlWriter.WriteAttributeString("left", objPpTextRng.Lines(1, 1).Runs(rNo, 1).BoundLeft.ToString());
                                         m_XmlWriter.WriteAttributeString("top", TopPos);
                                         m_XmlWriter.WriteAttributeString("height", objPpTextRng.Lines(1, 1).Runs(rNo, 1).BoundHeight.ToString());
                                         m_XmlWriter.WriteAttributeString("width", objPpTextRng.Lines(1, 1).Runs(rNo, 1).BoundWidth.ToString());
                                         m_XmlWriter.WriteElementString("text", FinalText);
                                         m_XmlWriter.WriteEndElement();
+                                        lineCharOpen = false;
 
                                     }
                                     m_XmlWriter.WriteEndElement();
@@ -393,6 +398,11 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                         {
                             string Err1;
                             Err1 = er.ToString();
+                            if (lineCharOpen)
+                                m_XmlWriter.WriteEndElement();
+                            m_XmlWriter.WriteEndElement();
+                            if (bLogFile)
+                                writeLogFileObject.WriteLog(logFilePath, Err1, "EC_4561");
                         }
 
 
@@ -499,7 +509,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
             m_XmlWriter.WriteEndElement();
 
            
-            MyImage = null;
+            MyImage.Dispose();
         }
         private void ProcessImage()
         {
