@@ -740,12 +740,16 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                                         m_PPTShape = shapeFooter;
 
                                                         this.m_XmlWriter.WriteStartElement("footer");
-                                                        if (strFooter.Length > 0)
-                                                            ProcessText(false, false);
-
+                                                        try
+                                                        {
+                                                            if (strFooter.Length > 0)
+                                                                ProcessText(false, false);
+                                                        }
+                                                        finally
+                                                        {
+                                                            m_PPTShape = hold;
+                                                        }
                                                         this.m_XmlWriter.WriteEndElement();
-
-                                                        m_PPTShape = hold;
                                                         shapeFooter.TextFrame.TextRange.Text = strFooter;
                                                     }
                                                 }
@@ -797,6 +801,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                             if (m_PPTShapeDate[nofSlide] != null)
                             {
                                 string strFontDate = "";
+                                int nOpenDate = 1;
                                 try
                                 {
                                     this.m_XmlWriter.WriteStartElement("type");
@@ -814,6 +819,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                 try
                                 {
                                     this.m_XmlWriter.WriteStartElement("line");
+                                    nOpenDate = 2;
                                     PowerPoint.TextRange tRange = m_PPTShapeDate[nofSlide].TextFrame.TextRange.Paragraphs(1, 1);
                                     this.m_XmlWriter.WriteAttributeString("left", (tRange.BoundLeft).ToString());
                                     this.m_XmlWriter.WriteAttributeString("top", (tRange.BoundTop).ToString());
@@ -822,6 +828,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                     this.m_XmlWriter.WriteAttributeString("charleft", (tRange.BoundLeft).ToString());
 
                                     this.m_XmlWriter.WriteStartElement("linechar");
+                                    nOpenDate = 3;
 
                                     tRange = m_PPTShapeDate[nofSlide].TextFrame.TextRange.Paragraphs(1, 1);
                                     this.m_XmlWriter.WriteAttributeString("left", (tRange.BoundLeft).ToString());
@@ -858,9 +865,8 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                 catch
                                 {
                                 }
-                                this.m_XmlWriter.WriteEndElement();
-                                this.m_XmlWriter.WriteEndElement();
-                                this.m_XmlWriter.WriteEndElement();
+                                while (nOpenDate-- > 0)
+                                    this.m_XmlWriter.WriteEndElement();
 
                             }
                         if (strFooterText1.Length > 0)
@@ -881,6 +887,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                 {
                                 }
                                 this.m_XmlWriter.WriteStartElement("line");
+                                int nOpenFooter = 2;
                                 try
                                 {
                                     PowerPoint.TextRange tRange = m_PPTShapeFooter[nofSlide].TextFrame.TextRange.Paragraphs(1, 1);
@@ -891,6 +898,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                     this.m_XmlWriter.WriteAttributeString("charleft", (tRange.BoundLeft).ToString());
 
                                     this.m_XmlWriter.WriteStartElement("linechar");
+                                    nOpenFooter = 3;
 
                                     tRange = m_PPTShapeFooter[nofSlide].TextFrame.TextRange.Paragraphs(1, 1);
                                     this.m_XmlWriter.WriteAttributeString("left", (tRange.BoundLeft).ToString());
@@ -928,16 +936,17 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                 catch
                                 {
                                 }
-                                this.m_XmlWriter.WriteEndElement();
-                                this.m_XmlWriter.WriteEndElement();
-                                this.m_XmlWriter.WriteEndElement();
+                                while (nOpenFooter-- > 0)
+                                    this.m_XmlWriter.WriteEndElement();
                             }
                         if (strDateTimeNumber.Length > 0 && m_PPTShapeNumber[nofSlide] != null)
                         {
+                            int nOpenNumber = 0;
                             try
                             {
                                 string strNumber = "";
                                 this.m_XmlWriter.WriteStartElement("type");
+                                nOpenNumber = 1;
                                 this.m_XmlWriter.WriteAttributeString("name", "text");
                                 this.m_XmlWriter.WriteAttributeString("zorder", (m_PPTShapeNumber[nofSlide].ZOrderPosition).ToString());
                                 this.m_XmlWriter.WriteAttributeString("left", (m_PPTShapeNumber[nofSlide].Left).ToString());
@@ -947,6 +956,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 
                                 PowerPoint.TextRange tRange = m_PPTShapeNumber[nofSlide].TextFrame.TextRange.Paragraphs(1, 1);
                                 this.m_XmlWriter.WriteStartElement("line");
+                                nOpenNumber = 2;
                                 this.m_XmlWriter.WriteAttributeString("left", (tRange.BoundLeft).ToString());
                                 this.m_XmlWriter.WriteAttributeString("top", (tRange.BoundTop).ToString());
                                 this.m_XmlWriter.WriteAttributeString("height", (tRange.BoundHeight).ToString());
@@ -954,6 +964,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                                 this.m_XmlWriter.WriteAttributeString("charleft", (tRange.BoundLeft).ToString());
 
                                 this.m_XmlWriter.WriteStartElement("linechar");
+                                nOpenNumber = 3;
 
                                 tRange = m_PPTShapeNumber[nofSlide].TextFrame.TextRange.Paragraphs(1, 1);
                                 this.m_XmlWriter.WriteAttributeString("left", (tRange.BoundLeft).ToString());
@@ -995,7 +1006,8 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                             {
                                 if (bLogFile)
                                     writeLogFileObject.WriteLog(logFilePath, ex.ToString(), "EC_3038");
-                                this.m_XmlWriter.WriteEndElement();
+                                while (nOpenNumber-- > 0)
+                                    this.m_XmlWriter.WriteEndElement();
                             }
                         }
                     }
