@@ -360,10 +360,14 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                         {
                             cPath = cPath.Trim();
                         }
+                        else
+                        {
+                            cPath = cPath.Substring(i + 1);
+                        }
                     }
                     else
                     {
-                        cPath = cPath.Trim();
+                        cPath = (i + 1 < cPath.Length) ? cPath.Substring(i + 1) : cPath.Trim();
                     }
                 }
             }
@@ -372,12 +376,14 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
 
         private void ProcessActionsettings()
         {
+            bool bInAction = false;
             try
             {
                 m_XmlWriter.WriteStartElement("actionsettings");
                 if (!((PowerPoint.PpActionType)m_PPTShape.ActionSettings.Item(PowerPoint.PpMouseActivation.ppMouseClick).Action).ToString().Equals("ppActionNone"))
                 {
                     m_XmlWriter.WriteStartElement("mouseclick");
+                    bInAction = true;
                     m_XmlWriter.WriteAttributeString("action", ((PowerPoint.PpActionType)m_PPTShape.ActionSettings.Item(PowerPoint.PpMouseActivation.ppMouseClick).Action).ToString());
                     m_XmlWriter.WriteAttributeString("animateaction", ((MsoTriState)m_PPTShape.ActionSettings.Item(PowerPoint.PpMouseActivation.ppMouseClick).AnimateAction).ToString());
                     m_XmlWriter.WriteAttributeString("hlink", m_PPTShape.ActionSettings.Item(PowerPoint.PpMouseActivation.ppMouseClick).Hyperlink.Address);
@@ -392,10 +398,12 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                     }
                     catch (Exception) { }
                     m_XmlWriter.WriteEndElement();
+                    bInAction = false;
                 }
                 if (!((PowerPoint.PpActionType)m_PPTShape.ActionSettings.Item(PowerPoint.PpMouseActivation.ppMouseOver).Action).ToString().Equals("ppActionNone"))
                 {
                     m_XmlWriter.WriteStartElement("mouseover");
+                    bInAction = true;
                     m_XmlWriter.WriteAttributeString("action", ((PowerPoint.PpActionType)m_PPTShape.ActionSettings.Item(PowerPoint.PpMouseActivation.ppMouseOver).Action).ToString());
                     m_XmlWriter.WriteAttributeString("animateaction", ((MsoTriState)m_PPTShape.ActionSettings.Item(PowerPoint.PpMouseActivation.ppMouseOver).AnimateAction).ToString());
                     m_XmlWriter.WriteAttributeString("hlink", m_PPTShape.ActionSettings.Item(PowerPoint.PpMouseActivation.ppMouseOver).Hyperlink.Address);
@@ -420,6 +428,8 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
             }
             catch (Exception E)
             {
+                if (bInAction)
+                    m_XmlWriter.WriteEndElement();
                 m_XmlWriter.WriteEndElement();
                 if (bLogFile)
                  writeLogFileObject.WriteLog(logFilePath, "Process action settings " + E.ToString(), "EC_2194");
