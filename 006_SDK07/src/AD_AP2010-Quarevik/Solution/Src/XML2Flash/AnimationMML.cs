@@ -86,21 +86,6 @@ namespace PRIRIRIO.Xml2Flash
 					Height = double.Parse(clipPos["height"].ToString(), NumberStyles.Integer | NumberStyles.AllowDecimalPoint, NumberFormatInfo.InvariantInfo);
 				}
 				
-				if (subAnimation)
-				{
-					if ((this.posXSub.Count <= 1) & (this.posYSub.Count <= 1))
-					{
-						this.posXSub.Clear();
-						this.posYSub.Clear();
-						this.posXSub.Add(Xpos);
-						this.posYSub.Add(Ypos);
-					}
-					if (this.scaleSub.Count > 0)
-					{
-						this.scaleSub.Clear();
-					}
-				}
-				
 				bool exit = false;
 				if (attributeValue["isexit"] != null)
 				{
@@ -289,6 +274,21 @@ namespace PRIRIRIO.Xml2Flash
 				}
 				
 				this.placepointSub = placepoint;
+				
+				if (subAnimation)
+				{
+					if ((this.posXSub.Count <= 1) & (this.posYSub.Count <= 1))
+					{
+						this.posXSub.Clear();
+						this.posYSub.Clear();
+						this.posXSub.Add(Xpos);
+						this.posYSub.Add(Ypos);
+					}
+					if (this.scaleSub.Count > 0)
+					{
+						this.scaleSub.Clear();
+					}
+				}
 				
 				clipMML = new StringBuilder();
 			
