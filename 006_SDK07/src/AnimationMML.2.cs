@@ -373,7 +373,7 @@ namespace PRIRIRIO.Xml2Flash
 
                 double finalX = left + width / 2;
                 double finalY = top + height / 2;
-                double alphaInterval = 100 / (frame == 0 ? 1 : frame);
+                double alphaInterval = 100.0 / (frame == 0 ? 1 : frame);
 
                 if (text)
                 {
