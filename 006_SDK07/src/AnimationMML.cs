@@ -117,7 +117,7 @@ namespace PRIRIRIO.Xml2Flash
                         {
                             if (isExit)
                             {
-                                if (i == 1)
+                                if (i == 0)
                                 {
                                     strMML.Append("\r\n <Remove depth=\"" + depth + "\"/>");
                                     strMML.Append("\r\n <MovieClip depth=\"" + depth + "\" >");
@@ -172,7 +172,7 @@ namespace PRIRIRIO.Xml2Flash
                             }
                             else
                             {
-                                if (i == 1)
+                                if (i == 0)
                                 {
                                     strMML.Append("\r\n <Remove depth=\"" + depth + "\"/>");
                                     strMML.Append("\r\n <MovieClip depth=\"" + depth + "\" >");
@@ -414,7 +414,7 @@ namespace PRIRIRIO.Xml2Flash
 
                 int j=0;
                 Double step = 0;
-                Double framecount = Math.Ceiling((Double)(((75 * (framerate == 0 ? 1 : framerate)) / 100)));
+                Double framecount = Math.Ceiling((Double)(((75.0 * (framerate == 0 ? 1 : framerate)) / 100)));
                 Double stepFrameCount = framerate - framecount;
                 step = 100 / (framecount == 0 ? 1.0 : framecount);
                 Double midInitialStep = 0.0;
