@@ -232,7 +232,7 @@ namespace PRIRIRIO.Xml2Flash
 
                         if (isExit)
                         {
-                            if (count == 0)
+                            if (count == 1)
                             {
                                 scaleX = 1;
                                 scaleY = 1;
@@ -319,7 +319,7 @@ namespace PRIRIRIO.Xml2Flash
                         }
                         if (isExit)
                         {
-                            if (count == 0)
+                            if (count == 1)
                             {
                                 scaleX = 1;
                                 scaleY = 1;
