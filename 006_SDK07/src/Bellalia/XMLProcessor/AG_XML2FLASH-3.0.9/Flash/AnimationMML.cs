@@ -424,7 +424,7 @@ namespace PRIRIRIO.Xml2Flash
                         rotation = angle - 70;
                     }
                 }
-                if (subAnimation)
+                if (subAnimation && angle == 0)
                 {
                     left += objWidth / 2;
                     top += objHeight / 2;
@@ -637,7 +637,7 @@ namespace PRIRIRIO.Xml2Flash
                             posYSub.Add(top);
                             placepointSub = "center";
                             alphaSub.Add(alpha);
-                            angleSub.Add(angle);
+                            angleSub.Add(rotation);
                         }
 
                         if (!subAnimation)
