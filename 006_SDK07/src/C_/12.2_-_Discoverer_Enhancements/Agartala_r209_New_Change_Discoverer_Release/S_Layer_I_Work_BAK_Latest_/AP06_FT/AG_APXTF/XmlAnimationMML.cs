@@ -703,7 +703,7 @@ namespace PRIRIRIO.Xml2Flash
                     , Double.Parse(clipPos["left"].ToString())
                     , -(slideHeight - Double.Parse(clipPos["top"].ToString()))
                     , Double.Parse(clipPos["left"].ToString())
-                    , slideHeight + Double.Parse(clipPos["left"].ToString())
+                    , slideHeight + Double.Parse(clipPos["top"].ToString())
                     , clipMML, attributeValue, clipPos, objectMomentFrame, subAnimation, text, "", false);
             else
                 CreateFlyMML(startFrame, endFrame, depth
