@@ -159,7 +159,7 @@ namespace PRIRIRIO.Xml2Flash
 			try
 			{
 				if (origString.IndexOf("E")>= 0)
-					return origString.Substring(0,origString.IndexOf("E")-2);
+					return Convert.ToDouble(origString).ToString("0.###############");
 				else
 					return origString;
 			}
@@ -316,7 +316,7 @@ namespace PRIRIRIO.Xml2Flash
 								tempZeroPoint = strSplit[i+1].Trim().Substring(strSplit[i+1].Trim().IndexOf(",")+1);
 							}
 							else if (strSplit[i+2].Trim().Length > 2)//Z case
-								tempZeroPoint = strSplit[i+1].Trim().Substring(strSplit[i+2].Trim().IndexOf(",")+1);
+								tempZeroPoint = strSplit[i+2].Trim().Substring(strSplit[i+2].Trim().IndexOf(",")+1);
 							if (tempZeroPoint == "0")
 							{
 								if (zeroBypass)
