@@ -148,6 +148,8 @@ namespace PRIRIRIO.Xml2Flash
 				else
 					wieghtCount =Math.Round(width / 15);
 
+				wieghtCount = Math.Max(wieghtCount, 1);
+
 				halfAniWidth = Math.Ceiling(aniWidth/2);
             
 				xNoOfShape = Math.Round(width/wieghtCount);
@@ -360,6 +362,8 @@ namespace PRIRIRIO.Xml2Flash
 
 					if (rectCount == aniWidth)
 					{
+						if (isExit && !isNewLine)
+							disolveMML.Append("\r\n\t<frame>");
 						if (loop)                                
 							disolveMML.Append("\r\n\t <script>this.play();</script>");
 						else                            
@@ -373,7 +377,7 @@ namespace PRIRIRIO.Xml2Flash
 					{              
 						if (isExit)
 						{
-							if (tempTable.Count > 0)
+							if (isNewLine)
 								disolveMML.Append("\r\n\t</frame>");
 						}
 						else
