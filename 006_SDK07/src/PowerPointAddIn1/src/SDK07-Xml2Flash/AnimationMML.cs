@@ -590,7 +590,7 @@ namespace PRIRIRIO.Xml2Flash
 								else
 									keyframeMML.Append("alpha=\"" + finalAlpha.ToString(CultureInfo.InvariantCulture) + "\" />" );
 
-								if ((frame % divider) == 0)
+								if ((frame % divider) == 0 && !(loopFrames == 2 && frame == moveTo.Count - 1))
 								{ 
 									keyframeMML.Append("\r\n </frame>");
 									firstFlag = true;
@@ -806,7 +806,7 @@ namespace PRIRIRIO.Xml2Flash
 							else
 								keyframeMML.Append("alpha=\"" + finalAlpha.ToString(CultureInfo.InvariantCulture) + "\" />" );
 
-							if ((frame % divider) == 0)
+							if ((frame % divider) == 0 && !(loopFrames == 2 && frame == moveTo.Count - 1))
 							{ 
 								keyframeMML.Append("\r\n </frame>");
 								firstFlag = true;
