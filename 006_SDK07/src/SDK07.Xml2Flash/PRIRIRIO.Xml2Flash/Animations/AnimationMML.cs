@@ -26,7 +26,7 @@ namespace PRIRIRIO.Xml2Flash
 				else if(dblAmount == 0.25)
 					strValue = regexForEmphasis(clipMML.ToString(),"alpha='"+85+"'","alpha");
 				else
-					strValue = regexForEmphasis(clipMML.ToString(),"alpha='"+(dblAmount*100)+"'","alpha");
+					strValue = regexForEmphasis(clipMML.ToString(),"alpha='"+(100-(dblAmount*100))+"'","alpha");
 
 				if(objectMomentFrame[startFrame] != null)
 				{
@@ -82,7 +82,7 @@ namespace PRIRIRIO.Xml2Flash
 				}
 
 				totalFrames = endFrame - startFrame;
-				alpha = 100 / ((totalFrames == 0) ? 1 : totalFrames);
+				alpha = 100.0 / ((totalFrames == 0) ? 1 : totalFrames);
 
 				if(attributeValue["color2"]!= null)
 				{
@@ -93,7 +93,7 @@ namespace PRIRIRIO.Xml2Flash
 				{
 					if(text)
 					{
-						shapeBuilder.Append("\r\n\t<shape alpha=\"" + Convert.ToString(alpha*i,CultureInfo.InvariantCulture) + "\" >" );
+						shapeBuilder.Append("\r\n\t<Shape alpha=\"" + Convert.ToString(alpha*i,CultureInfo.InvariantCulture) + "\" >" );
 						shapeBuilder.Append("\r\n\t<LineStyle width=\""+1+"\" color=\""+colorvalue+"\" />");
 						shapeBuilder.Append("\r\n\t<Rect pos=\""+0+","+0+"\" size=\"" + Convert.ToString(width,CultureInfo.InvariantCulture) + "," + Convert.ToString(height,CultureInfo.InvariantCulture) + "\" />");
 						shapeBuilder.Append("\r\n\t</Shape>"
