@@ -126,6 +126,7 @@ namespace PRIRIRIO.Xml2Flash
 
                                 scalex = scaleFactor - scaleDiff * n;
                                 scaleSub.Add(scalex);
+                                n++;
 
                             }
 
@@ -209,6 +210,7 @@ namespace PRIRIRIO.Xml2Flash
 
                                 scalex = scaleFactor - scaleDiff * n;
                                 scaleSub.Add(scalex);
+                                n++;
 
                             }
 
