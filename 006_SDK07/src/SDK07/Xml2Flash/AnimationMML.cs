@@ -108,6 +108,8 @@ namespace PRIRIRIO.Xml2Flash
 					skip = System.Math.Round(System.Convert.ToDouble(alphaSub.Count) / (noOfFrames == 0 ? 1:noOfFrames));
 					dSubTrverseLength = alphaSub.Count - 1;
 				}
+				if(skip < 1 && dSubTrverseLength > 0)
+					skip = 1;
 
 				if(loopSub)
 				{
@@ -237,7 +239,7 @@ namespace PRIRIRIO.Xml2Flash
 								traverseNoOfFrames++;
 
 								//check for one cycle per frame
-								if(tweenPerFrame % skip == 0)
+								if(tweenPerFrame % skip == 0 && traverseNoOfFrames <= dSubTrverseLength && frame != noOfFrames)
 									{
 										mml.Append("\r\n </frame>");
 										isNewFrame = true;
