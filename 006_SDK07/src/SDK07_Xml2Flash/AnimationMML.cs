@@ -229,7 +229,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] tempPosition = alCurveUp[alCurveUp.Count-1].ToString().Split(new Char[] {','});
 									posXSub.Add(tempPosition[0]);
-									posXSub.Add(tempPosition[1]);
+									posYSub.Add(tempPosition[1]);
 									alphaSub.Add(size);
 								}
 							else
@@ -252,7 +252,7 @@ namespace PRIRIRIO.Xml2Flash
 							{
 								string[] tempPosition = alCurveUp[deal].ToString().Split(new Char[] {','});
 								posXSub.Add(tempPosition[0]);
-								posXSub.Add(tempPosition[1]);
+								posYSub.Add(tempPosition[1]);
 								alphaSub.Add(size);
 							}
 						else
@@ -305,7 +305,7 @@ namespace PRIRIRIO.Xml2Flash
 							{
 								string[] tempPosition = alCurveUp[animatePos].ToString().Split(new Char[] {','});
 								posXSub.Add(tempPosition[0]);
-								posXSub.Add(tempPosition[1]);
+								posYSub.Add(tempPosition[1]);
 								alphaSub.Add(size);
 							}
 
@@ -353,7 +353,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] tempPosition = alCurveUp[alCurveUp.Count-1].ToString().Split(new Char[] {','});
 									posXSub.Add(tempPosition[0]);
-									posXSub.Add(tempPosition[1]);
+									posYSub.Add(tempPosition[1]);
 									alphaSub.Add(size);
 								}
 							else
@@ -376,7 +376,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] tempPosition = alCurveUp[deal].ToString().Split(new Char[] {','});
 									posXSub.Add(tempPosition[0]);
-									posXSub.Add(tempPosition[1]);
+									posYSub.Add(tempPosition[1]);
 									alphaSub.Add(size);
 								}
 						else
@@ -429,7 +429,7 @@ namespace PRIRIRIO.Xml2Flash
 							{
 								string[] tempPosition = alCurveUp[animatePos].ToString().Split(new Char[] {','});
 								posXSub.Add(tempPosition[0]);
-								posXSub.Add(tempPosition[1]);
+								posYSub.Add(tempPosition[1]);
 								alphaSub.Add(size);
 							}
 
