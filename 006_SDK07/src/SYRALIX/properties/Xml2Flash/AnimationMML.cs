@@ -216,7 +216,7 @@ using System.Collections.Generic;
                             }
 
                             if (j == 2)
-                                objMmk.Append("\r\n	<script>this.play();</script>\r\n	</frame>\r\n</MovieClip>");
+                                objMmk.Append((zeroAlpha ? "\r\n <frame>" : "") + "\r\n	<script>this.play();</script>\r\n	</frame>\r\n</MovieClip>");
                         }
                         if (subAnimation == false)
                         {
@@ -260,7 +260,7 @@ using System.Collections.Generic;
                                         if (i == positionXY.Count - 1)
                                             objMmk.Append("\r\n	<script>this.play();</script>\r\n	</frame>\r\n</MovieClip>");
 
-                                        if (i % frameTick == 0)
+                                        else if (i % frameTick == 0)
                                         {
                                             objMmk.Append("\r\n </frame>");
                                             zeroAlpha = true;
@@ -313,7 +313,7 @@ using System.Collections.Generic;
                                         if (i == positionXY.Count - 1)
                                             objMmk.Append("\r\n	<script>this.play();</script>\r\n	</frame>\r\n</MovieClip>");
 
-                                        if (i % frameTick == 0)
+                                        else if (i % frameTick == 0)
                                         {
                                             objMmk.Append("\r\n </frame>");
                                             zeroAlpha = true;
@@ -362,7 +362,7 @@ using System.Collections.Generic;
                                     if (i == positionXY.Count - 1)
                                         objMmk.Append("\r\n	<script>this.play();</script>\r\n	</frame>\r\n</MovieClip>");
 
-                                    if (i % frameTick == 0)
+                                    else if (i % frameTick == 0)
                                     {
                                         objMmk.Append("\r\n </frame>");
                                         zeroAlpha = true;
@@ -540,7 +540,7 @@ using System.Collections.Generic;
                                 }
                             }
                             if (j == 2)
-                                objMmk.Append("\r\n	<script>this.stop();</script>\r\n	</frame>\r\n</MovieClip>");
+                                objMmk.Append((zeroAlpha ? "\r\n <frame>" : "") + "\r\n	<script>this.stop();</script>\r\n	</frame>\r\n</MovieClip>");
                         }
                         if (subAnimation == false)
                         {
