@@ -182,7 +182,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[arrvalues.Count - 1].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
@@ -213,7 +213,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[arrvalues.Count - 1].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
@@ -231,7 +231,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[i].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
@@ -279,7 +279,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[0].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
@@ -298,7 +298,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[0].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
@@ -337,7 +337,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[startIndex].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
@@ -392,7 +392,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[arrvalues.Count - 1].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
@@ -423,7 +423,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[arrvalues.Count - 1].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
@@ -441,7 +441,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[i].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
@@ -465,7 +465,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[0].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
@@ -484,7 +484,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[0].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
@@ -523,7 +523,7 @@ namespace PRIRIRIO.Xml2Flash
 								{
 									string[] arrList = arrvalues[startIndex].ToString().Split(',');
 									posXSub.Add(arrList[0]);
-									posXSub.Add(arrList[1]);
+									posYSub.Add(arrList[1]);
 
 									alphaSub.Add(alpha);
 								}
