@@ -228,7 +228,7 @@ namespace PRIRIRIO.Xml2Flash
                                     posXSub.Add(startAngle);
 
                                     posYSub.Add(yPos);
-                                    alphaSub.Add(100 - (alphaPerFrame * i));
+                                    alphaSub.Add(100 - (alphaPerFrame * Limiter));
                                     sizeSub.Add(size + (sizeDir * Limiter));
                                 }
 
@@ -373,7 +373,7 @@ namespace PRIRIRIO.Xml2Flash
                                     posXSub.Add(startAngle);
                                     
                                     posYSub.Add(yPos);
-                                    alphaSub.Add(100 - (alphaPerFrame * i));
+                                    alphaSub.Add(100 - (alphaPerFrame * Limiter));
                                     sizeSub.Add(size + (sizeDir * Limiter));
                                 }
 
