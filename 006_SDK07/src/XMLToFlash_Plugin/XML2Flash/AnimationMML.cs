@@ -402,6 +402,8 @@ namespace PRIRIRIO.Xml2Flash
 						positionY = y + (height / 2);
 						placepoint = "center";
 					}
+					finalX = positionX;
+					finalY = positionY;
 				}
 				else
 				{
