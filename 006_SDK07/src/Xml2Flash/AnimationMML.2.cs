@@ -190,7 +190,7 @@ namespace PRIRIRIO.Xml2Flash
 								if (exitFrameSub == 0 || exitFrameSub > endFrame) exitFrameSub = endFrame;
 							}
 
-							scalingRatio = double.Parse(str_scaleSub) + scalingRatioRecord * i;
+							if (str_scaleSub.Length > 0) scalingRatio = ParseScaleSub(str_scaleSub) + scalingRatioRecord * i;
 							scaleSub.Add(scalingRatio);
 							alphaSub.Add(alpha);
 						}
@@ -253,7 +253,7 @@ namespace PRIRIRIO.Xml2Flash
 								if (exitFrameSub == 0 || exitFrameSub > endFrame) exitFrameSub = endFrame;
 							}
 
-							scalingRatio = double.Parse(str_scaleSub) + scalingRatioRecord * i;
+							if (str_scaleSub.Length > 0) scalingRatio = ParseScaleSub(str_scaleSub) + scalingRatioRecord * i;
 							scaleSub.Add(scalingRatio);
 							alphaSub.Add(alpha);
 						}
@@ -281,6 +281,11 @@ namespace PRIRIRIO.Xml2Flash
 					ex = null;
 				}
 			}
+		}
+
+		private static double ParseScaleSub(string s)
+		{
+			return double.Parse(s.Split(',')[0]);
 		}
 		#endregion compressMML
 
