@@ -453,12 +453,15 @@ namespace PRIRIRIO.Xml2Flash
 
                     try
                     {
+                        if (totalFrames == 0)
+                            throw new DivideByZeroException();
                         incXPos = Math.Round((incXPos / totalFrames), 3);
                     }
                     catch
                     {
                         incXPos = Math.Round((incXPos / 1), 3);
                         frameIncCount = 1;
+                        totalFrames = 1;
 
                     }
 
@@ -513,7 +516,7 @@ namespace PRIRIRIO.Xml2Flash
                                 else
                                     xposChange -= amp;
 
-                                matrixTag = "matrix=\"1,0," + xposChange + ",1,0,0,0\"";
+                                matrixTag = "matrix=\"1,0," + xposChange + ",1,0,0\"";
                                 AmplCount++;
                             }
 
@@ -564,7 +567,7 @@ namespace PRIRIRIO.Xml2Flash
                                     else
                                         xposChange -= amp;
 
-                                    matrixTag = "matrix=\"1,0," + xposChange + ",1,0,0,0\"";
+                                    matrixTag = "matrix=\"1,0," + xposChange + ",1,0,0\"";
                                     AmplCount++;
                                 }
                             }
@@ -639,7 +642,7 @@ namespace PRIRIRIO.Xml2Flash
                                     else
                                         xposChange -= amp;
 
-                                    matrixTag = "matrix=\"1,0," + xposChange + ",1,0,0,0\"";
+                                    matrixTag = "matrix=\"1,0," + xposChange + ",1,0,0\"";
                                     AmplCount++;
                                 }
                             }
