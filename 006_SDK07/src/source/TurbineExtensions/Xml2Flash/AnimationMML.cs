@@ -328,7 +328,7 @@ namespace PRIRIRIO.Xml2Flash
                                     }
                                     else
                                     {
-                                        FirstMidFrames = frameCountOut / 4;
+                                        FirstMidFrames = Math.Max(1, frameCountOut / 4);
                                         IncrementAngle = 90.0 / FirstMidFrames;
                                         clipAngleProperty = clipAngleProperty + IncrementAngle;
                                         angleDone = true;
