@@ -274,9 +274,10 @@ namespace WelteVan.CM.Rebuild.Flash
                                 totalFramesInSlide = Convert.ToInt32((transitionObj.AdvanceTime / 1000.0) * frameRate);
                     }
 
-                    if (totalFramesInSlide == 0)// in case XML does not contain slideend and animation, we take minimum of 1 second for a slide
-                        totalFramesInSlide = frameRate;
                 }
+
+                if (totalFramesInSlide == 0)// in case XML does not contain slideend and animation, we take minimum of 1 second for a slide
+                    totalFramesInSlide = frameRate;
 
                 FillClassObjectsLocalObj.TotalFramesInSlide = totalFramesInSlide;
 
