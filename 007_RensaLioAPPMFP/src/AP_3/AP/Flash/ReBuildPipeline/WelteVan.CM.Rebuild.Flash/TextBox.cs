@@ -233,7 +233,7 @@ namespace WelteVan.CM.Rebuild.Flash
                     {
                         optNode = objDoc.SelectNodes("//line")[0];
                         if (optNode.SelectSingleNode("//linechar") != null)
-                            parseOldXML(textBoxObj, optNode, rotation, isAnimated, ref  animationTime, useRehearseTimings, extraTags);
+                            parseOldXML(textBoxObj, optNode, rotation, isAnimation, ref  animationTime, useRehearseTimings, extraTags);
                         else
                             parseNewXML(textBoxObj, optNode, ref animationTime, useRehearseTimings, extraTags);
                     }
@@ -429,9 +429,9 @@ namespace WelteVan.CM.Rebuild.Flash
                         if (((XmlElement)node).Attributes.GetNamedItem("height") != null)
                             charInfo.Height = double.Parse(((XmlElement)node).Attributes.GetNamedItem("height").Value, System.Globalization.NumberStyles.Number, System.Globalization.NumberFormatInfo.InvariantInfo);
 
-                        if (node.SelectSingleNode("//text") != null)
+                        if (node.SelectSingleNode(".//text") != null)
                         {
-                            XmlNode foundNode = node.SelectSingleNode("//text");
+                            XmlNode foundNode = node.SelectSingleNode(".//text");
                             if (((XmlElement)node).Attributes.GetNamedItem("characterbycharacter") != null)
                             {
                                 if (Boolean.Parse(((XmlElement)node).Attributes.GetNamedItem("characterbycharacter").Value))
@@ -530,13 +530,19 @@ namespace WelteVan.CM.Rebuild.Flash
                 else
                 {
                     if (xLine > posobj.left)
+                    {
+                        widthLine += xLine - posobj.left;
                         xLine = posobj.left;
+                    }
                     if (yLine > posobj.top)
+                    {
+                        heightLine += yLine - posobj.top;
                         yLine = posobj.top;
-                    if (widthLine < posobj.width)
-                        widthLine = posobj.width;
-                    if (heightLine < posobj.height)
-                        heightLine = posobj.height;
+                    }
+                    if (xLine + widthLine < posobj.left + posobj.width)
+                        widthLine = posobj.left + posobj.width - xLine;
+                    if (yLine + heightLine < posobj.top + posobj.height)
+                        heightLine = posobj.top + posobj.height - yLine;
                 }
                 textBoxObj.CharactersInfo[i] = charInfo;
                 i++;
