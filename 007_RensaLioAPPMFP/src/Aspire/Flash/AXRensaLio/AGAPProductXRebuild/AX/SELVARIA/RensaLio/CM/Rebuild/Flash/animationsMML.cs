@@ -68,7 +68,7 @@ namespace WelteVan.CM.Rebuild.Flash
                     break;
                 case "msoAnimDirectionUpRight":
                     if (tempAnim.isExit)
-                        flyMML(layer, startFrame, endFrame, left, top, slideWidth, height, width, height, placePoint, rotation, true, ref annimatedFrames, soundPath, extraTags);
+                        flyMML(layer, startFrame, endFrame, left, top, slideWidth, -height, width, height, placePoint, rotation, true, ref annimatedFrames, soundPath, extraTags);
                     else
                         flyMML(layer, startFrame, endFrame, slideWidth, -height, left, top, width, height, placePoint, rotation, false, ref annimatedFrames, soundPath, extraTags);
                     break;
@@ -158,7 +158,7 @@ namespace WelteVan.CM.Rebuild.Flash
             StringBuilder stringbuilder = new StringBuilder();
             int totalframes = (endFrame - startFrame);
             double alpha = 0;
-            double incrementalAlpha = 100 / (totalframes == 0 ? 1 : totalframes);
+            double incrementalAlpha = 100.0 / (totalframes == 0 ? 1 : totalframes);
             double posx = startX;
             double posy = 0;
 
@@ -518,9 +518,9 @@ namespace WelteVan.CM.Rebuild.Flash
             ArrayList effectClipMML = new ArrayList();
             StringBuilder stringbuilder = new StringBuilder();
             int totalframes = endFrame - startFrame;
-            double movingAngle = Math.Round((rotationAngle / totalframes), 4);
-            double alpha = Math.Round((100.0 / totalframes), 4);
-            double scale = Math.Round((1.0 / totalframes), 4);
+            double movingAngle = Math.Round((rotationAngle / (totalframes == 0 ? 1 : totalframes)), 4);
+            double alpha = Math.Round((100.0 / (totalframes == 0 ? 1 : totalframes)), 4);
+            double scale = Math.Round((1.0 / (totalframes == 0 ? 1 : totalframes)), 4);
             double tempAngle = 0;
             double tempAlpha = 0;
             double tempScale = 0;
