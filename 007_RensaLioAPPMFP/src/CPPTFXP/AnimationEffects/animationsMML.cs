@@ -62,7 +62,7 @@ namespace WelteVan.CM.Rebuild.Flash
                   if(endY < startY)
                         deltaYout = Math.Round((startY - endY)/scaleableFrames, 4);
                   else 
-                        deltaYout = -Math.Round((startY - endY)/scaleableFrames, 4);//+ve height
+                        deltaYout = Math.Round((startY - endY)/scaleableFrames, 4);//+ve height
 
                   
 
