@@ -189,6 +189,7 @@ namespace WelteVan.CM.Rebuild.Flash
                     bulletInfo = characterInfo.BulletDetails;
                     bulletPosition = bulletInfo.bulletPosition;
                     leftChar = characterInfo.leftChar;
+                    clipCharacter = tempText.textPosition;
 
                     if (referencePointX == 0 && referencePointY == 0)
                     {
@@ -430,7 +431,7 @@ namespace WelteVan.CM.Rebuild.Flash
 
                             //Text : highlighting the text when mouse over instance: button object two
                             sbText.Append("<State type=\"over\">\r\n");
-                            sbText.Append("<TextField " + "font=\"Arial\" " + "fontSize=\"10\" " + "color=\"##080DE0\" " + "flags=\"wrap,html,readonly,border,autosize\" " + "angle=\"" + Convert.ToString(-tempText.rotationAngle, CultureInfo.InvariantCulture) + " pos=\"" + 0 + "," + 30 + "\" depth=\"" + 25000 + "\" >");
+                            sbText.Append("<TextField " + "font=\"Arial\" " + "fontSize=\"10\" " + "color=\"##080DE0\" " + "flags=\"wrap,html,readonly,border,autosize\" " + "angle=\"" + Convert.ToString(-tempText.rotationAngle, CultureInfo.InvariantCulture) + "\" pos=\"" + 0 + "," + 30 + "\" depth=\"" + 25000 + "\" >");
                             sbText.Append("<b>" + System.Security.SecurityElement.Escape((characterInfo as CharacterInfo).hyperLink) + "</b>");
                             sbText.Append("</TextField>\r\n");
                             sbText.Append("</State>\r\n");
@@ -540,7 +541,7 @@ namespace WelteVan.CM.Rebuild.Flash
 
 
                         sbImage.Append("<State type=\"over\">\r\n");
-                        sbImage.Append("<TextField " + "color=\"##080DE0\" " + "flags=\"html,readonly,border,autosize\" " + "angle=\"" + Convert.ToString(-tempImage.rotationAngle, CultureInfo.InvariantCulture) + " pos=\"" + 5 + "," + Convert.ToString(p.height - 10, CultureInfo.InvariantCulture) + "\" depth=\"" + 25000 + "\" >");
+                        sbImage.Append("<TextField " + "color=\"##080DE0\" " + "flags=\"html,readonly,border,autosize\" " + "angle=\"" + Convert.ToString(-tempImage.rotationAngle, CultureInfo.InvariantCulture) + "\" pos=\"" + 5 + "," + Convert.ToString(p.height - 10, CultureInfo.InvariantCulture) + "\" depth=\"" + 25000 + "\" >");
                         sbImage.Append("<b>" + System.Security.SecurityElement.Escape(tempImage.hlink) + "</b>");
                         sbImage.Append("</TextField>\r\n");
                         sbImage.Append("</State>\r\n");
@@ -558,7 +559,7 @@ namespace WelteVan.CM.Rebuild.Flash
 
                     if (tempImage.imageType.Length > 0) //non empty string - it is a video 
                     {
-                        sbImage.Append("\r\n<video pos=\"" + Convert.ToString(0, CultureInfo.InvariantCulture) + "," + Convert.ToString(0, CultureInfo.InvariantCulture) + "\" video(high) src=\"" + tempImage.ImagePath + "\" ");
+                        sbImage.Append("\r\n<video pos=\"" + Convert.ToString(0, CultureInfo.InvariantCulture) + "," + Convert.ToString(0, CultureInfo.InvariantCulture) + "\" src=\"" + tempImage.ImagePath + "\" ");
                     }
                     else
                     {
