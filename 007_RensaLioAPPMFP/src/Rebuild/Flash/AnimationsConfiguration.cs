@@ -51,7 +51,7 @@ namespace WelteVan.CM.Rebuild.Flash
             StringBuilder sb = new StringBuilder();
             int totalFrame = endFrame - startFrame;
 
-            double stepX = Math.Round(((endX - startX) / totalFrame), 4);
+            double stepX = Math.Round(((endX - startX) / ((totalFrame == 0) ? 1 : totalFrame)), 4);
 
             MaskId++;
             for (int i = 0; i <= totalFrame; i++)
