@@ -156,7 +156,7 @@ namespace WelteVan.CM.Rebuild.Flash
 			}
 			else
 			{
-				animattionInMML.Append("<Shape id=\"maskingShapeId" + layer + "_" + MaskId + "\" pos=\"" + right + "," + startY + "\" angle=\"angle\" flags=\"mask\">");
+				animattionInMML.Append("<Shape id=\"maskingShapeId" + layer + "_" + MaskId + "\" pos=\"" + right + "," + startY + "\" angle=\"" + angle + "\" flags=\"mask\">");
 				animattionInMML.Append("<FillColor color=\"0xF00000\"/>");
 				animattionInMML.Append("<Rect pos=\"" + 0 + "," + 0 + "\" size=\"" +  Convert.ToString(width, CultureInfo.InvariantCulture) + "," + Convert.ToString(height + 10, CultureInfo.InvariantCulture) + "\"/>");
 				animattionInMML.Append("</Shape>");	
