@@ -485,7 +485,7 @@ namespace WelteVan.CM.Rebuild.Flash
 			double value = 0;
 			int half = 1;
 
-			value = Math.Round((endScale - startScale)/(totalTimeDuration/2),4);
+			value = Math.Round((endScale - startScale)/(totalTimeDuration/2 == 0 ? 1 : totalTimeDuration/2),4);
 
 			for (int count = 0; count <= totalTimeDuration; count++)
 			{
