@@ -382,6 +382,16 @@ namespace WelteVan.CM.Rebuild.Flash
 						slideMML.Append( "<Image encodingQuality=\""+ imageQty + "\" src=\""+ tempBkgd.ImageBackGround + "\" size= \"" + Convert.ToString(slideWidth,CultureInfo.InvariantCulture) +", "+ Convert.ToString(slideHeight,CultureInfo.InvariantCulture) + "\" />\r\n");
 						slideMML.Append("</MovieClip>\r\n");
 					}
+					else
+					{
+						slideMML.Append(" >\r\n");
+						if(addRemoveTag)	slideMML.Append("<Remove />\r\n");
+						slideMML.Append("<frame><script>System.security.allowDomain(\"*\");</script>\r\n");
+						if(extraTags.InsertSlideEndMethod)
+							slideMML.Append("<script>_root.enablePPS();</script>\r\n");
+						else
+							slideMML.Append("<script>_root.disablePPS();</script>\r\n");
+					}
 				}
 				else if(tempBkgd.colorBackGround.Length > 0)
 				{
@@ -429,7 +439,6 @@ namespace WelteVan.CM.Rebuild.Flash
 						slideMML.Append( "<Image encodingQuality=\""+ imageQty + "\" src=\""+ saveBkFlashPath + "\\bkScreen.jpg\" size= \"" + Convert.ToString(extraTags.CanvasWidth, CultureInfo.InvariantCulture) +", "+ Convert.ToString(extraTags.CanvasHeight,CultureInfo.InvariantCulture) + "\" />\r\n");
 						slideMML.Append("</MovieClip>\r\n");
 					}
-					slideMML.Append("<frame>\r\n");
 				}
 				if(File.Exists(audioFilePath + "\\slide"+slideNo+".wav"))	slideMML.Append("<Audio  src=\"" + audioFilePath + "\\slide"+slideNo+".wav" + "\" type=\"stream\" encoding=\"adpcm(med)\" />");
 				if(addPPT2FlashSDKWaterMark)
@@ -627,7 +636,7 @@ namespace WelteVan.CM.Rebuild.Flash
 						}
 						else if(addTextLineAnimation)
 						{
-							textRoot.Append("\r\n<MovieClip id=\"" + clipName + "Clip_" + layerForObject + "\" depth=\"" + layerForObject + "\" placepoint=\"center\" pos=\"" + Convert.ToString(tempLineTextPosition.left + tempLineTextPosition.width/2, CultureInfo.InvariantCulture)
+							textRoot.Append("\r\n<MovieClip id=\"" + clipName + "Clip_" + layerForObject + "\" placepoint=\"center\" pos=\"" + Convert.ToString(tempLineTextPosition.left + tempLineTextPosition.width/2, CultureInfo.InvariantCulture)
 										+ "," + Convert.ToString(tempLineTextPosition.top + tempLineTextPosition.height/2, CultureInfo.InvariantCulture) + "\" ");
 						}
 						else
@@ -650,7 +659,7 @@ namespace WelteVan.CM.Rebuild.Flash
 									lineJutHt += tempCurrLineTextPosition.height;
 								}
 							}
-							textRoot.Append("\r\n<MovieClip id=\"" + clipName + "Clip_" + layerForObject + "\" depth=\"" + layerForObject + "\" placepoint=\"center\" pos=\"" + Convert.ToString(tempLineTextPosition.left + lineJutWid/2, CultureInfo.InvariantCulture)
+							textRoot.Append("\r\n<MovieClip id=\"" + clipName + "Clip_" + layerForObject + "\" placepoint=\"center\" pos=\"" + Convert.ToString(tempLineTextPosition.left + lineJutWid/2, CultureInfo.InvariantCulture)
 										+ "," + Convert.ToString(tempLineTextPosition.top + lineJutHt/2, CultureInfo.InvariantCulture) + "\" ");
 						}
 
@@ -804,6 +813,11 @@ namespace WelteVan.CM.Rebuild.Flash
 				slideTable.Append(createTxt.createTableMML(tempTable, 0, 0, imageQty, extraTags).ToString());
 				startLeft = tablePos.Left;
 				startTop	= tablePos.Top;
+			}
+			else
+			{
+				layerForObject++;
+				slideTable.Append("\r\n<MovieClip id=\"" + clipName + "Clip_" + layerForObject + "\" pos=\"0,0\" depth=\"" + layerForObject + "\" alpha=\"100\" >");
 			}
     			  
 			try
@@ -1108,7 +1122,7 @@ namespace WelteVan.CM.Rebuild.Flash
 								if(animationTiming.Contains(indexAniTm1))
 								{
 									ArrayList tempAnimTimingInfo = (ArrayList)animationTiming[indexAniTm1];
-									string[] aniSplit = tempAnimTimingInfo[0].ToString().Split(',');
+									string[] aniSplit = tempAnimTimingInfo[0].ToString().Split(spl);
 									if(aniSplit[0].ToLower().Trim().Equals("pageclick"))
 									{
 										startPointForPointer = Convert.ToInt32(Convert.ToDouble(aniSplit[1]));
@@ -1155,7 +1169,7 @@ namespace WelteVan.CM.Rebuild.Flash
 								ArrayList tempAnimTimingInfo = (ArrayList)animationTiming[tempAnimInfo.IndexForAnimation];
 								if(tempAnimInfo.AdvanceOnClickName.ToLower().Trim().Equals("pageclick"))
 								{
-									string[] aniSplit = tempAnimTimingInfo[0].ToString().Split(',');
+									string[] aniSplit = tempAnimTimingInfo[0].ToString().Split(spl);
 									startPointForPointer = Convert.ToInt32(Convert.ToDouble(aniSplit[2]));
 									if(stopScript[totalFramesIn-1]==null)
 											if(putStopAfterAnimation)	stopScript.Add(totalFramesIn-1, "\r\n<script>this.stop();</script>\r\n</frame><frame>"+ animMML.ToString() + "</frame>");
@@ -1195,7 +1209,7 @@ namespace WelteVan.CM.Rebuild.Flash
 									ArrayList animTimings = (ArrayList)animationTiming[tempAnimInfo.IndexForAnimation+1];
 									if(tempAnimInfo.AdvanceOnClickName.ToLower().Trim().Equals("pageclick") || tempAnimInfo.AdvanceOnClickName.ToLower().Trim().Equals("withprevious"))
 									{
-										string[] animTimeSplit = animTimings[0].ToString().Split(',');
+										string[] animTimeSplit = animTimings[0].ToString().Split(spl);
 										startPointForPointer = Convert.ToInt32(Convert.ToDouble(animTimeSplit[1]));
 										if(animatedFrames[startPointForPointer]!=null)			animatedFrames[startPointForPointer] = animatedFrames[startPointForPointer] + "\r\n" + animMML.ToString();
 										else
@@ -1210,7 +1224,7 @@ namespace WelteVan.CM.Rebuild.Flash
 									ArrayList animTimings = (ArrayList)animationTiming[tempAnimInfo.IndexForAnimation];
 									if(tempAnimInfo.AdvanceOnClickName.ToLower().Trim().Equals("pageclick"))
 									{
-										string[] animTimeSplit = animTimings[0].ToString().Split(',');
+										string[] animTimeSplit = animTimings[0].ToString().Split(spl);
 										startPointForPointer = Convert.ToInt32(Convert.ToDouble(animTimeSplit[2]));
 										if(totalFramesIn==startPointForPointer)
 										{
