@@ -497,6 +497,8 @@ namespace WelteVan.CM.Rebuild.Flash
 
 
 
+            if (endFrame == 0)
+                endFrame = 20;
             if (tempAnim.isExit)
                 thread(layer, startFrame, endFrame, startX, startY, width, height, placePoint, angle, true, ref annimatedFrames, soundPath, extraTags);
             else
