@@ -20,8 +20,8 @@ namespace WelteVan.CM.Rebuild.Flash
             double midx = (startX + width / 2.0);
             double midy = (startY + height / 2.0);
 
-            double incRateX = Math.Round((midx - startX) / NumberofFrames, 2);
-            double incRateY = Math.Round((midy - startY) / NumberofFrames, 2);
+            double incRateX = Math.Round((midx - startX) / (NumberofFrames == 0 ? 1 : NumberofFrames), 2);
+            double incRateY = Math.Round((midy - startY) / (NumberofFrames == 0 ? 1 : NumberofFrames), 2);
             for (int count = 0; count <= NumberofFrames; count++)
             {
                 MaskId += 1;
@@ -167,7 +167,7 @@ namespace WelteVan.CM.Rebuild.Flash
             double midx = (startX + width / 2.0);
             double midy = (startY + height / 2.0);
             double hyp = Math.Sqrt(Math.Pow(width, 2) + Math.Pow(height, 2));
-            double incRate = Math.Round(hyp / 2.0 / NumberofFrames, 2);
+            double incRate = Math.Round(hyp / 2.0 / (NumberofFrames == 0 ? 1 : NumberofFrames), 2);
 
             for (int count = 0; count <= NumberofFrames; count++)
             {
