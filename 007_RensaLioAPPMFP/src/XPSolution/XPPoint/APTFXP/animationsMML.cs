@@ -285,7 +285,7 @@ namespace WelteVan.CM.Rebuild.Flash
                 case "msoAnimDirectionUpRight":
 
                     if (tempAnim.IsExit)
-                        flyMML(layer, startFrame, endFrame, left, top, slideWidth + 5, height, width, height, placePoint, angle, true, ref annimatedFrames, soundPath, extraTags);
+                        flyMML(layer, startFrame, endFrame, left, top, slideWidth + 5, -height, width, height, placePoint, angle, true, ref annimatedFrames, soundPath, extraTags);
                     else
                         flyMML(layer, startFrame, endFrame, slideWidth, -height, left, top, width, height, placePoint, angle, false, ref annimatedFrames, soundPath, extraTags);
                     break;
@@ -293,7 +293,7 @@ namespace WelteVan.CM.Rebuild.Flash
                 case "ppEffectFlyFromTopRight":
 
                     if (tempAnim.IsExit)
-                        flyMML(layer, startFrame, endFrame, left, top, slideWidth + 5, height, width, height, placePoint, angle, true, ref annimatedFrames, soundPath, extraTags);
+                        flyMML(layer, startFrame, endFrame, left, top, slideWidth + 5, -height, width, height, placePoint, angle, true, ref annimatedFrames, soundPath, extraTags);
                     else
                         flyMML(layer, startFrame, endFrame, slideWidth, -height, left, top, width, height, placePoint, angle, false, ref annimatedFrames, soundPath, extraTags);
                     break;
@@ -424,8 +424,8 @@ namespace WelteVan.CM.Rebuild.Flash
             if (startY < 0) stepY = Math.Abs(endY - startY);
             else stepY = Math.Abs(startY - endY);
 
-            stepX = Math.Round(stepX / totalFrame, 3);
-            stepY = Math.Round(stepY / totalFrame, 3);
+            stepX = Math.Round(stepX / (totalFrame == 0 ? 1 : totalFrame), 3);
+            stepY = Math.Round(stepY / (totalFrame == 0 ? 1 : totalFrame), 3);
 
             if (startX > endX)
                 stepX = -stepX;
