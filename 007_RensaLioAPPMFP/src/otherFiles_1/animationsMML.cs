@@ -211,7 +211,7 @@ namespace WelteVan.CM.Rebuild.Flash
             }
             else
             {
-                temp = (width * height) / (height * 5);
+                temp = width / 5;
             }
             double rec = temp;
             StringBuilder strb = new StringBuilder();
