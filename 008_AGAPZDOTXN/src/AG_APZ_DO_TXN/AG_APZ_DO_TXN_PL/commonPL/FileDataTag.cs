@@ -77,7 +77,7 @@ namespace NSFileDataTag
 				fileDataDescription = "File Folder";
 			}
 			int theDriveType;
-			if(fileDataName == null)
+			if(dirInfo.Parent == null)
 			{
 					fileDataType = "drive";
 					fileDataName = "";
