@@ -1,6 +1,7 @@
 namespace NSFormatFileSize
 {	
 	using System;
+	using System.Globalization;
 
 	/// <summary>
 	/// Context: To format file or directory size into KB or MB or GB 
@@ -32,7 +33,7 @@ namespace NSFormatFileSize
 					tempFloat = (float)fileSize/1024; 
 
 				returnString = tempFloat.ToString("F");
-				returnString = returnString.Substring(0,returnString.LastIndexOf(".")+3); 
+				returnString = returnString.Substring(0,returnString.LastIndexOf(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator)+3); 
 				returnString += " KB";
 			}
 			else if ((fileSize/1073741824) < 1)
@@ -43,7 +44,7 @@ namespace NSFormatFileSize
 					tempFloat = (float)fileSize/1048576; 
 
 				returnString = tempFloat.ToString("F");
-				returnString = returnString.Substring(0,returnString.LastIndexOf(".")+3); 
+				returnString = returnString.Substring(0,returnString.LastIndexOf(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator)+3); 
 				returnString += " MB";
 			}
 			else
@@ -54,7 +55,7 @@ namespace NSFormatFileSize
 					tempFloat = (float)fileSize/1073741824; 
 
 				returnString = tempFloat.ToString("F");
-				returnString = returnString.Substring(0,returnString.LastIndexOf(".")+3); 
+				returnString = returnString.Substring(0,returnString.LastIndexOf(NumberFormatInfo.CurrentInfo.NumberDecimalSeparator)+3); 
 				returnString += " GB";
 			}
 		}
