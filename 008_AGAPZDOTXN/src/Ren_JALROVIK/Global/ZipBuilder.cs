@@ -96,6 +96,7 @@ namespace WelteVan.CM.DC.zip {
 
 				}catch(Exception er){
 					Console.WriteLine(er.ToString());
+					throw;
 				}	
 			}
 			outStream.Finish();
@@ -175,6 +176,7 @@ namespace WelteVan.CM.DC.zip {
 
 			}catch(Exception er){
 				Console.WriteLine(er.ToString());
+				throw;
 			}
 		}
 	}
