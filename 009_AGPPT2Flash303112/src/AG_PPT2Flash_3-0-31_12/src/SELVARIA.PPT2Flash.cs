@@ -149,6 +149,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
         {
             try
             {
+                ResetDerivedPaths();
                 sdkExcepObj = new RensaLioException();
                 newPowerPointPath = InitializeDirectories(powerPointFilePath);
                 string appPth = ApplicationPath();
@@ -234,6 +235,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
         {
             try
             {
+                ResetDerivedPaths();
 				xmlToFlashObjobj = new ParseXML();
 				sdkExcepObj = new RensaLioException();
 				newPowerPointPath = InitializeDirectories(powerPointFilePath);
@@ -343,6 +345,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
         {
             try
             {
+                ResetDerivedPaths();
 				sdkExcepObj = new RensaLioException();
 				newPowerPointPath = InitializeDirectories(powerPointFilePath);
                 string appPth = ApplicationPath();
@@ -359,6 +362,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
                     audioQualityDefault = AudioQualitySettings.veryLow;
                 else if (audioQuality == AudioQualitySettings.ExcludeAudio)
                 {
+                    audioQualityDefault = AudioQualitySettings.ExcludeAudio;
                 }
 
                 if (addAudio)
@@ -425,6 +429,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
                     audioQualityDefault = AudioQualitySettings.veryLow;
                 else if (audioQuality == AudioQualitySettings.ExcludeAudio)
                 {
+                    audioQualityDefault = AudioQualitySettings.ExcludeAudio;
                 }
                 if (addAudio)
                     useNarrations = addAudio;
@@ -490,6 +495,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
                     audioQualityDefault = AudioQualitySettings.veryLow;
                 else if (audioQuality == AudioQualitySettings.ExcludeAudio)
                 {
+                    audioQualityDefault = AudioQualitySettings.ExcludeAudio;
                 }
 
                 useRehearseTimings = pickRehearseTimings;
@@ -524,6 +530,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
         {
             try
             {
+                ResetDerivedPaths();
                 xmlToFlashObjobj = new ParseXML();
                 sdkExcepObj = new RensaLioException();
                 newPowerPointPath = InitializeDirectories(powerPointFilePath);
@@ -541,6 +548,7 @@ namespace PRIRIRIO.PPT2FlashConvertor
                     audioQualityDefault = AudioQualitySettings.veryLow;
                 else if (audioQuality == AudioQualitySettings.ExcludeAudio)
                 {
+                    audioQualityDefault = AudioQualitySettings.ExcludeAudio;
                 }
 
                 useRehearseTimings = pickRehearseTimings;
@@ -1203,6 +1211,14 @@ namespace PRIRIRIO.PPT2FlashConvertor
         private void GetActivePowerPointObjectClass(string applicationPath, int version)
         {
         }
+        private void ResetDerivedPaths()
+        {
+            if (logFilePath == outPutFolderPath + "\\ConversionLog.txt")
+                logFilePath = "";
+            if (conversionReportPath == outPutFolderPath + "\\ConversionReport.txt")
+                conversionReportPath = "";
+            outPutFolderPath = "";
+        }
         private void CopyDefaultFiles()
         {
             //This function replaces the Default index.html files
@@ -1334,7 +1350,9 @@ namespace PRIRIRIO.PPT2FlashConvertor
                     foreach (XmlNode slide in slideList)
                     {
                         string slideIndex = ((XmlNode)slide.Attributes["index"]).Value;
-                        XmlNode searchNode = preSearchRoot.SelectSingleNode("slide[@index='" + slideIndex + "']");
+                        XmlNode searchNode = preSearchRoot != null ? preSearchRoot.SelectSingleNode("slide[@index='" + slideIndex + "']") : null;
+                        if (searchNode == null)
+                            continue;
 
                         if (slide.SelectSingleNode("title") != null)
                             slide.SelectSingleNode("title").InnerText = searchNode.SelectSingleNode("title").InnerText.ToString();
