@@ -300,19 +300,21 @@ namespace RalleTia
                         if (sbFileNotFound != null)
                         {
                             objExInsertion.Description = sbFileNotFound.ToString();
+                            objExInsertion.CustomMessage = "Unable insert Object in slide.";
                             throw objExInsertion;
                         }
 
                     }
                     catch
                     {
-
+                        throw;
                     }
                     finally
                     {
                         try
                         {
                             objSlide = null;
+                            sbFileNotFound = null;
                         }
                         catch
                         {
