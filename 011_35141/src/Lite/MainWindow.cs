@@ -365,7 +365,15 @@ namespace WelteVan.Lite
 
             XmlDocument presentationXMLDocument = new XmlDocument();
             presentationXMLDocument.XmlResolver = null;
-            presentationXMLDocument.Load(presentationPath + "\\Data\\authorPresentation.xml");
+            try
+            {
+                presentationXMLDocument.Load(presentationPath + "\\Data\\authorPresentation.xml");
+            }
+            catch (Exception exc)
+            {
+                exceptionLog.WriteLog(commonFields.LogFilePath, "Could not read the slides of " + presentationPath + " : " + exc.Message + "\r\n");
+                return;
+            }
             XmlNodeList slideNodes = presentationXMLDocument.SelectNodes("presentation/slides/slide");
             Control[] slideObjects = new Control[slideNodes.Count];
             int slideIndex = 0;
