@@ -59,6 +59,11 @@ namespace WelteVan.Lite
         /// </summary>
         internal void SetSlide(string title, Image slideImage, int slideWidth, int slideHeight)
         {
+            if (!Controls.Contains(slidePictureBox))
+            {
+                Controls.Clear();
+                Controls.Add(slidePictureBox);
+            }
             slidePictureBox.Image = slideImage;
             ShowSlideSize(title, slideWidth, slideHeight);
         }
