@@ -694,7 +694,7 @@ namespace WelteVan.Lite
                     }
                     else
                     {
-                        this.presentationsFlowLayoutPanel.Controls[presentationPath].Dispose();
+                        this.selectedPresentationControl.Dispose();
                     }
                     this.exceptionLog.WriteLog(this.commonFields.LogFilePath, "Deleted selected Presentation thumbnail in Main class.----\r\n");
 
