@@ -25,7 +25,6 @@ namespace WelteVan.Lite
 
             XmlNode slides = rensaLioXmlDoc.SelectSingleNode("presentation/slides");
             slides.RemoveAll();
-            rensaLioXmlDoc.Save(currentPresentationInfo.presentationPath + "\\Data\\authorPresentation.xml");
 
             XmlElement slideElement = null;
             XmlNode childNode = null;
@@ -76,8 +75,8 @@ namespace WelteVan.Lite
                 childNode = ppt_Slide.SelectSingleNode("slidenavigation");
                 if (childNode != null)
                 {
-                    if (childNode.Attributes[0] != null) { elementNode.SetAttribute(childNode.Attributes[0].Name, childNode.Attributes[0].Value); }
-                    if (childNode.Attributes[1] != null) { elementNode.SetAttribute(childNode.Attributes[1].Name, childNode.Attributes[1].Value); }
+                    if (childNode.Attributes.Count > 0) { elementNode.SetAttribute(childNode.Attributes[0].Name, childNode.Attributes[0].Value); }
+                    if (childNode.Attributes.Count > 1) { elementNode.SetAttribute(childNode.Attributes[1].Name, childNode.Attributes[1].Value); }
                 }
                 slideElement.AppendChild(elementNode);
 
@@ -100,7 +99,7 @@ namespace WelteVan.Lite
                 {
                     tN = ((XmlNode)tempTN);
 
-                    if (tN.LastChild.NodeType == XmlNodeType.CDATA)
+                    if (tN.LastChild != null && tN.LastChild.NodeType == XmlNodeType.CDATA)
                     {
                         hasCData = true;
                         elementNode.InnerXml = tN.InnerXml;
