@@ -365,6 +365,9 @@ namespace WelteVan.Lite {
 								slideBgPanel.Controls.Remove(slidePreviewObject);
 							}
 							slidePreviewType = null;
+							slidePreviewObject = new PictureBox();
+							((PictureBox)slidePreviewObject).SizeMode = PictureBoxSizeMode.Zoom;
+							slideBgPanel.Controls.Add(slidePreviewObject);
 						}
 					}
 					else {
