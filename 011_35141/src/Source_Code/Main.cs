@@ -958,8 +958,10 @@ namespace WelteVan.Lite
                     }
                 }
             }
-            catch
-            {              
+            catch (Exception ex)
+            {
+                exceptionLog.WriteLog(commonFields.LogFilePath, "Closing the application failed with the Error Message.----" + ex.ToString() + " \r\n");
+                return;
             }
             foreach (Control control in this.presentationsFlowLayoutPanel.Controls)
             {
