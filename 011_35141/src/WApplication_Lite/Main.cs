@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -124,6 +125,9 @@ namespace WelteVan.Lite
                                             break;
                                         case "low":
                                             Success = ppt2flash.ConvertPPT2Flash(pptFilePath, OutputFolder, true, true, PPT2Flash.AudioQualitySettings.audioBitRate12, thumbnailSizes);
+                                            break;
+                                        case "exclude":
+                                            Success = ppt2flash.ConvertPPT2Flash(pptFilePath, OutputFolder, true, false, PPT2Flash.AudioQualitySettings.audioBitRate12, thumbnailSizes);
                                             break;
                                         default:
                                             Success = ppt2flash.ConvertPPT2Flash(pptFilePath, OutputFolder, true, true, PPT2Flash.AudioQualitySettings.audioBitRate12, thumbnailSizes);
@@ -785,7 +789,7 @@ namespace WelteVan.Lite
                             xnode = XmlPresentationInfo.SelectSingleNode("presentation/properties/totaltime");
                             if (xnode != null)
                             {
-                                totalTime = Convert.ToInt32(Convert.ToDouble(xnode.InnerText.Trim()) * 1000);
+                                totalTime = Convert.ToInt32(Convert.ToDouble(xnode.InnerText.Trim(), CultureInfo.InvariantCulture) * 1000);
                                 presentationInfo.duration = ConvertMilliSecondsToString(totalTime).ToString();
                                 presentationThumbnail.SetTimings(presentationInfo.duration.Substring(3));
                                 duration = presentationInfo.duration;
