@@ -563,7 +563,7 @@ namespace WelteVan.Lite
             {
                 case "firstlabel":
                     firstLabel.Image = Resources.ats_icon;
-                    if (!firstLabel.Visible)
+                    if (!firstLabel.Visible || showHide != "show")
                     {
                         if (showHide == "show")
                         {
@@ -591,7 +591,7 @@ namespace WelteVan.Lite
                 case "secondlabel":
 
                     secondLabel.Image = Resources.ats_icon;
-                    if (!secondLabel.Visible)
+                    if (!secondLabel.Visible || showHide != "show")
                     {
                         if (showHide == "show")
                         {
@@ -619,7 +619,7 @@ namespace WelteVan.Lite
                 case "thirdlabel":
 
                     thirdLabel.Image = Resources.ats_icon;
-                    if (!thirdLabel.Visible)
+                    if (!thirdLabel.Visible || showHide != "show")
                     {
                         if (showHide == "show")
                         {
