@@ -713,12 +713,12 @@ namespace rensaLio
                         MessageBox.Show(applicationObject.ActivePresentation.Path + " is not a path on this computer." + System.Environment.NewLine + "Please copy the PowerPoint file to this computer and try again.", "Network paths not supported!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
                     }
+                    waitDialogObject = new WaitDialog();
+                    waitDialogObject.StartPosition = FormStartPosition.CenterScreen;
                     sharePowerPointThread = new Thread(SharePowerPointOnline);
                     sharePowerPointThread.IsBackground = true;
                     sharePowerPointThread.SetApartmentState(ApartmentState.STA);
                     sharePowerPointThread.Start();
-                    waitDialogObject = new WaitDialog();
-                    waitDialogObject.StartPosition = FormStartPosition.CenterScreen;
                     waitDialogObject.ShowDialog();
                 }
             }
@@ -1199,6 +1199,8 @@ namespace rensaLio
             }
             public void WizCheckBoxOnAction(IRibbonControl control, bool pressed)
             {
+                if (!pressed)
+                    pressed = true;
                 checkWiZiQ = pressed;
                 if (checkauthorSTREAM)
                     checkauthorSTREAM = false;
