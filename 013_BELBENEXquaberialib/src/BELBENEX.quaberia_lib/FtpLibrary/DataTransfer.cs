@@ -203,7 +203,7 @@ namespace IM.quabeRia.Web.Ftp
 			try
 			{
 				//sit and wait for an incomming connection
-				if (listener.Poll(1000, SelectMode.SelectRead))
+				if (listener.Poll(1000 * 1000, SelectMode.SelectRead))
 					return listener.Accept();
 				else
 					throw new ApplicationException("No incoming connection requests were detected.");
