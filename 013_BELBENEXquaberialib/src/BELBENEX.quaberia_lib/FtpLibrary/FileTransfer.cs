@@ -87,6 +87,8 @@ namespace IM.quabeRia.Web.Ftp
 					throw new ArgumentException("This IDataTransferAsyncResult object was not created by calling BeginTransfer on this class.");
 
 				dta.Thread.Join();
+				if (dta.Error != null)
+					throw dta.Error;
 				serverOutput.WriteLine(Connection.ReceiveReply());
 
 				return dta.BytesTransferred;
