@@ -76,7 +76,7 @@ namespace IM.quabeRia.Web.Mail
 		///<param name="index">The zero based index in the array at which to start.</param>
 		public void CopyTo(System.Array array, int index)
 		{
-			this.addresses.CopyTo(array, index);
+			this.addresses.Values.CopyTo(array, index);
 		}
 
 		/// <summary>Returns an enumerator that can iterate through the collection.</summary>
