@@ -202,12 +202,18 @@ namespace IM.quabeRia.Web.Mail.Mime
 			string headerKey = null;
 			string headerValue = null;
 
-			while( line != "" )
+			while( line != null && line != "" )
 			{
 				/* parse out the key and value */
 				int index = line.IndexOf(":");
+				if( index < 0 )
+				{
+					line = reader.ReadLine();
+					numLinesRead++;
+					continue;
+				}
 				headerKey = line.Substring( 0 , index ).ToLower();
-				headerValue = line.Substring( index + 2 );
+				headerValue = line.Substring( index + 1 ).TrimStart();
 					
 				//read multiple lines
 				while( headerValue.EndsWith( ";" ) )
@@ -226,7 +232,7 @@ namespace IM.quabeRia.Web.Mail.Mime
 
 				if( line.StartsWith( " " ) == true || line.StartsWith( "\t" ) == true )
 				{
-					while( line.StartsWith( " " ) == true || line.StartsWith( "\t" ) == true )
+					while( line != null && ( line.StartsWith( " " ) == true || line.StartsWith( "\t" ) == true ) )
 					{
 						headerValue += line.Substring(1);
 						line = reader.ReadLine();
@@ -256,8 +262,18 @@ namespace IM.quabeRia.Web.Mail.Mime
 			if( index < 0 )
 				return null;
 
-			index = index + 10;
-			int tmpIndex = contentType.IndexOf( "\"" , index + 2 );
+			index = index + searchText.Length;
+			int tmpIndex;
+			if( index < contentType.Length && contentType[ index ] == '"' )
+			{
+				index++;
+				tmpIndex = contentType.IndexOf( "\"" , index );
+			}
+			else
+				tmpIndex = contentType.IndexOfAny( new char[]{ ';' , ' ' , '\t' , '\r' , '\n' } , index );
+
+			if( tmpIndex < 0 )
+				tmpIndex = contentType.Length;
 
 			return contentType.Substring( index , tmpIndex - index );
 		}
