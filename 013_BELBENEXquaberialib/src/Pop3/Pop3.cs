@@ -132,6 +132,11 @@ public class Pop3
 			throw new ApplicationException(reply);
 		}
 		messages = new ArrayList();
+		if (msgid != null && msgid.Trim().Length > 0) {
+			string[] parts = reply.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			messages.Add(new Message(parts[1], int.Parse(parts[2])));
+			return (Message[])messages.ToArray(typeof(Message));
+		}
 		reply = connection.ReadLine();
 		while (reply != ".") {
 			int index;
