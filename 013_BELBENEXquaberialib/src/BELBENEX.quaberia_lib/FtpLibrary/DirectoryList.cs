@@ -53,7 +53,7 @@ namespace IM.quabeRia.Web.Ftp
 				{
 					case 150:
 					case 125:
-						return new DataTransferAsyncResult(this, null, new MemoryStream(), OpenDataConnection(dataConnection), false, (Type == TransferType.Ascii), true);
+						return new DataTransferAsyncResult(this, null, new MemoryStream(), OpenDataConnection(dataConnection), false, false, true);
 					default:
 						throw new ApplicationException(reply.ToString());
 				}
@@ -123,7 +123,7 @@ namespace IM.quabeRia.Web.Ftp
 				
 				//start the transfer in a new thread
 				ms = new MemoryStream();
-				DataTransferAsyncResult dta = new DataTransferAsyncResult(this, null, ms, OpenDataConnection(dataConnection), false, (Type == TransferType.Ascii), false);
+				DataTransferAsyncResult dta = new DataTransferAsyncResult(this, null, ms, OpenDataConnection(dataConnection), false, false, false);
 				dta.Thread.Join();
 				serverOutput.WriteLine(Connection.ReceiveReply());
 				return ms.ToArray();

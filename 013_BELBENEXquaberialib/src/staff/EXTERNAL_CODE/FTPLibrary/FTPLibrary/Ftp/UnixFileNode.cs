@@ -17,6 +17,7 @@ namespace IM.quabeRia.Web.Ftp
 		private string group;
 		private bool isLink;
 		private int numLinks;
+		private string parentPath;
 
 		public UnixFileNode()
 		{
@@ -37,6 +38,7 @@ namespace IM.quabeRia.Web.Ftp
 			this.linksTo = linksTo;
 			this.permissions = permissions;
 			this.numLinks = links;
+			this.parentPath = dirName;
 		}
 
 		public UnixFileNode(UnixFileNode unixFileNode) : base(unixFileNode)
@@ -48,6 +50,7 @@ namespace IM.quabeRia.Web.Ftp
 			this.linksTo = unixFileNode.linksTo;
 			this.permissions = unixFileNode.permissions;
 			this.numLinks = unixFileNode.numLinks;
+			this.parentPath = unixFileNode.parentPath;
 		}
 		public bool IsSymbolicLink
 		{
@@ -268,7 +271,9 @@ namespace IM.quabeRia.Web.Ftp
 		/// </summary>
 		public override void Delete(DirectoryList list, TextWriter clientOutput, TextWriter serverOutput)
 		{
-			if (IsDirectory)
+			if (IsSymbolicLink)
+				DeleteLink(list, clientOutput, serverOutput);
+			else if (IsDirectory)
 			{				
 				ArrayList seenDirs = new ArrayList();
 				DeleteDirectory(list, clientOutput, serverOutput, seenDirs);	
@@ -290,6 +295,15 @@ namespace IM.quabeRia.Web.Ftp
 			serverOutput.WriteLine(list.Connection.ReceiveReply());
 		}
 		/// <summary>
+		/// Deletes the symbolic link itself, not its target.
+		/// </summary>
+		private void DeleteLink(DirectoryList list, TextWriter clientOutput, TextWriter serverOutput)
+		{
+			string path = parentPath.EndsWith("/") ? parentPath + Name : parentPath + "/" + Name;
+			clientOutput.WriteLine(list.Connection.SendCommand(FtpCommand.Dele, path));
+			serverOutput.WriteLine(list.Connection.ReceiveReply());
+		}
+		/// <summary>
 		/// Deletes the directory that this node specifies.
 		/// </summary>
 		private void DeleteDirectory(DirectoryList list, TextWriter clientOutput, TextWriter serverOutput, ArrayList seenDirs)
@@ -301,8 +315,7 @@ namespace IM.quabeRia.Web.Ftp
 				if (dir.Name != "." && dir.Name != "..")
 					if (dir.IsSymbolicLink)
 					{
-						if (!seenDirs.Contains(dir.SymbolicLinkTo))
-							seenDirs.Add(dir.SymbolicLinkTo);
+						dir.DeleteLink(list, clientOutput, serverOutput);
 					}
 					else
 						dir.DeleteDirectory(list, clientOutput, serverOutput, seenDirs);
@@ -318,7 +331,7 @@ namespace IM.quabeRia.Web.Ftp
 		public override FileNode[] GetDirectories(DirectoryList list, TextWriter clientOutput, TextWriter serverOutput)
 		{
 			byte[] utf8 = list.GetList(FullName, clientOutput, serverOutput);				
-			ArrayList nodes = new ArrayList(FromFtpList(Encoding.ASCII.GetString(utf8), FullName));
+			ArrayList nodes = new ArrayList(FromFtpList(Encoding.UTF8.GetString(utf8), FullName));
 			for (int i=0; i < nodes.Count; ++i)
 				if (!((FileNode)nodes[i]).IsDirectory)
 					nodes.RemoveAt(i--);
@@ -331,7 +344,7 @@ namespace IM.quabeRia.Web.Ftp
 		public override FileNode[] GetFiles(DirectoryList list, TextWriter clientOutput, TextWriter serverOutput)
 		{
 			byte[] utf8 = list.GetList(FullName, clientOutput, serverOutput);				
-			ArrayList nodes = new ArrayList(FromFtpList(Encoding.ASCII.GetString(utf8), FullName));
+			ArrayList nodes = new ArrayList(FromFtpList(Encoding.UTF8.GetString(utf8), FullName));
 			for (int i=0; i < nodes.Count; ++i)
 				if(((FileNode)nodes[i]).IsDirectory)
 					nodes.RemoveAt(i--);
