@@ -191,7 +191,7 @@ namespace IM.quabeRia.Web.Ftp
 		{
 
 			byte[] utf8 = list.GetList(DirectoryName, clientOutput, serverOutput);				
-			ArrayList nodes = new ArrayList(FromFtpList(Encoding.ASCII.GetString(utf8), DirectoryName));
+			ArrayList nodes = new ArrayList(FromFtpList(Encoding.UTF8.GetString(utf8), DirectoryName));
 			for (int i=0; i < nodes.Count; ++i)
 				if (!((FileNode)nodes[i]).IsDirectory)
 					nodes.RemoveAt(i--);
