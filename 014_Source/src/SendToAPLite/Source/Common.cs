@@ -302,8 +302,8 @@ namespace WelteVan.Lite
             solutionFilePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\authorGEN Projects\solution.xml";
             installFolder = System.Windows.Forms.Application.StartupPath;
             projectsPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\authorGEN Projects";
-            this.defaultSettings = this.GetDefaultSettings(false);
             this.FetchLogFilePath();
+            this.defaultSettings = this.GetDefaultSettings(false);
         }
 
         private void FetchLogFilePath()
@@ -604,6 +604,7 @@ namespace WelteVan.Lite
                     string defaultTemp = "E-Learning Standard~Silver";
                     template.layout = "E-Learning Standard";
                     template.color = "Silver";
+                    this.defaultTemplate = template;
                     attribute.Value = defaultTemp;
                     node.Attributes.Append(attribute);
 
