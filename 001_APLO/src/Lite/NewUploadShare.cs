@@ -219,6 +219,8 @@ namespace WelteVan.Lite
         {
             try
             {
+            try
+            {
                 string link = uploadOptions.UploadPresentation(presentationInfo);
                 this.Invoke(new MethodInvoker(delegate
                 {
@@ -243,6 +245,10 @@ namespace WelteVan.Lite
                 presentationDetails.EnabledControls();
                 uploadButton.Enabled = true;
             }));
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         private void closeButton_Click(object sender, EventArgs e)
