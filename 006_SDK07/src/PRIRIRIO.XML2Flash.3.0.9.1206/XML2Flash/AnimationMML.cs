@@ -121,7 +121,7 @@ namespace PRIRIRIO.Xml2Flash
 				double dy = Math.Round( height / 2, 2 ) ;
 				
 				double speed ;
-				speed = 180 / ( elapse == 0 ? 1 : elapse ) ;
+				speed = 180.0 / ( elapse == 0 ? 1 : elapse ) ;
 
 				if( attributeValue["loop"] != null ) {
 					string loop = attributeValue["loop"].ToString() ;
@@ -466,7 +466,7 @@ namespace PRIRIRIO.Xml2Flash
 				if(clipPos["height"] != null)
 					height = double.Parse( clipPos["height"].ToString(), NumberStyles.Number, NumberFormatInfo.InvariantInfo ) ;
 				int elapse = endFrame - startFrame;
-				double alphaspeed = 100/(elapse==0?1:elapse);
+				double alphaspeed = 100.0/(elapse==0?1:elapse);
 
 				if(attributeValue["color2"] != null) // 基本的にはattributeValueの「color2」だけを意識する。
 					newColor = attributeValue["color2"].ToString();
