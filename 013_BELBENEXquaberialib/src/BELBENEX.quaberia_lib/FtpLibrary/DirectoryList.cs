@@ -80,6 +80,8 @@ namespace IM.quabeRia.Web.Ftp
 				throw new ArgumentException("This IDataTransferAsyncResult object was not created by calling BeginGetList on this class.");
 
 			dta.Thread.Join();
+			if (dta.Error != null)
+				throw dta.Error;
 			MemoryStream ms = dta.Stream as MemoryStream;
 			ms.Close();
 			serverOutput.WriteLine(Connection.ReceiveReply());
@@ -125,6 +127,8 @@ namespace IM.quabeRia.Web.Ftp
 				ms = new MemoryStream();
 				DataTransferAsyncResult dta = new DataTransferAsyncResult(this, null, ms, OpenDataConnection(dataConnection), false, false, false);
 				dta.Thread.Join();
+				if (dta.Error != null)
+					throw dta.Error;
 				serverOutput.WriteLine(Connection.ReceiveReply());
 				return ms.ToArray();
 			}

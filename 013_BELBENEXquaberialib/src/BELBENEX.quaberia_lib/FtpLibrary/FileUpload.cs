@@ -80,6 +80,8 @@ namespace IM.quabeRia.Web.Ftp
 				throw new ArgumentException("This IDataTransferAsyncResult object was not created by calling BeginUpload on this class.");
 
 			dta.Thread.Join();
+			if (dta.Error != null)
+				throw dta.Error;
 			serverOutput.WriteLine(Connection.ReceiveReply());
 
 			return dta.BytesTransferred;
