@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Xml;
+using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Office.Interop.PowerPoint;
 using PRIRIRIO.PPT2XML;
 using WelteVan.APException;
@@ -31,6 +33,27 @@ namespace RensaLio.Tests
             doc.Load(path);
             return doc;
         }
+
+        // The test presentation with its second slide's XML edited (each old text followed by its new text)
+        internal static string SampleWithSlide2(string target, params string[] edits)
+        {
+            File.Copy(Data("sample.pptx"), target);
+            string slide = target + ".slide2.xml";
+            using (ZipFile zip = new ZipFile(target))
+            {
+                using (StreamReader reader = new StreamReader(zip.GetInputStream(zip.GetEntry("ppt/slides/slide2.xml"))))
+                    File.WriteAllText(slide, reader.ReadToEnd());
+                for (int i = 0; i < edits.Length; i += 2)
+                    File.WriteAllText(slide, File.ReadAllText(slide).Replace(edits[i], edits[i + 1]));
+                zip.BeginUpdate();
+                zip.Add(slide, "ppt/slides/slide2.xml");
+                zip.CommitUpdate();
+            }
+            return target;
+        }
+
+        // The picture's motion path closed ("... Z E"), as PowerPoint writes a closed path
+        internal static readonly string[] ClosedMotionPath = { "path=\"M 0 0 L 0.25 0 E\"", "path=\"M 0 0 L 0.25 0 Z E\"" };
 
         static int SlidesInFile(string path)
         {
@@ -170,6 +193,25 @@ namespace RensaLio.Tests
             Assert.Equal("T", timed.Attributes["advanceontime"].Value);
             Assert.Equal("3000", timed.Attributes["advancetime"].Value);
             Assert.Equal("ppEffectNone", Node("/presentation/slide[@id='3']/transition").Attributes["name"].Value);
+        }
+
+        // A callout (whose adjustments the stand-in does not give, so the engine takes the shape's own box)
+        // and a closed motion path on one slide: the conversion ends and writes the callout with its text
+        [Fact]
+        public void ACalloutAndAClosedMotionPathAreConverted()
+        {
+            string folder = NewFolder();
+            string callout = "<p:sp><p:nvSpPr><p:cNvPr id=\"5\" name=\"Callout 4\"/><p:cNvSpPr/><p:nvPr/></p:nvSpPr><p:spPr><a:xfrm><a:off x=\"457200\" y=\"457200\"/>"
+                + "<a:ext cx=\"1828800\" cy=\"914400\"/></a:xfrm><a:prstGeom prst=\"wedgeRectCallout\"><a:avLst/></a:prstGeom></p:spPr><p:txBody><a:bodyPr/><a:lstStyle/>"
+                + "<a:p><a:r><a:rPr lang=\"en-US\"/><a:t>Look here</a:t></a:r></a:p></p:txBody></p:sp>";
+            MainClass main = new MainClass();
+            main.PPTFilePath = SampleWithSlide2(folder + "\\callout.pptx", ClosedMotionPath[0], ClosedMotionPath[1], "<p:pic>", callout + "<p:pic>");
+            main.OutputFolderPath = folder + "\\out";
+            Directory.CreateDirectory(folder + "\\out");
+            Assert.True(Task.Run(() => main.ProcessPresentationSlides(null)).Wait(60000), "the conversion did not end");
+            XmlDocument xml = Load(main.PPT2xmlFilePath);
+            Assert.Contains("Look here", xml.SelectSingleNode("/presentation/slide[@id='2']/content/type[@id='Callout 4_5']").InnerXml);
+            Assert.NotNull(xml.SelectSingleNode("/presentation/slide[@id='2']/content/type[@id='Picture 3_4']/animation/effectparams/@path"));
         }
 
         [Fact]

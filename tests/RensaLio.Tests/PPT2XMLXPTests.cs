@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Threading.Tasks;
 using System.Xml;
 using Microsoft.Office.Core;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
@@ -177,6 +178,21 @@ namespace RensaLio.Tests
             Assert.True(File.Exists(Path.Combine(dir, "Talk", "Media", "audio1.wav")));
             XmlNode linked = Load(dir + "\\Talk\\PPT2XMLWeb.xml").SelectSingleNode("/webDisplay/question[@qID='4']/LinkFile");
             Assert.EndsWith("audio1.wav", linked.Attributes["fileName"].Value);
+        }
+
+        // A closed motion path ("... Z E"): the conversion ends and writes the path
+        [Fact]
+        public void AClosedMotionPathIsConverted()
+        {
+            string dir = CopyPresentation(Data("Data", "sample.pptx"), "Sample.ppt");
+            PPT2XMLConversion conversion = new PPT2XMLConversion();
+            conversion.PPTFilePath = PPT2XML07Tests.SampleWithSlide2(dir + "\\Closed.ppt", PPT2XML07Tests.ClosedMotionPath);
+            conversion.PPT2XMLPath = dir;
+            conversion.slideChangeEvent += (sender, e) => { };
+            conversion.InfoXMLPath = dir + "\\SlidesInfo.xml";
+            Assert.True(Task.Run(() => conversion.ConvertPPT2XML(false)).Wait(60000), "the conversion did not end");
+            XmlNode path = Load(dir + "\\Closed\\PPT2XML.xml").SelectSingleNode("/presentation/slide[@index='2']/content/type[@name='image']/animation/effectparams/@path");
+            Assert.StartsWith("M=0,0;", path.Value);
         }
 
         [Fact]
