@@ -662,8 +662,11 @@ namespace WelteVan.Lite
 
                     if (File.Exists(outPutPath + "\\aP Lite Flash\\Images\\" + slideimagepath))
                     {
-                        bitmapSlideImage = new Bitmap(File.OpenRead(outPutPath + "\\aP Lite Flash\\Images\\" + slideimagepath));
+                        FileStream slideImageFile = File.OpenRead(outPutPath + "\\aP Lite Flash\\Images\\" + slideimagepath);
+                        bitmapSlideImage = new Bitmap(slideImageFile);
                         presentationInfo.Append("<slideimage height =\"" + Convert.ToString(bitmapSlideImage.Height) + "\" width=\"" + Convert.ToString(bitmapSlideImage.Width) + "\">" + "Images/" + slideimagepath + "</slideimage>" + "\r\n");
+                        bitmapSlideImage.Dispose();
+                        slideImageFile.Close();
                     }
                     presentationInfo.Append("<title><![CDATA[" + slideTitle.Trim().Replace("\x0B", "") + "]]></title>" + "\r\n");
                     if (showSpeakerNotesInOutput)
