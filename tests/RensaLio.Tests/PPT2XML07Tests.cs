@@ -41,10 +41,12 @@ namespace RensaLio.Tests
             string slide = target + ".slide2.xml";
             using (ZipFile zip = new ZipFile(target))
             {
+                string xml;
                 using (StreamReader reader = new StreamReader(zip.GetInputStream(zip.GetEntry("ppt/slides/slide2.xml"))))
-                    File.WriteAllText(slide, reader.ReadToEnd());
+                    xml = reader.ReadToEnd();
                 for (int i = 0; i < edits.Length; i += 2)
-                    File.WriteAllText(slide, File.ReadAllText(slide).Replace(edits[i], edits[i + 1]));
+                    xml = xml.Replace(edits[i], edits[i + 1]);
+                File.WriteAllText(slide, xml);
                 zip.BeginUpdate();
                 zip.Add(slide, "ppt/slides/slide2.xml");
                 zip.CommitUpdate();
