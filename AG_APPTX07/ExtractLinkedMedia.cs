@@ -263,6 +263,7 @@ namespace PRIRIRIO.PPT2XML
 				else
 				{
 					attributeElement.InnerText = nodeText;
+					attributeElement.OwnerDocument.Save(this.linkedMediaXml);
 				}
 
 			}

@@ -291,6 +291,10 @@ namespace RensaLio.Tests
             XmlNode files = Load(other + "\\linked\\media.xml").SelectSingleNode("/presentation/LinkedFILES");
             Assert.Single(files.ChildNodes);
             Assert.Equal("Slide1_sound.wav4", files.ChildNodes[0].Name);
+
+            // extracted again from a new place into the same media folder, the new source is listed
+            new ExtractLinkedMedia().GetLinkedFiles(other + "\\media.pptx", dir + "\\linked");
+            Assert.StartsWith(other, Load(dir + "\\linked\\media.xml").SelectSingleNode("/presentation/LinkedFILES/Slide1_sound.wav4").InnerText);
         }
 
         [Fact]
