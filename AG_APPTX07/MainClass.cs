@@ -577,6 +577,7 @@ namespace PRIRIRIO.PPT2XML
             catch (Exception ex)
             {
                 objTools.sbExceptionText.Append("Unable to delete slides." + ex.ToString());
+                throw;
             }
         }
 

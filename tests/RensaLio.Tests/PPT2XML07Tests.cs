@@ -268,6 +268,8 @@ namespace RensaLio.Tests
             Assert.Equal(2, presentation.Slides.Count);
             Assert.Equal(new[] { 256, 258 }, new[] { presentation.Slides[1].SlideID, presentation.Slides[2].SlideID });
             presentation.Close();
+            // a slide that is not there is reported
+            Assert.ThrowsAny<Exception>(() => new MainClass().RemoveSlidesFromPresentation(dir + "\\sample.pptx", "AGsdk257"));
         }
 
         [Fact]
