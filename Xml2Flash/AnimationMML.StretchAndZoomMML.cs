@@ -747,7 +747,7 @@ namespace PRIRIRIO.Xml2Flash
 						if (subAnimation)
 						{
 							// To modify other values from first frame
-							if ((i == 1) & exit == false)
+							if (i == 1)
 							{
 								if (this.isExitSub == false)
 								{
@@ -837,7 +837,7 @@ namespace PRIRIRIO.Xml2Flash
 						if (subAnimation)
 						{
 							// To modify other values from first frame
-							if ((i2 == 1) & (exit == false))
+							if (i2 == 1)
 							{
 								if (this.isExitSub == false)
 								{

@@ -194,6 +194,17 @@ namespace RensaLio.Tests
             string lastFrame = objectMomentFrame[9].ToString();
             Assert.Contains("alpha = \"0\"", lastFrame);
             Assert.Contains("angle = \"360\"", lastFrame);
+
+            // an exit zoom tweened with another effect hides the object at its end
+            AnimationMML zoomMML = new AnimationMML();
+            SortedList zoomFrames = new SortedList();
+            Hashtable zoom = Attributes(true, "0", null);
+            zoom["direction"] = "msoAnimDirectionIn";
+            zoomMML.CreateAnimationMML(0, 5, 10, "msoAnimEffectZoom", new StringBuilder(), zoom, Position(), zoomFrames, true, false, true);
+            zoomMML.CreateSubAnimation(0, 5, 10, zoom, Position(), zoomFrames);
+            Assert.Equal(new object[] { 0, 1, 2, 3, 4 }, new ArrayList(zoomFrames.Keys).ToArray());
+            Assert.DoesNotContain("alpha = \"0\"", zoomFrames[3].ToString());
+            Assert.Contains("alpha = \"0\"", zoomFrames[4].ToString());
         }
     }
 }
