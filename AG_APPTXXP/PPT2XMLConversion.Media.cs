@@ -40,7 +40,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                 if (m_PPTShape.MediaType == PowerPoint.PpMediaType.ppMediaTypeSound)
                     m_XmlWriter.WriteElementString("format", m_PPTShape.SoundFormat.Type.ToString().Substring(13));
                 else
-                    m_XmlWriter.WriteElementString("format", m_PPTShape.LinkFormat.ToString());
+                    m_XmlWriter.WriteElementString("format", "MOVIE FILE");
 
                 string htmlpath = "";
 
@@ -129,7 +129,7 @@ namespace WelteVan.CM.Rebuild.Flash.PPT2XMLXP
                 if (m_PPTShape.MediaType == PowerPoint.PpMediaType.ppMediaTypeSound)
                     m_XmlWriter.WriteElementString("format", m_PPTShape.SoundFormat.Type.ToString().Substring(13));
                 else
-                    m_XmlWriter.WriteElementString("format", m_PPTShape.LinkFormat.ToString());
+                    m_XmlWriter.WriteElementString("format", "MOVIE FILE");
 
                 long vReadStartPos = 0;
                 long vReadEndPos = 0;

@@ -253,6 +253,24 @@ namespace RensaLio.Tests
             Assert.Empty(Directory.GetDirectories(Path.Combine(dir, "Talk"), "*_files"));
         }
 
+        // A linked movie is listed as a movie file, by the conversion with media and by the media search
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ALinkedMovieIsListedAsAMovieFile(bool search)
+        {
+            string dir = CopyPresentation(Data("Data", "AG_APPTX07", "media.pptx"), "Clip.ppt");
+            File.Copy(Data("Data", "AG_APPTX07", "clip.avi"), dir + "\\clip.avi");
+            PPT2XMLConversion conversion = new PPT2XMLConversion();
+            conversion.slideChangeEvent += (sender, e) => { };
+            conversion.PPTFilePath = dir + "\\Clip.ppt";
+            conversion.PPT2XMLPath = dir;
+            conversion.NewPPTPathNName = dir + "\\Clip.ppt";
+            if (search) conversion.SearchMediaFiles(); else conversion.ConvertPPT2XML(true);
+            XmlNode movie = Load(dir + "\\Clip\\PPT2XML.xml").SelectSingleNode("/presentation/slide/content/type[@name=\x27movie\x27]");
+            Assert.Equal("MOVIE FILE", movie.SelectSingleNode("format").InnerText);
+        }
+
         [Fact]
         public void ChangeMediaPathRelinksTheSoundInTheSavedPresentation()
         {
