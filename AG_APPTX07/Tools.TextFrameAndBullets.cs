@@ -37,6 +37,7 @@ namespace PRIRIRIO.PPT2XML
                 int nLineCount = 1;
                 if (paragraphLength > 0)
                 {
+                    objLines = xmlForFlash.CreateElement("lines");
                     try
                     {
                         objParagraph = xmlForFlash.CreateElement("paragraph");
@@ -121,8 +122,6 @@ namespace PRIRIRIO.PPT2XML
                         objAttributeTemp.Value = objTextRange.ParagraphFormat.SpaceWithin.ToString();
                         objParagraph.Attributes.Append(objAttributeTemp);
                         objAttributeTemp = null;
-
-                        objLines = xmlForFlash.CreateElement("lines");
                     }
                     catch { }
                 }
