@@ -338,6 +338,7 @@ namespace WelteVan.CM.Rebuild.Flash
                 cmExcep.Description = nullRef.ToString() + "\r\n" + (nullRef.InnerException != null ? nullRef.InnerException.ToString() : "null");
                 cmExcep.SetExceptionType = WelteVan.APException.RensaLioException.ExceptionType.MIDDLE;
                 cmExcep.WriteLog(cmExcep.SetLogFilePath, "createObjectsMML_165");
+                throw cmExcep;
             }
             catch (Exception ex)
             {
@@ -345,6 +346,7 @@ namespace WelteVan.CM.Rebuild.Flash
                 cmExcep.Description = ex.ToString() + "\r\n" + (ex.InnerException != null ? ex.InnerException.ToString() : "InnerException null");
                 cmExcep.SetExceptionType = WelteVan.APException.RensaLioException.ExceptionType.MIDDLE;
                 cmExcep.WriteLog(cmExcep.SetLogFilePath, "createObjectsMML_173");
+                throw cmExcep;
             }
             return sbBullet;
         }
