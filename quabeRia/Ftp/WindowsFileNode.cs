@@ -210,14 +210,14 @@ namespace IM.quabeRia.Web.Ftp
 					nodes.RemoveAt(i--);
 			return (FileNode[])nodes.ToArray(typeof(WindowsFileNode));
 		}
-		public FileInfo[] GetFiles(DirectoryList list, TextWriter clientOutput, TextWriter serverOutput, string test)
+		public FileNode[] GetFiles(DirectoryList list, TextWriter clientOutput, TextWriter serverOutput, string test)
 		{
 			byte[] utf8 = list.GetList(DirectoryName, clientOutput, serverOutput);				
 			ArrayList nodes = new ArrayList(FromFtpList(Encoding.ASCII.GetString(utf8), DirectoryName));
 			for (int i=0; i < nodes.Count; ++i)
-				if(!((FileNode)nodes[i]).IsDirectory)
+				if(((FileNode)nodes[i]).IsDirectory)
 					nodes.RemoveAt(i--);
-			return (FileInfo[])nodes.ToArray(typeof(WindowsFileNode));
+			return (FileNode[])nodes.ToArray(typeof(WindowsFileNode));
 		}
 		/// <summary>
 		/// Returns a textual representation of the file node in the same format that the LIST command of ftp returns when used with windows servers.
