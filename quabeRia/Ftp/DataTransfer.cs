@@ -117,7 +117,7 @@ namespace IM.quabeRia.Web.Ftp
 		/// @ip   server ip
 		/// @port server port
 		/// </summary>
-		protected void CreatePassiveParameter(string param, out string ip, out short port)
+		protected void CreatePassiveParameter(string param, out string ip, out int port)
 		{
 			string[] nums = param.Split(',');
 			if (nums.Length != 6)
@@ -125,8 +125,8 @@ namespace IM.quabeRia.Web.Ftp
 			ip = nums[0] + "." + nums[1] + "." + nums[2] + "." + nums[3];
 			try  
 			{
-				port = (short)(256 * short.Parse(nums[4]));
-				port += short.Parse(nums[5]);
+				port = 256 * int.Parse(nums[4]);
+				port += int.Parse(nums[5]);
 			}
 			catch
 			{ throw new ArgumentException(); }
